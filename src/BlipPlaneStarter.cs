@@ -1,0 +1,26 @@
+using UnityEngine;
+using System.Collections;
+
+public class BlipPlaneStarter : MonoBehaviour
+{
+	private Renderer itsRenderer;
+	private Transform itsParent;
+
+	public IEnumerator Start()
+	{
+		itsRenderer = GetComponent<Renderer>();
+		// Requires a grandparent transform; reads it once.
+		itsParent = transform.parent.parent;
+
+		if (! itsRenderer.enabled)
+		{
+			// A disabled renderer stays hidden until the grandparent object is destroyed.
+			while (itsParent)
+			{
+				yield return new WaitForSeconds(0.1f);
+			}
+
+			itsRenderer.enabled = true;
+		}
+	}
+}

@@ -1,0 +1,239 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class DamageDetector : MonoBehaviour {
+    public bool isMainBody;
+    public GameObject itsImpactEffect;
+    public float itsImpactDefenceA;
+    public float itsImpactDefenceB;
+    public float itsBlastDefenceA;
+    public float itsBlastDefenceB;
+    public float itsRadiusDefenceA;
+    public float itsRadiusDefenceB;
+    private Transform itsTransform;
+    private LifeManager itsLifeManager;
+    private ThrustMotor itsThrustMotor;
+    private DamageDetector itsScapegoat;
+    private float itsPierceAffect;
+    private float itsLuckShift;
+
+    public virtual void Awake() {
+        itsTransform = this.transform;
+        itsScapegoat = null;
+        // 1 means a piercing radius hit damages only this part and passes nothing on to the
+        // scapegoat.
+        itsPierceAffect = 1;
+        itsLuckShift = 1;
+        return;
+    }
+
+    /// <summary>
+    /// Walks up the parent chain and stops at the first ancestor with a DockingController, or at
+    /// the root if none has one; LifeManager and ThrustMotor are taken from that object, and either
+    /// may be missing there.
+    /// </summary>
+    public virtual void Start() {
+        Transform a = null;
+        Transform w = null;
+        a = this.transform.parent;
+        while (a != null) {
+            if (((Component)a).GetComponent<DockingController>()) {
+                itsLifeManager = ((Component)a).GetComponent<LifeManager>();
+                itsThrustMotor = ((Component)a).GetComponent<ThrustMotor>();
+                break;
+            }
+            w = a.parent;
+            if (w){
+                a = w;
+            }else {
+                itsLifeManager = ((Component)a).GetComponent<LifeManager>();
+                itsThrustMotor = ((Component)a).GetComponent<ThrustMotor>();
+                break;
+            }
+        }
+        return;
+    }
+
+    public virtual void OnCollisionEnter(Collision theCollision) {
+        // Collisions without a rigidbody, or with parts of the same ship hierarchy, deal no impact
+        // damage.
+        if ((bool)theCollision.rigidbody && theCollision.transform.root != itsTransform.root) {
+            HitImpact(theCollision);
+        }
+        return;
+    }
+
+    public virtual void HitImpact(Collision theCollision) {
+        DamageDetector x = this;
+        float a;
+        a = default(float);
+        if (itsScapegoat != null) {
+            itsScapegoat.HitImpact(theCollision);
+        } else {
+            // Damage is impact momentum minus a flat defence, divided by a scaling defence, for
+            // example speed 10, mass 5, B 20, A 3 gives (50-20)/3 = 10 before luck. An
+            // ImpactDefenceA of zero divides by zero.
+            a = (theCollision.relativeVelocity.magnitude * theCollision.rigidbody.mass - itsImpactDefenceB) / itsImpactDefenceA * itsLuckShift;
+            // Non-positive results (momentum below the flat defence) cause no effect and no
+            // damage.
+            if (!(0 >= a)) {
+                if ((bool)itsImpactEffect) {
+                    x.MakeImpactEffect(theCollision);
+                }
+                x.RaiseDamage(a, 1);
+            }
+        }
+        return;
+    }
+
+    private void MakeImpactEffect(Collision theCollision) {
+        ContactPoint[] a = null;
+        Vector3 x = default(Vector3);
+        Vector3 y = default(Vector3);
+        GameObject z = null;
+        y = itsTransform.position;
+        a = theCollision.contacts;
+        foreach (ContactPoint contact in a) {
+            x = contact.point;
+            // Each contact point gets its own effect, facing outward from this part's centre, and
+            // the effect is parented so it moves with the part.
+            z = Instantiate(itsImpactEffect, x, Quaternion.LookRotation(x - y));
+            z.layer = this.gameObject.layer;
+            z.transform.parent = itsTransform;
+            z.SendMessage("SetImpactTarget", theCollision.gameObject, SendMessageOptions.DontRequireReceiver);
+        }
+        return;
+    }
+
+    public virtual void HitBlast(Vector3 thePower, int theGranuleCount) {
+        DamageDetector w = this;
+        float a;
+        a = default(float);
+        if (itsScapegoat != null) {
+            itsScapegoat.HitBlast(thePower, theGranuleCount);
+        } else {
+            // With a scapegoat set, the scapegoat alone takes both the damage and the knockback
+            // from a blast.
+            a = (thePower.magnitude - itsBlastDefenceB) / itsBlastDefenceA * itsLuckShift;
+            // A positive granule count marks a continuous hit: damage is scaled per frame by
+            // deltaTime times the count. Zero or less means a single instant hit.
+            if (0 < theGranuleCount) {
+                a *= UnityEngine.Time.deltaTime * theGranuleCount;
+            }
+            if (!(0 >= a)) {
+                w.RaiseDamage(a, 2);
+            }
+            if (itsThrustMotor) {
+                if (0 < theGranuleCount) {
+                    // Blast knockback is the power vector times 20, while HitForce applies its
+                    // power unscaled.
+                    itsThrustMotor.AddExternalForce(thePower * 20 * UnityEngine.Time.deltaTime * theGranuleCount);
+                } else {
+                    itsThrustMotor.AddExternalForce(thePower * 20);
+                }
+            }
+        }
+        return;
+    }
+
+    /// <summary>
+    /// A piercing hit on a shielded part splits its power: the itsPierceAffect share damages this
+    /// part and the rest goes on to the scapegoat. For example, power 10 with affect 0.3 gives 3
+    /// here and 7 onward.
+    /// </summary>
+    public virtual void HitRadius(Vector3 thePower, int theGranuleCount, bool isPiercing) {
+        DamageDetector z = this;
+        float a;
+        a = default(float);
+        float w;
+        w = default(float);
+        float x;
+        x = default(float);
+        float y;
+        y = default(float);
+        a = thePower.magnitude;
+        if (itsScapegoat != null) {
+            if (isPiercing) {
+                w = a * itsPierceAffect;
+                x = a - w;
+                y = (w - itsRadiusDefenceB) / itsRadiusDefenceA * itsLuckShift;
+                if (0 < theGranuleCount) {
+                    y *= UnityEngine.Time.deltaTime * theGranuleCount;
+                }
+                if (!(0 >= y)) {
+                    z.RaiseDamage(y, 3);
+                }
+                if (!(0 >= x)) {
+                    // The power vector is rescaled to the remaining magnitude x while its
+                    // direction is kept.
+                    itsScapegoat.HitRadius(thePower * x / a, theGranuleCount, isPiercing);
+                }
+            } else {
+                itsScapegoat.HitRadius(thePower, theGranuleCount, isPiercing);
+            }
+        } else {
+            y = (a - itsRadiusDefenceB) / itsRadiusDefenceA * itsLuckShift;
+            if (0 < theGranuleCount) {
+                y *= UnityEngine.Time.deltaTime * theGranuleCount;
+            }
+            if (!(0 >= y)) {
+                z.RaiseDamage(y, 3);
+            }
+        }
+        return;
+    }
+
+    private void RaiseDamage(float theDamege, int theType) {
+        if ((bool)itsLifeManager) {
+            itsLifeManager.AddDamage(theDamege, theType);
+        }
+        return;
+    }
+
+    public virtual void SetScapegoat(DamageDetector theScapegoat, float thePierceAffect) {
+        itsScapegoat = theScapegoat;
+        // Clamped so that the pierced share and the passed-on share both stay between zero and the
+        // full power.
+        itsPierceAffect = Mathf.Clamp01(thePierceAffect);
+        return;
+    }
+
+    public virtual void HitForce(Vector3 thePower, int theGranuleCount) {
+        if ((bool)itsThrustMotor) {
+            if (0 < theGranuleCount) {
+                itsThrustMotor.AddExternalForce(thePower * UnityEngine.Time.deltaTime * theGranuleCount);
+            } else {
+                itsThrustMotor.AddExternalForce(thePower);
+            }
+        }
+        return;
+    }
+
+    public virtual void HitTorque(float thePower, int theGranuleCount) {
+        if ((bool)itsThrustMotor) {
+            if (0 < theGranuleCount) {
+                itsThrustMotor.AddExternalTorque(Vector3.forward * thePower * UnityEngine.Time.deltaTime * theGranuleCount);
+            } else {
+                itsThrustMotor.AddExternalTorque(Vector3.forward * thePower);
+            }
+        }
+        return;
+    }
+
+    public virtual void SetLuckLevel(int theLevel) {
+        // Each luck level cuts incoming damage by 1%: level 10 gives a factor of 0.9. Levels above
+        // 100 make damage negative, so no damage is dealt at all.
+        itsLuckShift = 1 - theLevel * 0.01f;
+        return;
+    }
+
+    public virtual bool RefMainBody() {
+        return isMainBody;
+    }
+
+    public virtual void Main() {
+        return;
+    }
+
+}

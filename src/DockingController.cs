@@ -1,0 +1,114 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class DockingController : MonoBehaviour {
+    public bool isFreeJoint;
+    private Transform itsTransform;
+    private Rigidbody itsRigidbody;
+    private Rigidbody itsParentBody;
+    private int itsLinkType;
+    private Joint itsJoint;
+    private bool isDockOn;
+
+    public virtual void Awake() {
+        itsTransform = this.transform;
+        itsRigidbody = ((Component)this).GetComponent<Rigidbody>();
+        itsLinkType = 0;
+        return;
+    }
+
+    public virtual void Start() {
+        DockingController a = this;
+        if (itsTransform.parent) {
+            itsParentBody = itsTransform.parent.GetComponent<Rigidbody>();
+            // A module is docked only if its direct parent has a Rigidbody.
+            isDockOn = itsParentBody != null;
+        }
+        if (isDockOn) {
+            if (itsRigidbody) {
+                itsJoint = ((Component)this).GetComponent(typeof(Joint)) as Joint;
+                // Type 1: a joint that is already on the object is reused. Type 3: a kinematic
+                // body is moved by its parent. Type 2: an unbreakable FixedJoint is added.
+                if (itsJoint) {
+                    itsLinkType = 1;
+                } else if (itsRigidbody.isKinematic) {
+                    itsLinkType = 3;
+                    a.SetKinematic(true);
+                } else {
+                    itsLinkType = 2;
+                    itsJoint = this.gameObject.AddComponent<FixedJoint>();
+                    itsJoint.connectedBody = itsParentBody;
+                    itsJoint.breakForce = float.PositiveInfinity;
+                    itsJoint.breakTorque = float.PositiveInfinity;
+                    // DockOff is the only thing that can end a link, because the joint is created
+                    // with infinite break force and torque.
+                    itsJoint.enablePreprocessing = false;
+                }
+            }
+            a.DockingMessage(true);
+        }
+        return;
+    }
+
+    public virtual void DockOff() {
+        DockingController w = this;
+        if (isDockOn) {
+            isDockOn = false;
+            // The object is unparented first, so the module moves on its own after it detaches.
+            itsTransform.parent = null;
+            int a = itsLinkType;
+            if ((2 == a || 1 == a)) {
+                Destroy(itsJoint);
+            } else if (3 == a) {
+                w.SetKinematic(false);
+            }
+            w.DockingMessage(false);
+        }
+        return;
+    }
+
+    private void SetKinematic(bool theValue) {
+        Rigidbody[] a = null;
+        Rigidbody w = null;
+        a = this.GetComponentsInChildren<Rigidbody>();
+        if (a != null) {
+            foreach (object obj in a) {
+                w = (Rigidbody)obj;
+                if (w.transform == itsTransform) {
+                    w.isKinematic = theValue;
+                } else if (w.transform.parent == itsTransform && !(DockingController)((Component)w).GetComponent(typeof(DockingController))) {
+                    if (!isFreeJoint || !w.GetComponent<HingeJoint>()) {
+                        w.isKinematic = theValue;
+                    }
+                }
+            }
+        }
+        return;
+    }
+
+    /// <summary>
+    /// Sends DockingAction to this object and down each direct child's branch, but not to child
+    /// modules, which send their own.
+    /// </summary>
+    private void DockingMessage(bool theStatus) {
+        Transform[] a = null;
+        Transform w = null;
+        this.SendMessage("DockingAction", theStatus, SendMessageOptions.DontRequireReceiver);
+        a = this.GetComponentsInChildren<Transform>();
+        if (a != null) {
+            foreach (object obj in a) {
+                w = (Transform)obj;
+                if (w.parent == itsTransform && !(DockingController)((Component)w).GetComponent(typeof(DockingController))) {
+                    ((Component)w).BroadcastMessage("DockingAction", theStatus, SendMessageOptions.DontRequireReceiver);
+                }
+            }
+        }
+        return;
+    }
+
+    public virtual void Main() {
+        return;
+    }
+
+}

@@ -1,0 +1,43 @@
+[System.Serializable]
+public class EnemyD09Controller : EnemyMainController
+{
+	private bool isDeflectorActive;	
+
+	public override void StartControll()
+	{
+		isDeflectorActive = false;
+	}	
+	
+	public override void MainControll(float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance)
+	{
+		// Always patrols, whatever the target distance.
+		if (0 <= itsProwlRange)
+			itsNavigator.PatrolAround(1);
+		else
+			itsNavigator.GoFree();
+			
+		if (isDeflectorActive)
+		{
+			// The 44.5 to 45.5 overlap is a hysteresis band so the switch does not flicker at the
+			// boundary: on at 44.5 and above, off at 45.5 and below.
+			if (theTargetDistance <= 45.5f)
+			{
+				itsArmSwitcher.SwitchArmament(false);
+				isDeflectorActive = false;
+			}
+		}
+		else
+		{
+			if (44.5f <= theTargetDistance)
+			{
+				itsArmSwitcher.SwitchArmament(true);
+				isDeflectorActive = true;
+			}
+		}
+	}
+	
+	public override int GetEnemyId()
+	{
+		return 9;
+	}
+}

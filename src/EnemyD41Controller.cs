@@ -1,0 +1,46 @@
+[System.Serializable]
+public class EnemyD41Controller : EnemyMainController
+{
+	private bool isJugglerActive;	
+	
+	public override void StartControll()
+	{
+		isJugglerActive = false;
+	}
+	
+	public override void MainControll(float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance)
+	{
+		// Chases within 100, otherwise patrols with argument -1.
+		if (theTargetDistance < 100)
+			itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.NORMAL);
+		else if (0 <= itsProwlRange)
+			itsNavigator.PatrolAround(-1);
+		else
+			itsNavigator.GoFree();
+			
+		if (isJugglerActive)
+		{
+			// On at 25 and above, off at 26 and below; the 1 unit overlap stops toggling every
+			// tick.
+			if (theTargetDistance <= 26)
+			{
+				itsArmSwitcher.SwitchArmament(false);
+				isJugglerActive = false;
+			}
+		}
+		else
+		{
+			if (25 <= theTargetDistance)
+			{
+				itsArmSwitcher.SwitchArmament(true);
+				isJugglerActive = true;
+			}
+		}
+	}
+	
+	
+	public override int GetEnemyId()
+	{
+		return 41;
+	}
+}

@@ -1,0 +1,101 @@
+using System;
+using System.Collections;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// Carrier holding six docked bombs. It drops them all near the player, or self-destructs if one is
+/// lost first.
+/// </summary>
+[Serializable]
+public class EnemyM19aController : EnemyMainController
+{
+    public GameObject itsChild;
+
+    private GameObject[] itsChildInstance;
+
+    private bool isChildLost;
+
+    public EnemyM19aController()
+    {
+    }
+
+    public override void StartControll()
+    {
+        GameObject gameObject = null;
+        int num = default(int);
+        // Slots 5 to 1 are rotated 60 to 300 degrees around the centre. Slot 0 is added unrotated
+        // afterwards, giving six evenly spaced children.
+        itsChildInstance = new GameObject[6];
+        num = 5;
+        for (; 0 < num; num--) {
+            gameObject = UnityEngine.Object.Instantiate<GameObject>(itsChild, itsTransform.position + Vector3.up * 0.64f, Quaternion.identity);
+            gameObject.transform.RotateAround(itsTransform.position, -Vector3.forward, (float)(num * 60));
+            gameObject.transform.parent = itsTransform;
+            itsChildInstance[num] = gameObject;
+        }
+        gameObject = UnityEngine.Object.Instantiate<GameObject>(itsChild, itsTransform.position + Vector3.up * 0.64f, Quaternion.identity);
+        gameObject.transform.parent = itsTransform;
+        itsChildInstance[0] = gameObject;
+        isChildLost = false;
+        itsArmSwitcher.SwitchArmament(true);
+    }
+
+    public override void MainControll(float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance)
+    {
+        EnemyM19aController enemyM19aController = this;
+        // After the bombs are gone or a child is lost, no movement is issued.
+        if (!isChildLost && !(theCameraDistance >= 45f)) {
+            if (!(theTargetDistance >= 28f)) {
+                enemyM19aController.ReleaseBomb();
+            }
+            else {
+                itsNavigator.TurnLeft();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Destroyed children test false and are skipped. Running again after all are released only
+    /// resets the flag and re-unlocks the fuse.
+    /// </summary>
+    private void ReleaseBomb()
+    {
+        GameObject gameObject = null;
+        IEnumerator enumerator = itsChildInstance.GetEnumerator();
+        while (enumerator.MoveNext()) {
+            object obj = enumerator.Current;
+            if (!(obj is GameObject))
+                obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(GameObject));
+            gameObject = (GameObject)obj;
+            if ((bool)gameObject) {
+                gameObject.GetComponent<DockingController>().DockOff();
+                gameObject = null;
+            }
+        }
+        // Setting the flag before children report loss keeps ChildLost from self-destroying the
+        // carrier after a deliberate release.
+        isChildLost = true;
+        itsWarheadAction.UnlockFuse();
+    }
+
+    public override void ChildLost()
+    {
+        // Only the first loss counts, so the carrier self-destructs once.
+        if (!isChildLost) {
+            isChildLost = true;
+            GetComponent<LifeManager>().SelfDestroy();
+        }
+    }
+
+    public override void LifeCritical()
+    {
+        EnemyM19aController enemyM19aController = this;
+        enemyM19aController.ReleaseBomb();
+    }
+
+    public override int GetEnemyId()
+    {
+        return 19;
+    }
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public class EnemyX15Controller : EnemyMainController
+{
+	public override void StartControll ()
+	{
+		itsArmSwitcher.SwitchArmament(true);
+	}
+	
+	public override void MainControll (float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance)
+	{
+		// Turns only while within 45 units of the camera, otherwise idles.
+		if (theCameraDistance < 45) {
+			itsNavigator.TurnLeft();
+		} else {
+			itsNavigator.GoIdle();
+		}
+	}
+	
+	public override int GetEnemyId ()
+	{
+		return 15;
+	}
+}

@@ -1,0 +1,85 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// Particle hit that deals radius damage and spawns a hit effect where the emitter's forward ray
+/// meets the target.
+/// </summary>
+[Serializable]
+public class FireballDamage : MonoBehaviour
+{
+    public float itsPower;
+
+    private Transform itsTransform;
+
+    private GameObject itsHitEmitter;
+
+    private float itsPowerRate;
+
+    private float itsLuckShift;
+
+    private float itsActualPower;
+
+    public virtual void Awake()
+    {
+        itsTransform = transform;
+        itsPowerRate = 1;
+        itsLuckShift = 1;
+        itsActualPower = itsPower;
+    }
+
+    public virtual void Start()
+    {
+        // The HitEmitter child is used only as a template for clones.
+        itsHitEmitter = ((Component)itsTransform.Find("HitEmitter")).gameObject;
+    }
+
+    public virtual void OnParticleCollision(GameObject theTarget)
+    {
+        DamageDetector theDetector = null;
+        RaycastHit[] theHTs = null;
+        int theCounter = default(int);
+        Vector3 theHP = default(Vector3);
+        theDetector = (DamageDetector)theTarget.GetComponent(typeof(DamageDetector));
+        if ((bool)theDetector)
+            theDetector.HitRadius(itsActualPower * (theTarget.transform.position - itsTransform.position).normalized, 0, false);
+        // The particle callback gives only the object, so a ray up to 36 units along the emitter's
+        // up axis finds the contact point.
+        theHTs = Physics.RaycastAll(itsTransform.position, (Vector3)itsTransform.up, (float)36);
+        // Damage is dealt even when the ray misses the target; only the effect is skipped.
+        if (0 < theHTs.Length)
+        {
+            // Hits are scanned from last to first and the first one on the target is used.
+            // RaycastAll returns hits in no set order.
+            theCounter = (int)(theHTs.Length - 1);
+            for (; 0 <= theCounter; theCounter--)
+            {
+                if (((Component)theHTs[theCounter].collider).gameObject == theTarget)
+                {
+                    // The 0.3 offset along the surface normal keeps the effect outside the
+                    // surface.
+                    theHP = (Vector3)(theHTs[theCounter].point + theHTs[theCounter].normal * (float)0.3);
+                    ((ParticleEmitter)((GameObject)Instantiate(itsHitEmitter, theHP, Quaternion.identity)).GetComponent<ParticleEmitter>()).emit = true;
+                    break;
+                }
+            }
+        }
+    }
+
+    public virtual void SetPowerRate(float theValue)
+    {
+        itsPowerRate = Mathf.Clamp(theValue, 0.5f, (float)10);
+        itsActualPower = (float)(itsPower * itsPowerRate * itsLuckShift);
+    }
+
+    public virtual void SetLuckLevel(int theLevel)
+    {
+        itsLuckShift = (float)(1 + (float)theLevel * 0.01f);
+        itsActualPower = (float)(itsPower * itsPowerRate * itsLuckShift);
+    }
+
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+
+[System.Serializable]
+public class HomePointerMotor : MonoBehaviour {
+   Transform itsTransform;
+   Renderer itsRenderer;
+   bool isMarkerActive;
+
+	public virtual void Awake() {
+      itsTransform = transform;
+      itsRenderer = itsTransform.Find("HomePointerPlane").GetComponent<Renderer>();
+      isMarkerActive = false;
+	}
+
+   public virtual void Update() {
+      Vector2 itsDirection = (Vector2)itsTransform.position;
+      
+      if (299 < itsDirection.magnitude) {
+         if (!isMarkerActive) {
+            isMarkerActive = true;
+            itsRenderer.enabled = true;
+         }
+         // Angle is measured from -Y; the sign of x picks clockwise or counterclockwise, so the z
+         // rotation ranges from -180 to 180.
+         itsTransform.localEulerAngles = new Vector3(0 , 0, Vector2.Angle(itsDirection, -Vector2.up) * Mathf.Sign(itsDirection.x));
+      } else {
+         if (isMarkerActive) {
+            isMarkerActive = false;
+            itsRenderer.enabled = false;
+         }
+      }
+   }
+}

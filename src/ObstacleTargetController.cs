@@ -1,0 +1,15 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ObstacleTargetController : MonoBehaviour {
+   ThrustMotor itsThrustMotor;
+
+	public virtual void Awake() {
+      itsThrustMotor = (ThrustMotor)GetComponent(typeof(ThrustMotor));
+	}
+
+	public virtual void Update() {
+      itsThrustMotor.SetThrust(0);
+      itsThrustMotor.SetRotate(1);
+	}
+}

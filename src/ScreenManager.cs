@@ -1,0 +1,169 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// Keeps the designed aspect ratio: letterbox-resizes tagged cameras and publishes a GUI matrix
+/// scaled and centred to fit.
+/// </summary>
+[Serializable]
+public class ScreenManager : MonoBehaviour
+{
+    public int itsStandardWidth;
+    public int itsStandardHeight;
+    [NonSerialized]
+    private static float itsAspectScale = (float)0;
+    [NonSerialized]
+    private static float itsGuiScale = (float)0;
+    [NonSerialized]
+    private static Vector2 itsGuiOffset = default(Vector2);
+    [NonSerialized]
+    private static Vector2 itsGuiView = default(Vector2);
+    [NonSerialized]
+    private static Vector2 itsStandardSize = default(Vector2);
+    [NonSerialized]
+    private static Vector2 itsCurrentSize = default(Vector2);
+
+    private Camera itsCamera;
+    private int itsCurrentWidth = (int)0;
+    private int itsCurrentHeight = (int)0;
+    private float itsCurrentAspect;
+    private float itsStandardAspect;
+
+    public virtual void Awake()
+    {
+        itsCamera = ((UnityEngine.Component)(gameObject.GetComponent<Camera>()) as Camera);
+        itsStandardSize = (Vector2)new Vector2((float)itsStandardWidth, (float)itsStandardHeight);
+        // The factor 90 cancels in the ratio below; only width over height matters.
+        itsStandardAspect = (float)((90f * itsStandardWidth) / itsStandardHeight);
+        itsCurrentWidth = (int)itsStandardWidth;
+        itsCurrentHeight = (int)itsStandardHeight;
+        SetupAspect();
+    }
+
+    public virtual IEnumerator Start()
+    {
+        ScreenManagerCamera[] theScreenManagerCameras = null;
+        ScreenManagerCamera theScreenManagerCamera = null;
+        ScreenManagerGui[] theScreenManagerGuis = null;
+        ScreenManagerGui theScreenManagerGuia = null;
+        // Polls screen size every 0.1 s; work is done only when the size changes.
+        while (true)
+        {
+            if (itsCurrentWidth != UnityEngine.Screen.width || itsCurrentHeight != UnityEngine.Screen.height)
+            {
+                this.itsCurrentWidth = (int)UnityEngine.Screen.width;
+                this.itsCurrentHeight = (int)UnityEngine.Screen.height;
+                SetupAspect();
+                theScreenManagerCameras = (ScreenManagerCamera[])(ScreenManagerCamera[])UnityEngine.Object.FindObjectsOfType(typeof(ScreenManagerCamera));
+                if (theScreenManagerCameras != null)
+                {
+                    IEnumerator enumerator = theScreenManagerCameras.GetEnumerator();
+                    while (enumerator.MoveNext())
+                    {
+                        object current = enumerator.Current;
+                        if (!(current is ScreenManagerCamera))
+                        {
+                            current = RuntimeServices.Coerce(current, typeof(ScreenManagerCamera));
+                        }
+                        theScreenManagerCamera = (ScreenManagerCamera)current;
+                        theScreenManagerCamera.ChangeAspect((float)itsAspectScale);
+                    }
+                }
+                theScreenManagerGuis = (ScreenManagerGui[])(ScreenManagerGui[])UnityEngine.Object.FindObjectsOfType(typeof(ScreenManagerGui));
+                if (theScreenManagerGuis != null)
+                {
+                    int cnt = default(int);
+                    for (cnt = (int)0; cnt < theScreenManagerGuis.Length; cnt++)
+                    {
+                        // Each GUI receives the matrix for position 0, size 1, angle 0, the
+                        // top-left of the fitted area.
+                        theScreenManagerGuis[cnt].ChangeMatrix((Matrix4x4)ScreenManager.GetGuiMatrix((Vector2)Vector2.zero, (float)1, (float)0));
+                    }
+                }
+            }
+            yield return new WaitForSeconds((float)0.1f);
+        }
+    }
+
+    private void SetupAspect()
+    {
+        float fit = default(float);
+        this.itsCurrentAspect = (float)((90f * itsCurrentWidth) / itsCurrentHeight);
+        // Above 1 the screen is wider than designed, below 1 taller.
+        itsAspectScale = (float)(itsCurrentAspect / itsStandardAspect);
+        itsCurrentSize = (Vector2)new Vector2((float)itsCurrentWidth, (float)itsCurrentHeight);
+        // An exact match disables this object's camera, which only shows while bars are needed.
+        if (itsAspectScale == 1)
+        {
+            if ((bool)((UnityEngine.Object)itsCamera))
+            {
+                ((UnityEngine.Behaviour)itsCamera).enabled = false;
+            }
+            itsGuiScale = (float)((float)(1f * itsCurrentWidth) / itsStandardWidth);
+            itsGuiOffset = (Vector2)Vector2.zero;
+            itsGuiView = (Vector2)Vector2.one;
+        }
+        else
+        {
+            if ((bool)((UnityEngine.Object)itsCamera))
+            {
+                ((UnityEngine.Behaviour)itsCamera).enabled = true;
+            }
+            if (1 < itsAspectScale)
+            {
+                // Wider screen: height sets the scale and the content is centred horizontally;
+                // 1280x720 on a 1920x1080 design at 2560x1080 gives scale 1, fit 0.75, offset
+                // 0.125.
+                itsGuiScale = (float)((float)(1f * itsCurrentHeight) / itsStandardHeight);
+                fit = (float)(((float)(itsStandardWidth * itsGuiScale)) / itsCurrentWidth);
+                itsGuiOffset = (Vector2)new Vector2((float)((1 - fit) / 2), (float)0);
+                itsGuiView = (Vector2)new Vector2((float)fit, (float)1);
+            }
+            else
+            {
+                // Taller screen: width sets the scale and the content is centred vertically.
+                itsGuiScale = (float)((float)(1f * itsCurrentWidth) / itsStandardWidth);
+                fit = (float)(((float)(itsStandardHeight * itsGuiScale)) / itsCurrentHeight);
+                itsGuiOffset = (Vector2)new Vector2((float)0, (float)((1 - fit) / 2));
+                itsGuiView = (Vector2)new Vector2((float)1, (float)fit);
+            }
+        }
+    }
+
+    public static float GetAspectScale()
+    {
+        return (float)itsAspectScale;
+    }
+
+    public static Matrix4x4 GetGuiMatrix(Vector2 thePosition, float theSize, float theAngle)
+    {
+        Vector3 position = default(Vector3);
+        Quaternion rotation = default(Quaternion);
+        Vector3 scale = default(Vector3);
+        // Before SetupAspect has run, the scale stays 0 and the fallback stretches separately per
+        // axis.
+        if (0 < itsGuiScale)
+        {
+            // thePosition is a 0..1 fraction of the fitted area; the offset and view map it to
+            // screen pixels.
+            position = (Vector3)Vector3.Scale((Vector3)itsCurrentSize, (Vector3)(itsGuiOffset + Vector2.Scale((Vector2)thePosition, (Vector2)itsGuiView)));
+            rotation = (Quaternion)Quaternion.Euler((float)0, (float)0, (float)theAngle);
+            scale = (Vector3)(new Vector3((float)itsGuiScale, (float)itsGuiScale, (float)1) * theSize);
+        }
+        else
+        {
+            position = (Vector3)Vector3.zero;
+            rotation = (Quaternion)Quaternion.Euler((float)0, (float)0, (float)theAngle);
+            scale = (Vector3)(new Vector3((float)((float)(1f * UnityEngine.Screen.width) / itsStandardSize.x), (float)((float)(1f * UnityEngine.Screen.height) / itsStandardSize.y), (float)1) * theSize);
+        }
+        return (Matrix4x4)Matrix4x4.TRS((Vector3)position, (Quaternion)rotation, (Vector3)scale);
+    }
+
+    public virtual void Main()
+    {
+    }
+}

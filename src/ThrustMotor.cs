@@ -1,0 +1,306 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+[Serializable]
+public class ThrustMotor : MonoBehaviour {
+    public GameObject itsBody;
+    public GameObject[] itsJets;
+    public float itsMaxSpeed;
+    public float itsMaxThrust;
+    public float itsMaxRotate;
+    public float itsExternalForceRate;
+    private Transform itsTransform;
+    private Rigidbody itsRigidbody;
+    private ParticleEmitter[] itsJetEmitters;
+    private ConcurrentAudio itsJetAudio;
+    private HingeJoint itsBodyJoint;
+    private float itsJointLimit;
+    private GameObject itsShieldObject;
+    private float itsShieldBoost;
+    private Vector2 itsSpeed;
+    private bool isThrustDown;
+    private bool isJetActive;
+    private float itsThrust;
+    private float itsRotate;
+    private Vector2 itsExternalForce;
+    private Vector3 itsExternalTorque;
+    private float itsExternalDrag;
+    private float itsExternalDragAdd;
+    private float itsExternalAdrag;
+    private float itsExternalAdragAdd;
+    private float itsDragRate;
+    private float itsDragAdd;
+    private float itsAdragRate;
+    private float itsAdragAdd;
+    private float itsBaseDrag;
+    private float itsBaseAdrag;
+
+    public virtual void Awake() {
+        itsTransform = this.transform;
+        itsRigidbody = ((Component)this).GetComponent<Rigidbody>();
+        itsShieldObject = null;
+        itsShieldBoost = 1;
+        itsSpeed = Vector2.zero;
+        isThrustDown = false;
+        isJetActive = false;
+        itsThrust = 0;
+        itsRotate = 0;
+        itsExternalForce = Vector2.zero;
+        itsExternalTorque = Vector3.zero;
+        itsExternalDrag = 1;
+        itsExternalDragAdd = 0;
+        itsExternalAdrag = 1;
+        itsExternalAdragAdd = 0;
+        itsDragRate = 1;
+        itsDragAdd = 0;
+        itsAdragRate = 1;
+        itsAdragAdd = 0;
+        // A Rigidbody is required on this object: Awake reads it with no null check.
+        itsBaseDrag = itsRigidbody.drag;
+        itsBaseAdrag = itsRigidbody.angularDrag;
+    }
+
+    public virtual IEnumerator Start() {
+        Transform theMountItem = null;
+        if (0 < itsJets.Length) {
+            itsJetEmitters = new ParticleEmitter[itsJets.Length];
+            for (int i = 0; i < itsJets.Length; i++) {
+                itsJetEmitters[i] = itsJets[i].GetComponent<ParticleEmitter>();
+
+            }
+            theMountItem = itsTransform.Find("JetAudio");
+            itsJetAudio = theMountItem ? ((Component)theMountItem).GetComponent<ConcurrentAudio>() : null;
+        } else {
+            itsJetEmitters = null;
+            itsJetAudio = null;
+        }
+        itsBodyJoint = itsBody.GetComponent<HingeJoint>();
+        if (itsBodyJoint) {
+            if ((itsBodyJoint.useSpring)) {
+                // The body tilts visually only if it has a sprung hinge about the Y axis. It uses
+                // the hinge's limit, or 40 degrees when limits are off.
+                if ((0.5f < itsBodyJoint.axis.y)) {
+                    itsJointLimit = itsBodyJoint.useLimits ? itsBodyJoint.limits.max : 40;
+                } else {
+                    itsJointLimit = 0;
+                }
+            } else {
+                itsJointLimit = 0;
+            }
+        } else {
+            itsJointLimit = 0;
+        }
+
+        while (true) {
+            // Every 0.2 s, drops the thrust boost once the shield object has been destroyed.
+            if (1 < itsShieldBoost && itsShieldObject == null) {
+                itsShieldBoost = 1;
+            }
+            yield return new WaitForSeconds(0.2f);
+
+        }
+    }
+
+    public virtual void FixedUpdate() {
+        ThrustMotor a = null;
+        float w;
+        w = default(float);
+        float x;
+        x = default(float);
+        Vector2 y;
+        y = default(Vector2);
+        Vector3 z;
+        z = default(Vector3);
+        y = itsExternalForce * itsExternalForceRate;
+        z = itsExternalTorque * itsExternalForceRate;
+        itsExternalForce = Vector2.zero;
+        itsExternalTorque = Vector3.zero;
+        // A kinematic docked motor cannot move itself, so it hands 20% of the collected force and
+        // torque to the parent's motor. This assumes the object has a parent.
+        if (itsRigidbody.isKinematic) {
+            a = ((Component)itsTransform.parent).GetComponent<ThrustMotor>();
+            if (a != null) {
+                a.AddExternalForce(y * 0.2f);
+                a.AddExternalTorque(z * 0.2f);
+            }
+        } else {
+            if (!(isThrustDown)) {
+                if (!(0 >= itsMaxSpeed) && !(0.001f >= Mathf.Abs(itsThrust))) {
+                    w = itsTransform.InverseTransformDirection(itsRigidbody.velocity).y;
+                    if (!(0 >= itsThrust)) {
+                        // Forward thrust fades quadratically as forward speed nears itsMaxSpeed,
+                        // for example at half speed 1-0.25 = 0.75. Reverse thrust is handled the
+                        // same way for backward speed.
+                        x = ((0 >= w)) ? 1 : (1 - Mathf.Clamp01(Mathf.Pow(w / itsMaxSpeed, 2)));
+                    } else {
+                        x = ((w >= 0)) ? 1 : (1 - Mathf.Clamp01(Mathf.Pow(w / itsMaxSpeed, 2)));
+                    }
+                    y = y + (Vector2)(itsTransform.up * (itsThrust * x * itsShieldBoost));
+                }
+                // Torque steers angular velocity toward the target turn rate with a gain of 30.
+                // This acts as damping even when there is no rotate input.
+                z += ((-itsTransform.forward * itsRotate) - itsRigidbody.angularVelocity) * 30;
+            }
+            // Small results below 0.1 are skipped so the body is not woken or nudged by noise.
+            if ((0.1f < z.magnitude)) {
+                itsRigidbody.AddTorque(z, UnityEngine.ForceMode.Acceleration);
+            }
+            if ((0.1f < y.magnitude)) {
+                itsRigidbody.AddForce(y, UnityEngine.ForceMode.Acceleration);
+            }
+        }
+    }
+
+    public virtual void LateUpdate() {
+        bool a;
+        a = default(bool);
+        a = false;
+        // Drag is rebuilt only when the per-frame multiplier or addition changes. The inputs reset
+        // to neutral after this, so callers have to apply them every frame.
+        if (itsExternalDrag != itsDragRate) {
+            itsDragRate = itsExternalDrag;
+            a = true;
+        }
+        if (itsExternalDragAdd != itsDragAdd) {
+            itsDragAdd = itsExternalDragAdd;
+            a = true;
+        }
+        if ((a)) {
+            itsRigidbody.drag = ((itsBaseDrag * itsDragRate) + itsDragAdd);
+        }
+        itsExternalDrag = 1;
+        itsExternalDragAdd = 0;
+        a = false;
+        if (itsExternalAdrag != itsAdragRate) {
+            itsAdragRate = itsExternalAdrag;
+            a = true;
+        }
+        if (itsExternalAdragAdd != itsAdragAdd) {
+            itsAdragAdd = itsExternalAdragAdd;
+            a = true;
+        }
+        if ((a)) {
+            itsRigidbody.angularDrag = ((itsBaseAdrag * itsAdragRate) + itsAdragAdd);
+        }
+        itsExternalAdrag = 1;
+        itsExternalAdragAdd = 0;
+    }
+
+    public virtual void SetThrust(float theValue) {
+        ParticleEmitter a = null;
+        if (!(isThrustDown)) {
+            itsThrust = theValue * itsMaxThrust;
+            if (!(0 <= itsThrust)) {
+                // Reverse thrust is limited to half strength.
+                itsThrust *= 0.5f;
+            }
+        }
+        if ((isJetActive)) {
+            // The jet switches on above 0.2 and off below 0.1; the gap keeps it from flickering
+            // near one threshold.
+            if (!(0.1f <= itsThrust)) {
+                isJetActive = false;
+                if (itsJetEmitters != null) {
+                    foreach (object obj in itsJetEmitters) {
+                        a = (ParticleEmitter)obj;
+                        a.emit = isJetActive;
+                    }
+                    if ((bool)itsJetAudio) {
+                        itsJetAudio.StopAudio(0.3f);
+                    }
+                }
+            }
+        } else if (0.2f < itsThrust) {
+            isJetActive = true;
+            if (itsJetEmitters != null) {
+                foreach (object obj in itsJetEmitters) {
+                    a = (ParticleEmitter)obj;
+                    a.emit = isJetActive;
+                }
+                if ((bool)itsJetAudio) {
+                    itsJetAudio.PlayAudio(0.1f);
+                }
+            }
+        }
+        return;
+    }
+
+    public virtual void SetRotate(float theValue) {
+        if (!(isThrustDown)) {
+            itsRotate = theValue * itsMaxRotate;
+            // Limits of 1 or less, including 0 for no usable hinge, skip the visual tilt. The tilt
+            // target is clamped to half the limit.
+            if (!(1 >= itsJointLimit)) {
+                var spring = itsBodyJoint.spring;
+                spring.targetPosition = Mathf.Clamp(-theValue * itsJointLimit, -itsJointLimit * 0.5f, itsJointLimit * 0.5f);
+                itsBodyJoint.spring = spring;
+            }
+        }
+    }
+
+    public virtual void AddExternalForce(Vector2 theExternalForce) {
+        itsExternalForce = itsExternalForce + theExternalForce;
+    }
+
+    public virtual void AddExternalTorque(Vector3 theExternalTorque) {
+        itsExternalTorque = itsExternalTorque + theExternalTorque;
+    }
+
+    public virtual void AddExternalDrag(float theExternalDrag) {
+        // Only multipliers above 1 are taken, so drag effects can only increase drag.
+        if (!(1 >= theExternalDrag)) {
+            itsExternalDrag *= theExternalDrag;
+        }
+    }
+
+    public virtual void AddExternalDragAdd(float theExternalDragAdd) {
+        if (!(0 >= theExternalDragAdd)) {
+            itsExternalDragAdd += theExternalDragAdd;
+        }
+    }
+
+    public virtual void AddExternalAdrag(float theExternalAdrag) {
+        if (!(1 >= theExternalAdrag)) {
+            itsExternalAdrag *= theExternalAdrag;
+        }
+    }
+
+    public virtual void AddExternalAdragAdd(float theExternalAdragAdd) {
+        if (!(0 >= theExternalAdragAdd)) {
+            itsExternalAdragAdd += theExternalAdragAdd;
+        }
+    }
+
+    public virtual void SetShieldObject(GameObject theValue) {
+        if ((bool)theValue) {
+            itsShieldObject = theValue;
+            itsShieldBoost = 1.5f;
+        } else {
+            itsShieldObject = null;
+            itsShieldBoost = 1;
+        }
+
+    }
+
+    public virtual float GetThrust() {
+        return itsThrust / itsMaxThrust;
+    }
+
+    public virtual void LifeEnding() {
+        Vector2 a;
+        a = default(Vector2);
+        isThrustDown = true;
+        itsRigidbody.constraints = RigidbodyConstraints.FreezePositionZ;
+        itsBody.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionZ;
+        // The random spin scales with mass, so dying ships of every size tumble alike; the Z
+        // component is lost when added.
+        a = UnityEngine.Random.onUnitSphere * 70 * itsRigidbody.mass;
+        AddExternalTorque(a);
+    }
+
+    public virtual void Main() {
+        return;
+    }
+
+}
