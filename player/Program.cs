@@ -28,6 +28,8 @@ namespace Player
             Host.Output = message => itsOut.WriteLine(message);
             Host.DefineInput(Buttons, Axes);
             Host.AddScene("EntranceHall", EntranceHallScene.Build);
+            Host.AddScene("HomeBase", HomeBaseScene.Build);
+            Host.AddScene("BattleField", BattleFieldScene.Build);
             Host.Start("EntranceHall", prefsPath);
         }
 

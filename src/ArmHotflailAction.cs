@@ -36,7 +36,7 @@ public class ArmHotflailAction : ArmamentAction
         isFireActive = false;
     }
 
-    public override IEnumerator Start()
+    public new IEnumerator Start()
     {
         Vector3 theHeadPosition = new Vector3();
         Collider[] theTargets = null;

@@ -13,6 +13,12 @@ public class ArmamentAction : MonoBehaviour {
 	
 	/*-- call-Event -----------------------*/
 
+/*hide*/public virtual void Awake(){}
+/*hide*/public virtual void Start(){}
+/*hide*/public virtual void Update(){}
+/*hide*/public virtual void FixedUpdate(){}
+/*hide*/public virtual void SetLuckLevel(int theLevel){}
+/*hide*/public virtual void ImpactOccurred(){}
 /*hide*/public void LifeEnding() {
 		// All three ending events share itsEndingStatus, so CloseArmament runs only once. After
 		// that SetTrigger changes nothing.
@@ -72,13 +78,13 @@ public class ArmamentAction : MonoBehaviour {
 		return (GetStatus ());
 	}
 
-/*hide*/virtual protected void TriggerOn() {
+/*hide*/public virtual void TriggerOn() {
 		// ここは継承先で組む
 	}
-/*hide*/virtual protected void TriggerOff() {
+/*hide*/public virtual void TriggerOff() {
 		// ここは継承先で組む
 	}
-/*hide*/virtual protected void TriggerOut() {
+/*hide*/public virtual void TriggerOut() {
 		// ここは継承先で組む
 	}
 
@@ -219,11 +225,11 @@ public class ArmamentAction : MonoBehaviour {
 		return ("04A" + GetArmamentId().ToString ("D2"));
 	}
 
-/*hide*/virtual protected int WreckToLevel (int theWreckCount) {
+/*hide*/public virtual int WreckToLevel (int theWreckCount) {
 		//ここは継承先で組む
 		return 0;
 	}
-/*hide*/virtual protected int GetDefaultLevel() {
+/*hide*/public virtual int GetDefaultLevel() {
 		//ここは継承先で組む
 		return 0;
 	}

@@ -118,7 +118,7 @@ public class BillboardCharacterMotor : MonoBehaviour {
 	}
 	// end of Update
 	
-	protected virtual void PostUpdate(bool theMoving){}
+	public virtual void PostUpdate(bool theMoving){}
 	// end of PostUpdate
 	
 	public virtual void SetDirection(int theDirection){
@@ -176,13 +176,13 @@ public class BillboardCharacterMotor : MonoBehaviour {
 	}
 	// end of SnapPosition
 
-	protected virtual void Setup(){}
+	public virtual void Setup(){}
 	// end of Setup
 	
-	protected virtual int MoveTest(){ return -1; }
+	public virtual int MoveTest(){ return -1; }
 	// end of MoveTest
 
-	protected virtual void EncounterNpc(FieldCollisionAction theTarget){}
+	public virtual void EncounterNpc(FieldCollisionAction theTarget){}
 	// end of EncounterNpc
 
 	public virtual void Main(){}

@@ -79,7 +79,7 @@ public class EnemyM19aController : EnemyMainController
         itsWarheadAction.UnlockFuse();
     }
 
-    public override void ChildLost()
+    public virtual void ChildLost()
     {
         // Only the first loss counts, so the carrier self-destructs once.
         if (!isChildLost) {

@@ -54,7 +54,7 @@ public class EnemyM19bController : EnemyMainController
         itsWarheadAction.SelfFire(0.05f);
     }
 
-    public override void LifeOver()
+    public virtual void LifeOver()
     {
         Transform transform = null;
         // Only a still-docked bomb reports loss, so released bombs dying never trigger the

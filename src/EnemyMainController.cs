@@ -124,6 +124,10 @@ public class EnemyMainController : MonoBehaviour
 		}
 	}
 	
+	public virtual void LifeCritical () {}
+	public virtual void DockingAction (bool theStatus) {}
+	public virtual void ImpactOccurred () {}
+	
 	public virtual void StartControll ()
 	{
 	}

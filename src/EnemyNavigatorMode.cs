@@ -9,6 +9,7 @@ public enum EnemyNavigatorMode : int {
 	NORMAL,
 	SHOOTING1,
 	SHOOTING2,
+	SHOOTING = SHOOTING2,
 	FLYBY,
 	DISTANCE,
 	ESCAPE,

@@ -65,7 +65,7 @@ public class EnemyX07Controller : EnemyMainController
 	/// Jumps to the escape-timer phase but in NORMAL mode, keeping the existing timer; if that has
 	/// already passed, the next frame decides between re-attacking and waiting.
 	/// </summary>
-	public virtual void LifeCritical ()
+	public override void LifeCritical ()
 	{
 		itsAttackMode = EnemyNavigatorMode.NORMAL;
 		itsAttackPhase = 3;

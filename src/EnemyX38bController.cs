@@ -19,7 +19,7 @@ public class EnemyX38bController : EnemyMainController
 	/// <summary>
 	/// Losing the dock forces this enemy's life to end through its LifeManager.
 	/// </summary>
-	public virtual void DockingAction (bool theStatus)
+	public override void DockingAction (bool theStatus)
 	{
 		if (!theStatus) {
 			((LifeManager)GetComponent(typeof(LifeManager))).ForceEnding();

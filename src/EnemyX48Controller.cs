@@ -29,7 +29,7 @@ public class EnemyX48Controller : EnemyMainController
 	/// <summary>
 	/// Switches to escape movement for the rest of its life; nothing here resets it.
 	/// </summary>
-	public virtual void LifeCritical ()
+	public override void LifeCritical ()
 	{
 		itsAttackMode = EnemyNavigatorMode.ESCAPE;
 	}

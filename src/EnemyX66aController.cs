@@ -198,7 +198,7 @@ public class EnemyX66aController : EnemyMainController
     /// <summary>
     /// 去り際の処理
     /// </summary>
-    public override IEnumerator GoawaySequence()
+    public virtual IEnumerator GoawaySequence()
     {
         // 列挙用
         EnemyX66bController theGunController = null;

@@ -139,7 +139,7 @@ public class EnemyX66bController : EnemyMainController
     /// <summary>
     /// 子機の設置状態を変える処理
     /// </summary>
-    public override void SetActive(bool theValue)
+    public virtual void SetActive(bool theValue)
     {
         // true starts tracking; false sends the gun back to rest, not straight to idle.
         if (theValue)

@@ -76,7 +76,7 @@ public class NpcCharacterMotor : BillboardCharacterMotor
         return theMove;
     }
 
-    public override void SetMoveRequest(Vector2[] theTable, bool theMode)
+    public virtual void SetMoveRequest(Vector2[] theTable, bool theMode)
     {
         int theIndex;
         int theX;
@@ -115,6 +115,6 @@ public class NpcCharacterMotor : BillboardCharacterMotor
         }
     }
 
-    public override bool GetMoveBusy() { return 0 <= itsMoveRequestIndex; }
-    public override void ResetDirection() { SetDirection(itsInitialDirection); }
+    public virtual bool GetMoveBusy() { return 0 <= itsMoveRequestIndex; }
+    public virtual void ResetDirection() { SetDirection(itsInitialDirection); }
 }

@@ -77,7 +77,7 @@ public class PlayerCharacterMotor : BillboardCharacterMotor {
 	}
 
 	// [外部]移動指示
-	public override void SetMoves( float theMoveX, float theMoveZ ){
+	public virtual void SetMoves( float theMoveX, float theMoveZ ){
 		
 		// 縦移動がない時
 		if ( ( Mathf.Abs( theMoveZ ) < 0.1f ) ) {

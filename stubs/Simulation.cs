@@ -6,17 +6,22 @@ namespace UnityEngine
         // After the scripts' FixedUpdate.
         internal static void FixedStep()
         {
+            Physics.FixedStep();
         }
 
         // After LateUpdate, before OnGUI.
         internal static void FrameStep()
         {
             AudioSource.FrameStep();
+            ParticleEmitter.FrameStep();
+            ParticleAnimator.FrameStep();
         }
 
         // When a scene goes.
         internal static void Clear()
         {
+            Physics.Clear();
+            ParticleEmitter.Clear();
         }
     }
 }

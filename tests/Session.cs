@@ -16,6 +16,12 @@ public sealed class Session
     private readonly StringWriter itsOutput = new StringWriter();
     private Player.Commands itsCommands;
 
+    // A desktop folder, as the machines the game runs on have; screenshots go there.
+    static Session()
+    {
+        Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "Desktop"));
+    }
+
     public Session(string prefsPath = null)
     {
         PrefsPath = prefsPath ?? Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");

@@ -78,7 +78,8 @@ public static class SceneBuilder {
 
 	//----画面--------
 
-	// The letterbox camera: cleared to black, shown only while the window's aspect differs.
+	// The letterbox camera: cleared to black, shown only while the window's aspect differs. It
+	// also carries the screenshot taker.
 	public static GameObject MakeScreenCamera() {
 		GameObject theObject = MakeObject("ScreenCamera", null);
 		Camera theCamera = theObject.AddComponent<Camera>();
@@ -86,6 +87,7 @@ public static class SceneBuilder {
 		ScreenManager theScreenManager = theObject.AddComponent<ScreenManager>();
 		theScreenManager.itsStandardWidth = 800;
 		theScreenManager.itsStandardHeight = 600;
+		theObject.AddComponent<ScreenCapture>();
 		return theObject;
 	}
 
