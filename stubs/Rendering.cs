@@ -96,9 +96,15 @@ namespace UnityEngine
     {
         private Mesh itsMesh;
 
+        // As in the engine, a filter with no mesh makes itself an empty one when asked.
         public Mesh mesh
         {
-            get { return itsMesh; }
+            get
+            {
+                if (itsMesh == null)
+                    itsMesh = new Mesh();
+                return itsMesh;
+            }
             set { itsMesh = value; }
         }
 

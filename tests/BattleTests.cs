@@ -1,0 +1,205 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The battle field (scene "BattleField"), reached from the title through the home base:
+/// jobs B1, B2 (the default armament), B4, B5, B6 and B7.</summary>
+public class BattleTests
+{
+    // Title, home base, the area's digit key and Fire, until the HUD says "Ready".
+    private static Session Sortie(int area)
+    {
+        Session s = new Session();
+        s.Do("wait 2\npress Fire\nwait 4\npress Select" + area + "\nwait 0.1\npress Fire");
+        Until(s, 20, () => s.Shows("Ready"));
+        Assert.Equal("BattleField", Host.ActiveScene);
+        return s;
+    }
+
+    private static bool Until(Session s, float seconds, Func<bool> done)
+    {
+        for (float t = 0; t < seconds && !done(); t += 0.1f)
+            s.Do("wait 0.1");
+        return done();
+    }
+
+    private static Transform Ship
+    {
+        get { return GameObject.FindWithTag("Player")?.transform; }
+    }
+
+    private static GameObject Nearest(string tag)
+    {
+        return GameObject.FindGameObjectsWithTag(tag).OrderBy(g => (g.transform.position - Ship.position).magnitude).FirstOrDefault();
+    }
+
+    // Steers at the point with Turn and Thrust as a player would, holding off at the range, for
+    // a tenth of a second.
+    private static float Steer(Session s, Vector3 point, float range)
+    {
+        Vector3 d = Ship.InverseTransformPoint(point);
+        float left = Mathf.Atan2(-d.x, d.y) * Mathf.Rad2Deg;
+        float distance = new Vector2(d.x, d.y).magnitude;
+        string turn = Mathf.Clamp(-left * 0.05f, -1, 1).ToString(CultureInfo.InvariantCulture);
+        s.Do("axis Turn " + turn + "\naxis Thrust " + (distance > range ? "1" : distance < range - 10 ? "-0.5" : "0") + "\nwait 0.1");
+        return distance;
+    }
+
+    // Flies toward the first A26 of the Boundary Area and beams A26s down until one leaves a
+    // wreck, then flies over the wreck.
+    private static void TakeAWreck(Session s)
+    {
+        UnityEngine.Random.InitState(1);
+        for (int n = 0; n < 1200 && GameObject.FindWithTag("WreckBody") == null; n++)
+        {
+            GameObject enemy = Nearest("EnemyBody");
+            float distance = Steer(s, enemy ? enemy.transform.position : new Vector3(200, 350, 0), 20);
+            s.Do(enemy && distance < 30 ? "hold Fire" : "release Fire");
+        }
+        s.Do("release Fire");
+        GameObject wreck = GameObject.FindWithTag("WreckBody");
+        Assert.NotNull(wreck);
+        for (int n = 0; n < 300 && wreck; n++)
+            Steer(s, wreck.transform.position, 5);
+        s.Do("axis Turn 0\naxis Thrust 0");
+        Assert.False(wreck);
+        Assert.Equal(26, Ship.GetComponent<WreckCatcherP>().GetWreckId(0));
+    }
+
+    // Until the home base has loaded and saved.
+    private static void Home(Session s)
+    {
+        Assert.True(Until(s, 15, () => Host.ActiveScene == "HomeBase"));
+        s.Do("wait 0.5");
+    }
+
+    private static string PositionLabel(Session s)
+    {
+        return s.Screen.Single(e => e.GuiRect.x == 610 && e.GuiRect.y == 276).Text;
+    }
+
+    [Fact]
+    public void ThrustAndTurnFlyTheShipUnderAConsoleWithItsFieldLifeRadarAndTitle()
+    {
+        Session s = Sortie(1);
+        Assert.NotNull(s.Screen.Single(e => e.Text == "Boundary Area" && e.GuiRect.x == 610));
+        Assert.NotNull(s.Find("LifeGreen"));
+        Assert.NotNull(s.Find("LifeBlue"));
+        Assert.Equal("0 , 0（0）", PositionLabel(s));
+        Assert.True(Until(s, 2, () => s.Screen.Any(e => e.Text == "Boundary Area" && e.GuiRect.y == 200)));
+
+        s.Do("axis Thrust 1\nwait 1\naxis Thrust 0\nwait 0.2");
+        Assert.True(Ship.position.y > 5);
+        float shown = float.Parse(PositionLabel(s).Split(" , ")[1].Split("（")[0], CultureInfo.InvariantCulture) / 10;
+        Assert.InRange(shown, Ship.position.y - 4, Ship.position.y);
+        s.Do("axis Turn 1\nwait 0.3\naxis Turn 0\nwait 0.1");
+        Assert.InRange(Ship.eulerAngles.z, 200, 340);
+        Assert.InRange(Mathf.DeltaAngle(GameObject.Find("Rader").transform.localEulerAngles.z, Ship.eulerAngles.z), -1, 1);
+
+        Assert.True(Until(s, 6, () => !s.Screen.Any(e => e.GuiRect.y == 200)));
+        Assert.DoesNotContain("Exception", s.Log);
+    }
+
+    [Fact]
+    public void ThePowerbeamInSlotZeroIsMarkedWhileItFiresAndDestroysAT00()
+    {
+        Session s = Sortie(0);
+        GuiElement slot = s.Find("0 : Powerbeam_1");
+        Assert.Equal(">", s.Screen.Single(e => e.GuiRect.x == 615).Text);
+        Assert.Equal(slot.GuiRect.y, s.Screen.Single(e => e.GuiRect.x == 615).GuiRect.y);
+        s.Do("press Select1\nwait 0.1");
+        Assert.Equal(slot.GuiRect.y, s.Screen.Single(e => e.GuiRect.x == 615).GuiRect.y);
+
+        GameObject t00 = Nearest("EnemyBody");
+        bool marked = true;
+        int fired = 0;
+        for (int n = 0; n < 600 && t00; n++)
+        {
+            bool fire = Steer(s, t00.transform.position, 15) < 30;
+            s.Do(fire ? "hold Fire" : "release Fire");
+            fired += fire ? 1 : 0;
+            marked &= (s.Find("0 : Powerbeam_1").Style == "Info1") == fire;
+        }
+        s.Do("release Fire\nwait 0.1");
+        Assert.False(t00);
+        Assert.True(marked);
+        Assert.InRange(fired, 1, 60);
+        Assert.Equal("Info0", s.Find("0 : Powerbeam_1").Style);
+        s.Do("wait 1");
+        Assert.Null(GameObject.FindWithTag("WreckBody"));
+        Assert.DoesNotContain("Exception", s.Log);
+    }
+
+    [Fact]
+    public void AWreckIsPickedUpByFlyingOverItAndDroppedByClickingItsSlot()
+    {
+        Session s = Sortie(1);
+        TakeAWreck(s);
+        s.Do("wait 0.2");
+        Assert.NotNull(s.Screen.Single(e => e.Kind == "button" && e.Tooltip == "0"));
+
+        s.Do("click 0\nwait 1.5");
+        Assert.Equal(0, Ship.GetComponent<WreckCatcherP>().GetWreckCount());
+        Assert.Null(s.Screen.FirstOrDefault(e => e.Kind == "button" && e.Tooltip == "0"));
+        Assert.Equal(10, s.Screen.Count(e => e.Texture == "WreckVacant"));
+        GameObject dropped = GameObject.FindWithTag("WreckBody");
+        Assert.True(Ship.InverseTransformPoint(dropped.transform.position).y < -5);
+        Assert.DoesNotContain("Exception", s.Log);
+    }
+
+    [Fact]
+    public void BreakOpensTheReturnPortalAndTheHomeBaseGetsTheBootyAndCountsTheWin()
+    {
+        Session s = Sortie(1);
+        TakeAWreck(s);
+        s.Do("press Break\nwait 1.1");
+        Assert.Equal(100, Ship.position.z);
+        Home(s);
+        Assert.Equal("26 0 0 0 0 0 0 0 0 0", s.Saved("UserPrefs_1_01C00"));
+        Assert.Equal("1 1", s.Saved("UserPrefs_1_00A01"));
+        Assert.DoesNotContain("Exception", s.Log);
+    }
+
+    [Fact]
+    public void BreakFromTheExerciseFieldWithAnEmptyHoldSavesNoBootyAndCountsNoWin()
+    {
+        Session s = Sortie(0);
+        s.Do("press Break");
+        Home(s);
+        Assert.Null(s.Saved("UserPrefs_1_01C00"));
+        Assert.Equal("0 0", s.Saved("UserPrefs_1_00A01"));
+    }
+
+    [Fact]
+    public void AShipWhoseLifeRunsOutGoesHomeAndTheLossIsCounted()
+    {
+        Session s = Sortie(1);
+        for (int n = 0; n < 1200 && Ship; n++)
+        {
+            GameObject enemy = Nearest("EnemyBody");
+            Steer(s, enemy ? enemy.transform.position : new Vector3(200, 350, 0), 15);
+        }
+        Assert.False(Ship);
+        Home(s);
+        Assert.Equal("1 -1", s.Saved("UserPrefs_1_00A01"));
+        Assert.DoesNotContain("Exception", s.Log);
+    }
+
+    [Fact]
+    public void HelpShowsThePictureWhileHeldAndHelpModeShowsTheTextForTenSeconds()
+    {
+        Session s = Sortie(1);
+        Assert.True(s.Shows("[esc]キーで基地に戻ります。"));
+        s.Do("hold Help\nwait 0.1");
+        Assert.NotNull(s.Find("ConsoleHelp"));
+        s.Do("hold Void\nwait 0.1");
+        Assert.Null(s.Find("ConsoleHelp"));
+        s.Do("release Void\nrelease Help\nwait 0.1");
+        Assert.Null(s.Find("ConsoleHelp"));
+        s.Do("wait 5");
+        Assert.True(s.Shows("[esc]キーで基地に戻ります。"));
+        Assert.True(Until(s, 3, () => !s.Shows("[esc]キーで基地に戻ります。")));
+    }
+}
