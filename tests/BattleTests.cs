@@ -1,52 +1,13 @@
-using System;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Pilot;
 
 /// <summary>The battle field (scene "BattleField"), reached from the title through the home base:
 /// jobs B1, B2 (the default armament), B4, B5, B6 and B7.</summary>
 public class BattleTests
 {
-    // Title, home base, the area's digit key and Fire, until the HUD says "Ready".
-    private static Session Sortie(int area)
-    {
-        Session s = new Session();
-        s.Do("wait 2\npress Fire\nwait 4\npress Select" + area + "\nwait 0.1\npress Fire");
-        Until(s, 20, () => s.Shows("Ready"));
-        Assert.Equal("BattleField", Host.ActiveScene);
-        return s;
-    }
-
-    private static bool Until(Session s, float seconds, Func<bool> done)
-    {
-        for (float t = 0; t < seconds && !done(); t += 0.1f)
-            s.Do("wait 0.1");
-        return done();
-    }
-
-    private static Transform Ship
-    {
-        get { return GameObject.FindWithTag("Player")?.transform; }
-    }
-
-    private static GameObject Nearest(string tag)
-    {
-        return GameObject.FindGameObjectsWithTag(tag).OrderBy(g => (g.transform.position - Ship.position).magnitude).FirstOrDefault();
-    }
-
-    // Steers at the point with Turn and Thrust as a player would, holding off at the range, for
-    // a tenth of a second.
-    private static float Steer(Session s, Vector3 point, float range)
-    {
-        Vector3 d = Ship.InverseTransformPoint(point);
-        float left = Mathf.Atan2(-d.x, d.y) * Mathf.Rad2Deg;
-        float distance = new Vector2(d.x, d.y).magnitude;
-        string turn = Mathf.Clamp(-left * 0.05f, -1, 1).ToString(CultureInfo.InvariantCulture);
-        s.Do("axis Turn " + turn + "\naxis Thrust " + (distance > range ? "1" : distance < range - 10 ? "-0.5" : "0") + "\nwait 0.1");
-        return distance;
-    }
-
     // Flies toward the first A26 of the Boundary Area and beams A26s down until one leaves a
     // wreck, then flies over the wreck.
     private static void TakeAWreck(Session s)

@@ -20,6 +20,8 @@ public static class ArmamentPrefabs {
 	static List<GameObject> BuildArmaments(Transform theTemplates) {
 		List<GameObject> theArmaments = new List<GameObject>();
 		theArmaments.Add(MakePowerbeam(theTemplates));
+		ShotArmamentPrefabs.Build(theTemplates, theArmaments);
+		DeviceArmamentPrefabs.Build(theTemplates, theArmaments);
 		return theArmaments;
 	}
 
@@ -40,12 +42,12 @@ public static class ArmamentPrefabs {
 
 	//----共通部品--------
 
-	static T MakeArmament<T>(Transform theTemplates, string theName) where T : ArmamentAction {
+	public static T MakeArmament<T>(Transform theTemplates, string theName) where T : ArmamentAction {
 		return SceneBuilder.MakeObject(theName, theTemplates).AddComponent<T>();
 	}
 
 	// The beam line in the armament's own space, hidden until the beam fires.
-	static LineRenderer MakeBeamRenderer(GameObject theObject) {
+	public static LineRenderer MakeBeamRenderer(GameObject theObject) {
 		LineRenderer theLine = theObject.AddComponent<LineRenderer>();
 		theLine.useWorldSpace	= false;
 		theLine.startWidth		= 0.3f;
@@ -56,7 +58,7 @@ public static class ArmamentPrefabs {
 	}
 
 	// The fire sound; a looping one is faded in and out by LoopAudio or ConcurrentAudio.
-	static AudioSource MakeFireAudio(GameObject theObject, string theSound, float theSeconds, bool isLoop) {
+	public static AudioSource MakeFireAudio(GameObject theObject, string theSound, float theSeconds, bool isLoop) {
 		AudioSource theAudio = theObject.AddComponent<AudioSource>();
 		theAudio.clip	= SceneBuilder.MakeSound(theSound, theSeconds);
 		theAudio.loop	= isLoop;
@@ -65,7 +67,7 @@ public static class ArmamentPrefabs {
 	}
 
 	// A hit or effect emitter: it emits only when the armament switches it on or calls Emit.
-	static ParticleEmitter MakeEmitter(Transform theParent, string theName) {
+	public static ParticleEmitter MakeEmitter(Transform theParent, string theName) {
 		ParticleEmitter theEmitter = SceneBuilder.MakeObject(theName, theParent).AddComponent<ParticleEmitter>();
 		theEmitter.emit			= false;
 		theEmitter.minEnergy	= 0.3f;

@@ -1,0 +1,53 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Flies the ship as a player would: from the title into a battle, steering with Turn and Thrust.
+/// </summary>
+public static class Pilot
+{
+    // Title, home base, the area's digit key and Fire, until the HUD says "Ready". The prefs
+    // given are seeded for slot 1 first, as the lab and earlier battles would leave them.
+    public static Session Sortie(int area, params (string Key, string Value)[] prefs)
+    {
+        Session s = new Session();
+        foreach (var (key, value) in prefs)
+            PlayerPrefs.SetString("UserPrefs_1_" + key, value);
+        s.Do("wait 2\npress Fire\nwait 4\npress Select" + area + "\nwait 0.1\npress Fire");
+        Until(s, 20, () => s.Shows("Ready"));
+        Assert.Equal("BattleField", Host.ActiveScene);
+        return s;
+    }
+
+    public static bool Until(Session s, float seconds, Func<bool> done)
+    {
+        for (float t = 0; t < seconds && !done(); t += 0.1f)
+            s.Do("wait 0.1");
+        return done();
+    }
+
+    public static Transform Ship
+    {
+        get { return GameObject.FindWithTag("Player")?.transform; }
+    }
+
+    public static GameObject Nearest(string tag)
+    {
+        return GameObject.FindGameObjectsWithTag(tag).OrderBy(g => (g.transform.position - Ship.position).magnitude).FirstOrDefault();
+    }
+
+    // Steers at the point with Turn and Thrust as a player would, holding off at the range, for
+    // a tenth of a second.
+    public static float Steer(Session s, Vector3 point, float range)
+    {
+        Vector3 d = Ship.InverseTransformPoint(point);
+        float left = Mathf.Atan2(-d.x, d.y) * Mathf.Rad2Deg;
+        float distance = new Vector2(d.x, d.y).magnitude;
+        string turn = Mathf.Clamp(-left * 0.05f, -1, 1).ToString(CultureInfo.InvariantCulture);
+        s.Do("axis Turn " + turn + "\naxis Thrust " + (distance > range ? "1" : distance < range - 10 ? "-0.5" : "0") + "\nwait 0.1");
+        return distance;
+    }
+}
