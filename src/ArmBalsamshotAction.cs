@@ -44,9 +44,6 @@ public class ArmBalsamshotAction : ArmamentAction
         if (theSize > 0)
         {
             go = itsTransform.Find("FireEmitter").gameObject;
-            go.GetComponent<BalsamshotDamage>().SetPowerRate(
-                GetRuntimeLevel()
-            );
             itsEmitters = new GameObject[theSize];
             itsEmitterComponents = new ParticleEmitter[theSize];
             index = 0;
@@ -59,6 +56,10 @@ public class ArmBalsamshotAction : ArmamentAction
                 ) as
                     GameObject;
                 itsEmitters[index].transform.parent = itsTransform;
+                // A clone does not keep the power rate, so each takes the level itself.
+                itsEmitters[index].GetComponent<BalsamshotDamage>().SetPowerRate(
+                    GetRuntimeLevel()
+                );
                 itsEmitters[index].GetComponent<MeshFilter>().mesh =
                     filters[index].mesh;
                 itsEmitterComponents[index] =

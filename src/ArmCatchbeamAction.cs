@@ -148,9 +148,9 @@ public class ArmCatchbeamAction : ArmamentAction
 						if( aLockedTarget == itsTarget ){
 							if( itsTargetDamageDetector ){
 								itsTargetDamageDetector.HitRadius(itsActualPower*(aHit.point-locator).normalized, 2, false);
-								// This runs only when a damage detector was found, and it assumes
-								// the target's root also carries a thrust motor.
-								itsTargetThrustMotor.AddExternalDragAdd(itsBeamFriction);
+								// This runs only when a damage detector was found; a root without a
+								// thrust motor, such as a shield orb, is not slowed.
+								if( itsTargetThrustMotor )	itsTargetThrustMotor.AddExternalDragAdd(itsBeamFriction);
 							}
 							itsLineRenderer.SetPosition(1, itsBeamDirection*(aHit.distance+0.15f)+itsLocalOrigin);
 							itsHitTransform.position = aHit.point;

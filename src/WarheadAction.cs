@@ -4,12 +4,17 @@ using System.Collections;
 /// <summary>
 /// Warhead of kamikaze enemies and bombs, spawned as a child of its carrier. The fuse starts
 /// locked; UnlockFuse arms it so that the next impact on the ship sets it off, and SelfFire sets it
-/// off after a delay. Going off fires the blast of the FireEmitter1/2 children, tells the carrier
-/// with BombActivate, and removes the carrier.
+/// off after a delay. A bomb's warhead also burns its own fuse of itsFuseTime from its start. Going
+/// off fires the blast of the FireEmitter1/2 children, tells the carrier with BombActivate, and
+/// removes the carrier.
 /// </summary>
 [System.Serializable]
 public class WarheadAction : MonoBehaviour
 {
+//Defines
+	//Fuse
+	public float itsFuseTime;	// 0: only the carrier sets it off
+
 //Variables
 	//Components
 	private Transform itsTransform;
@@ -28,6 +33,17 @@ public class WarheadAction : MonoBehaviour
 		//Statas
 		isFuseUnlocked = false;
 		isFuseBurning = false;
+	}
+
+	public virtual IEnumerator Start()
+	{
+		//Burn the Own Fuse
+		// It runs beside any SelfFire, so whichever comes first sets the warhead off.
+		if (0 < itsFuseTime)
+		{
+			yield return new WaitForSeconds(itsFuseTime);
+			SelfFire(0);
+		}
 	}
 
 

@@ -29,6 +29,7 @@ namespace UnityEngine
         public Vector3 rndVelocity;
         public float emitterVelocityScale = 0.05f;
         public bool useWorldSpace = true;
+        public bool oneShot;
 
         private List<Particle> itsParticles = new List<Particle>();
         private float itsEmissionDue;
@@ -104,9 +105,11 @@ namespace UnityEngine
             return useWorldSpace ? p : transform.TransformPoint(p);
         }
 
-        // Particles lose energy and move, dead ones go, then the emitter emits for the time.
+        // Particles lose energy and move, dead ones go, then the emitter emits for the time; a
+        // one-shot emitter emits its whole count at once, again only after a frame with none left.
         private void Advance(float dt)
         {
+            bool wasEmpty = itsParticles.Count == 0;
             int kept = 0;
             for (int n = 0; n < itsParticles.Count; n++)
             {
@@ -121,6 +124,12 @@ namespace UnityEngine
             if (!emit)
             {
                 itsEmissionDue = 0;
+                return;
+            }
+            if (oneShot)
+            {
+                if (wasEmpty)
+                    Emit();
                 return;
             }
             itsEmissionDue += Math.Max(0, Range(minEmission, maxEmission)) * dt;

@@ -102,6 +102,8 @@ public static class BattleFieldScene {
 		thePlayer.transform.Find("Body").Find("Hull").GetComponent<DamageDetector>().itsRadiusDefenceA = 2;
 		LifeManager theLifeManager = thePlayer.GetComponent<LifeManager>();
 		theLifeManager.itsExplosion = theExplosion;
+		// Rams are told to the ship's parts, so an armed Balsamshot bursts on impact.
+		theLifeManager.isImpactMessage = true;
 
 		GamePlayerController2 theController = thePlayer.AddComponent<GamePlayerController2>();
 		theController.itsConsole			= theConsole;
