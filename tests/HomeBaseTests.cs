@@ -1,49 +1,11 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Walker;
 
 /// <summary>The home base (scene "HomeBase"): jobs H1 to H5, H16, H17 and G1.</summary>
 public class HomeBaseTests
 {
-    // From the title with Fire, until the player may walk.
-    private static Session Enter(Session s = null)
-    {
-        s = s ?? new Session();
-        s.Do("wait 2\npress Fire\nwait 4");
-        return s;
-    }
-
-    private static Vector3 Where(string name)
-    {
-        return GameObject.Find(name).transform.position;
-    }
-
-    // Holds the axis until the player is half way into the cell (x, z), then lets go so the step
-    // ends there.
-    private static void WalkTo(Session s, string axis, int value, float x, float z, Action eachFrame = null)
-    {
-        s.Do("axis " + axis + " " + value);
-        for (int n = 0; n < 500 && (Where("Player") - new Vector3(x, 0, z)).magnitude > 0.5f; n++)
-        {
-            s.Do("wait 0.02");
-            eachFrame?.Invoke();
-        }
-        s.Do("axis " + axis + " 0\nwait 0.5");
-        Assert.Equal(new Vector3(x, 0, z), Where("Player"));
-        Assert.DoesNotContain("Exception", s.Log);
-    }
-
-    private static void WaitForScene(Session s, string scene, Action eachFrame = null)
-    {
-        for (int n = 0; n < 400 && Host.ActiveScene != scene; n++)
-        {
-            s.Do("wait 0.02");
-            eachFrame?.Invoke();
-        }
-        Assert.Equal(scene, Host.ActiveScene);
-    }
-
     [Fact]
     public void WalkingTurnsAndStepsCellByCellWallsAndVoidStopItDoorsOpenAndThePlacardShows()
     {

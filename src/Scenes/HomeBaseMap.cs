@@ -8,19 +8,20 @@ using UnityEngine;
 /// </summary>
 public static class HomeBaseMap {
 
-	// # wall  . floor  n floor kept free for an NPC  @ start  D door  S side door  L locked door
-	// P placard (read facing north)  l warehouse light  a A26 model  H shrine
+	// # wall  . floor  @ start  D door  S side door  L locked door  P placard (read facing north)
+	// l warehouse light  a A26 model  H shrine; the people (HomeBasePeople) stand on R the lab,
+	// M mail, G mini game, V settings, K knowledge, W helper and E the gate
 	static readonly string[] itsRows = {
 		"      ########",
 		"      #..a...#",
-		"      #n.....#",
-		"########D#####",
-		"#.l...S.@...P#",
-		"#.....#......#",
-		"#n....#n.....#",
-		"#..l..#..H...#",
-		"###L###.....n#",
-		"      ########",
+		"      #R.....#",
+		"########D######",
+		"#.l...S.@...P.#",
+		"#.....#......G#",
+		"#E....#M.....V#",
+		"#..l..#..H...K#",
+		"###L###.....W.#",
+		"      #########",
 	};
 	const int itsWest = -8;		// 最初の列のx
 	const int itsNorth = 4;		// 最初の行のz

@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// The home base: the console with the sortie list, the mail, the guide and the clock; the player
 /// with the camera rig that follows it; the base on the grid (HomeBaseMap), the A26 chamber, the
-/// shrine and the sub-window. The armament store is the template shared with the battle field.
+/// shrine, the sub-window and the base's people (HomeBasePeople). The armament store is the
+/// template shared with the battle field.
 /// </summary>
 public static class HomeBaseScene {
 
@@ -30,9 +31,11 @@ public static class HomeBaseScene {
 		GameObject theMap = HomeBaseMap.Build(theTemplates.transform, thePlayer);
 		GameObject theShrine = BuildShrine(thePlayer, theConsole.GetComponent<LuckyShrine>());
 		GameObject theSubWindow = BuildSubWindow();
+		GameObject[] thePeople = HomeBasePeople.Build(theTemplates.transform, theConsole, thePlayer, theArmamentStore, theSubWindow);
 
 		SceneBuilder.Activate(theScreenCamera, theFollower, theConsole, thePlayer, theDummy, theMap,
 			theA26Chamber, theShrine, theSubWindow);
+		SceneBuilder.Activate(thePeople);
 	}
 
 	//----コンソール--------
@@ -74,8 +77,8 @@ public static class HomeBaseScene {
 		theSortieManager.itsSelectSoundVolume	= 0.5f;
 		theSortieManager.itsInfoStyle			= SceneBuilder.MakeStyle("Info");
 
-		// The mail texts by id and the fixed mails come with the base's people; 10 pages only received
-		// mail. itsDummyModel is never read.
+		// The mail texts by id come with the base's people; no fixed mails, so the pages are the
+		// received mail only. itsDummyModel is never read.
 		theMailManager.itsMailTexts				= new TextAsset[250];
 		theMailManager.itsInitialMails			= new int[10];
 		theMailManager.itsMailStart				= 10;
@@ -103,7 +106,7 @@ public static class HomeBaseScene {
 		theClock.itsSoundSvClip					= SceneBuilder.MakeSound("SpeedSaveSound", 0.2f);
 		theClock.itsSoundVolume					= 0.5f;
 
-		// The knowledge files and the mini game come with the base's people.
+		// The mini game's template comes with the base's people.
 		theKnowledge.itsKnowledgeBaseA			= SceneBuilder.LoadTexts("HomeBase/KnowledgeA");
 		theKnowledge.itsKnowledgeBoundA			= theKnowledge.itsKnowledgeBaseA.Length;
 		theKnowledge.itsKnowledgeBaseB			= SceneBuilder.LoadTexts("HomeBase/KnowledgeB");
@@ -150,7 +153,7 @@ public static class HomeBaseScene {
 	}
 
 	// The sprite a walking character shows: a 4 by 2 atlas of directions and walk frames.
-	static void MakeBillboard(Transform theCharacter, string theAtlas) {
+	public static void MakeBillboard(Transform theCharacter, string theAtlas) {
 		GameObject thePlane = SceneBuilder.MakeObject("BillboardPlane", theCharacter, new Vector3(0, 0.5f, 0));
 		thePlane.AddComponent<MeshFilter>();
 		thePlane.AddComponent<MeshRenderer>().sharedMaterial = SceneBuilder.MakeMaterial(theAtlas);
