@@ -15,7 +15,6 @@ public class ArmamentLab : DialogManager {
 	private EnemyCatalogueManager	itsEnemyCatalogueManager;
 	private Queue<string>			itsLines;
 	private int[]					itsEquippedIndex;
-	private int						itsStep;
 	private int						itsPage;
 	private int						itsSlot;
 

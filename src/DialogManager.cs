@@ -7,14 +7,13 @@ using UnityEngine;
 [System.Serializable]
 public class DialogManager : MonoBehaviour {
 
-	protected Transform itsPlayerTransform;	// 会話の相手
-	protected int itsPlayerDirection;		// 接触した方向
+	protected int itsStep;	// 会話の段階
 
 	// [外部]会話を開始する
 	public virtual void StartDialog( Transform thePlayerTransform, int theDirection ){
-		// The direction is the 0 to 3 grid side the player touched, or -1 before the first touch.
-		itsPlayerTransform = thePlayerTransform;
-		itsPlayerDirection = theDirection;
+		// Each talk begins at the first step, whichever side the player touched (0 to 3, or -1
+		// before the first touch).
+		itsStep = 0;
 	}
 
 	// [外部]次の会話行を返す

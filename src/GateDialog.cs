@@ -10,14 +10,6 @@ public class GateDialog : DialogManager {
 	public GamePlayerController1 itsPlayerController;	// 操作管理
 	public SortieManager itsSortieManager;				// 出撃管理
 
-	int itsStep;	// 会話の段階
-
-	// [外部]会話を開始する
-	public override void StartDialog( Transform thePlayerTransform, int theDirection ){
-		base.StartDialog( thePlayerTransform, theDirection );
-		itsStep = 0;
-	}
-
 	// [外部]次の会話行を返す
 	public override string GetLine( int theKey ){
 

@@ -9,14 +9,6 @@ public class KnowledgeDialog : DialogManager {
 
 	public KnowledgeBaseManager itsKnowledgeBaseManager;	// 知識管理
 
-	int itsStep;	// 会話の段階
-
-	// [外部]会話を開始する
-	public override void StartDialog( Transform thePlayerTransform, int theDirection ){
-		base.StartDialog( thePlayerTransform, theDirection );
-		itsStep = 0;
-	}
-
 	// [外部]次の会話行を返す
 	public override string GetLine( int theKey ){
 

@@ -9,17 +9,9 @@ public class SettingDialog : DialogManager {
 
 	PlayerSettingManager itsPlayerSettingManager;	// 設定管理
 
-	int itsStep;	// 会話の段階
-
 	// [外部]初期化
 	public void Awake(){
 		itsPlayerSettingManager = (PlayerSettingManager)GetComponent( typeof( PlayerSettingManager ) );
-	}
-
-	// [外部]会話を開始する
-	public override void StartDialog( Transform thePlayerTransform, int theDirection ){
-		base.StartDialog( thePlayerTransform, theDirection );
-		itsStep = 0;
 	}
 
 	// [外部]次の会話行を返す

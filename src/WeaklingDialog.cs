@@ -11,14 +11,7 @@ public class WeaklingDialog : DialogManager {
 	public WeaklingHelper itsWeaklingHelper;	// 支援管理
 	public ArmamentLab itsArmamentLab;			// 武装研究所
 
-	int itsStep;	// 会話の段階
 	int itsIndex;	// 武装の番号
-
-	// [外部]会話を開始する
-	public override void StartDialog( Transform thePlayerTransform, int theDirection ){
-		base.StartDialog( thePlayerTransform, theDirection );
-		itsStep = 0;
-	}
 
 	// [外部]次の会話行を返す
 	public override string GetLine( int theKey ){
