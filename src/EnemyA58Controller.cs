@@ -20,7 +20,7 @@ public class EnemyA58Controller : EnemyMainController
 		{
 			switch (itsAttackPhase)
 			{
-			// Too close (under 15): back off with ESCAPE until back inside 50.
+			// Too close (under 15): back off with ESCAPE until 50 away.
 			case 1:
 				if (theTargetDistance < 15)
 				{
@@ -29,10 +29,8 @@ public class EnemyA58Controller : EnemyMainController
 				}
 				break;
 			case 2:
-				// Any distance up to 50 returns to approach, so ESCAPE lasts one tick unless the
-				// target stays between 15 and 50... in practice it flips back at once when within
-				// 50.
-				if (theTargetDistance <= 50)
+				// Back at 50 or more it approaches again.
+				if (50 <= theTargetDistance)
 				{
 					itsAttackMode = EnemyNavigatorMode.SHOOTING2;
 					itsAttackPhase = 1;

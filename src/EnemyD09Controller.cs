@@ -18,9 +18,9 @@ public class EnemyD09Controller : EnemyMainController
 			
 		if (isDeflectorActive)
 		{
-			// The 44.5 to 45.5 overlap is a hysteresis band so the switch does not flicker at the
-			// boundary: on at 44.5 and above, off at 45.5 and below.
-			if (theTargetDistance <= 45.5f)
+			// The 44.5 to 45.5 band is a hysteresis band so the switch does not flicker at the
+			// boundary: on below 44.5, off above 45.5.
+			if (45.5f < theTargetDistance)
 			{
 				itsArmSwitcher.SwitchArmament(false);
 				isDeflectorActive = false;
@@ -28,7 +28,7 @@ public class EnemyD09Controller : EnemyMainController
 		}
 		else
 		{
-			if (44.5f <= theTargetDistance)
+			if (theTargetDistance < 44.5f)
 			{
 				itsArmSwitcher.SwitchArmament(true);
 				isDeflectorActive = true;

@@ -20,9 +20,8 @@ public class EnemyD41Controller : EnemyMainController
 			
 		if (isJugglerActive)
 		{
-			// On at 25 and above, off at 26 and below; the 1 unit overlap stops toggling every
-			// tick.
-			if (theTargetDistance <= 26)
+			// On below 25, off above 26; the 1 unit band stops toggling every tick.
+			if (26 < theTargetDistance)
 			{
 				itsArmSwitcher.SwitchArmament(false);
 				isJugglerActive = false;
@@ -30,7 +29,7 @@ public class EnemyD41Controller : EnemyMainController
 		}
 		else
 		{
-			if (25 <= theTargetDistance)
+			if (theTargetDistance < 25)
 			{
 				itsArmSwitcher.SwitchArmament(true);
 				isJugglerActive = true;

@@ -71,8 +71,8 @@ public class EnemyD60Controller : EnemyMainController
 		
 		if (isAttractorActive)
 		{
-			// On at 29.5 and above, off at 30.5 and below; the overlap stops flicker.
-			if (theTargetDistance <= 30.5f)
+			// On below 29.5, off above 30.5; the band stops flicker.
+			if (30.5f < theTargetDistance)
 			{
 				itsArmSwitcher.SwitchArmament(false);
 				isAttractorActive = false;
@@ -80,7 +80,7 @@ public class EnemyD60Controller : EnemyMainController
 		}
 		else
 		{
-			if (29.5f <= theTargetDistance)
+			if (theTargetDistance < 29.5f)
 			{
 				itsArmSwitcher.SwitchArmament(true);
 				isAttractorActive = true;

@@ -19,8 +19,8 @@ public class EnemyD88Controller : EnemyMainController
 			
 		if (isShakerActive)
 		{
-			// On at 14.5 and above, off at 15.5 and below.
-			if (theTargetDistance <= 15.5f)
+			// On below 14.5, off above 15.5.
+			if (15.5f < theTargetDistance)
 			{
 				itsArmSwitcher.SwitchArmament(false);
 				isShakerActive = false;
@@ -28,7 +28,7 @@ public class EnemyD88Controller : EnemyMainController
 		}
 		else
 		{
-			if (14.5f <= theTargetDistance)
+			if (theTargetDistance < 14.5f)
 			{
 				itsArmSwitcher.SwitchArmament(true);
 				isShakerActive = true;

@@ -19,8 +19,8 @@ public class EnemyD95Controller : EnemyMainController
 			
 		if (isBirdlimeActive)
 		{
-			// On at 9.5 and above, off at 10.5 and below.
-			if (theTargetDistance <= 10.5f)
+			// On below 9.5, off above 10.5.
+			if (10.5f < theTargetDistance)
 			{
 				itsArmSwitcher.SwitchArmament(false);
 				isBirdlimeActive = false;
@@ -28,7 +28,7 @@ public class EnemyD95Controller : EnemyMainController
 		}
 		else
 		{
-			if (9.5f <= theTargetDistance)
+			if (theTargetDistance < 9.5f)
 			{
 				itsArmSwitcher.SwitchArmament(true);
 				isBirdlimeActive = true;

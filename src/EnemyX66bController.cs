@@ -79,7 +79,7 @@ public class EnemyX66bController : EnemyMainController
                         else
                         {
                             // 配置姿勢へ戻す
-                            theGunAngle = Mathf.Repeat(- theAngleError + 360, 360) - 180;
+                            theGunAngle = Mathf.Repeat(- theAngleError + 540, 360) - 180;
                             // Turns at twice the wrapped error per second, capped at 180 degrees
                             // per second.
                             itsTransform.Rotate(Vector3.forward * Mathf.Clamp(theGunAngle * -2, -180, 180) * Time.deltaTime); ;
@@ -90,7 +90,7 @@ public class EnemyX66bController : EnemyMainController
                     else
                     {
                         // 配置姿勢へ戻す
-                        theGunAngle = Mathf.Repeat(- theAngleError + 360, 360) - 180;
+                        theGunAngle = Mathf.Repeat(- theAngleError + 540, 360) - 180;
                         // Under 10 units the gun stops aiming and swings back to rest.
                         itsTransform.Rotate(Vector3.forward * Mathf.Clamp(theGunAngle * -2, -180, 180) * Time.deltaTime); ;
                     }
@@ -100,7 +100,7 @@ public class EnemyX66bController : EnemyMainController
                 else
                 {
                     // 配置姿勢へ戻す
-                    theGunAngle = Mathf.Repeat(- theAngleError + 360, 360) - 180;
+                    theGunAngle = Mathf.Repeat(- theAngleError + 540, 360) - 180;
                     // From 52 units out the gun swings back to rest.
                     itsTransform.Rotate(Vector3.forward * Mathf.Clamp(theGunAngle * -2, -180, 180) * Time.deltaTime); ;
                 }
@@ -114,7 +114,7 @@ public class EnemyX66bController : EnemyMainController
                 theAngleError = Mathf.Repeat(-itsTransform.localEulerAngles.z - itsAngleMed + 900, 360) - 180;
             
                 // 配置姿勢へ戻す
-                theGunAngle = Mathf.Repeat(- theAngleError + 360, 360) - 180;
+                theGunAngle = Mathf.Repeat(- theAngleError + 540, 360) - 180;
 
                 // 配置姿勢へ向けて回るなら
                 if (!(1 >= Mathf.Abs(theGunAngle)))

@@ -8,25 +8,54 @@ using static Pilot;
 /// jobs B1, B2 (the default armament), B4, B5, B6 and B7.</summary>
 public class BattleTests
 {
-    // Flies toward the first A26 of the Boundary Area and beams A26s down until one leaves a
-    // wreck, then flies over the wreck.
+    // Beams A26s down as they come at the ship until one leaves a wreck, then flies over the
+    // wreck. It keeps away from the rest of the Boundary Area's cast: by the south, out of reach
+    // of the F33s about the start, to a post that wakes the A26 at 400, 200 alone (its F33
+    // neighbour starts out of reach and prowls off), then, if that one left no wreck, round by
+    // the west to one that wakes the A26 at 200, 350. From this seed the first leaves its wreck.
     private static void TakeAWreck(Session s)
     {
         UnityEngine.Random.InitState(1);
-        for (int n = 0; n < 1200 && GameObject.FindWithTag("WreckBody") == null; n++)
+        Vector3[][] ways =
         {
-            GameObject enemy = Nearest("EnemyBody");
-            float distance = Steer(s, enemy ? enemy.transform.position : new Vector3(200, 350, 0), 20);
+            new[] { new Vector3(0, -300, 0), new Vector3(550, -300, 0), new Vector3(530, -80, 0) },
+            new[] { new Vector3(600, -300, 0), new Vector3(-400, -300, 0), new Vector3(-400, 400, 0), new Vector3(-100, 400, 0) },
+        };
+        int way = 0, leg = 0;
+        GameObject a26 = null, wreck = null;
+        Vector3 fall = Vector3.zero;
+        for (int n = 0; n < 2000 && !wreck && way < ways.Length; n++)
+        {
+            GameObject enemy = GameObject.FindGameObjectsWithTag("EnemyBody").Where(e => e.name == "EnemyA26(Clone)" && Far(e) < 150).OrderBy(Far).FirstOrDefault();
+            float distance = Steer(s, enemy ? enemy.transform.position : ways[way][leg], enemy ? 20 : 5);
             s.Do(enemy && distance < 30 ? "hold Fire" : "release Fire");
+            if (!enemy && distance < 20 && leg < ways[way].Length - 1)
+                leg++;
+            if (a26)
+                fall = a26.transform.position;
+            else if (!ReferenceEquals(a26, null))
+            {
+                s.Do("wait 0.3");
+                wreck = GameObject.FindGameObjectsWithTag("WreckBody").FirstOrDefault(w => (w.transform.position - fall).magnitude < 10);
+                a26 = null;
+                way += wreck ? 0 : 1;
+                leg = 0;
+            }
+            if (enemy)
+                a26 = enemy;
         }
         s.Do("release Fire");
-        GameObject wreck = GameObject.FindWithTag("WreckBody");
         Assert.NotNull(wreck);
         for (int n = 0; n < 300 && wreck; n++)
             Steer(s, wreck.transform.position, 5);
         s.Do("axis Turn 0\naxis Thrust 0");
         Assert.False(wreck);
         Assert.Equal(26, Ship.GetComponent<WreckCatcherP>().GetWreckId(0));
+    }
+
+    private static float Far(GameObject craft)
+    {
+        return (craft.transform.position - Ship.position).magnitude;
     }
 
     // Until the home base has loaded and saved.

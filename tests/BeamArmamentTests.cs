@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -8,26 +9,44 @@ using static Pilot;
 /// the Exercise Field at its T00 dummies.</summary>
 public class BeamArmamentTests
 {
-    // Slot 1 as the lab leaves it: the Powerbeam and the ids given unlocked in that order, equipped
-    // in slots 1.. alike, each at the level given.
-    private static Session Equip(int level, params int[] ids)
-    {
-        string unlocked = string.Join(" ", new[] { 26 }.Concat(ids).Concat(Enumerable.Repeat(0, 99 - ids.Length)));
-        var prefs = new List<(string, string)> { ("01A00", unlocked), ("01B00", string.Join(" ", Enumerable.Range(1, ids.Length))) };
-        prefs.AddRange(ids.Select(id => ("04A" + id.ToString("D2"), level + " 0 " + level)));
-        return Sortie(0, prefs.ToArray());
-    }
-
-    // Flies toward the nearest T00 above half life, brakes and waits facing it until it has come
-    // within the distance given.
+    // Flies toward the nearest T00 above half life, brakes and holds it at the distance given.
     private static GameObject Closing(Session s, float distance)
     {
         GameObject t00 = GameObject.FindGameObjectsWithTag("EnemyBody").Where(e => Life(e) > 0.5f).OrderBy(e => Far(e)).First();
         for (int n = 0; n < 600 && Steer(s, t00.transform.position, distance + 40) > distance + 40; n++) ;
         for (int n = 0; n < 100 && Ship.GetComponent<Rigidbody>().velocity.magnitude > 3; n++)
             Steer(s, t00.transform.position, Far(t00) + 20);
-        for (int n = 0; n < 100 && Steer(s, t00.transform.position, Far(t00) + 5) > distance; n++) ;
+        Hold(s, t00, distance);
         return t00;
+    }
+
+    // Keeps at the T00 until it lies dead ahead within the distance and 10 less with no other T00
+    // in the way, then lets go of the controls.
+    private static void Hold(Session s, GameObject t00, float distance)
+    {
+        for (int n = 0; n < 100 && !Ahead(t00, distance); n++)
+            Keep(s, t00, distance);
+        s.Do("axis Turn 0\naxis Thrust 0");
+    }
+
+    // Steers at the T00 for a tenth of a second, closing in beyond the range and backing off at
+    // full reverse within 10 less, which outruns a T00 that chases the ship.
+    private static void Keep(Session s, GameObject t00, float range)
+    {
+        Vector3 d = Ship.InverseTransformPoint(t00.transform.position);
+        float distance = new Vector2(d.x, d.y).magnitude;
+        string turn = Mathf.Clamp(Mathf.Atan2(d.x, d.y) * Mathf.Rad2Deg * 0.05f, -1, 1).ToString(CultureInfo.InvariantCulture);
+        s.Do("axis Turn " + turn + "\naxis Thrust " + (distance > range ? "1" : distance < range - 10 ? "-1" : "0") + "\nwait 0.1");
+    }
+
+    private static bool Ahead(GameObject t00, float distance)
+    {
+        Vector3 d = Ship.InverseTransformPoint(t00.transform.position);
+        return Mathf.Abs(d.x) < 1 && d.y > distance - 10 && d.y < distance && !GameObject.FindGameObjectsWithTag("EnemyBody").Any(e =>
+        {
+            Vector3 o = Ship.InverseTransformPoint(e.transform.position);
+            return e != t00 && o.y > 0 && o.y < d.y + 2 && Mathf.Abs(o.x) < 5;
+        });
     }
 
     private static float Far(GameObject t00)
@@ -46,7 +65,7 @@ public class BeamArmamentTests
         float before = Life(t00);
         s.Do(command);
         for (float t = 0; t < seconds && t00; t += 0.1f)
-            Steer(s, t00.transform.position, 20);
+            Keep(s, t00, 20);
         return before - Life(t00);
     }
 
@@ -55,25 +74,19 @@ public class BeamArmamentTests
         return s.Screen.Single(e => e.Text.StartsWith(slot + " : ")).Style;
     }
 
-    // Each id in its slot against a T00 come within 20, held, charged for half a second, or
-    // switched on and off again: the share of life it took from its first hit to half a second on.
-    private static float[] Strengths(int level, int[] ids)
+    // The id alone in a sortie against a T00 come within 20, held, charged for half a second, or
+    // switched on: the share of life it took from its first hit to half a second on.
+    private static float Strength(int level, int id)
     {
-        Session s = Equip(level, ids);
-        float[] taken = new float[ids.Length];
-        for (int n = 0; n < ids.Length; n++)
-        {
-            s.Do("press Select" + (n + 1));
-            GameObject t00 = Closing(s, 20);
-            float life = Life(t00);
-            s.Do(ids[n] == 1 ? "hold Fire\nwait 0.5\nrelease Fire" : "hold Fire");
-            for (int k = 0; k < 50 && Life(t00) >= life; k++)
-                Steer(s, t00.transform.position, ids[n] == 47 ? 0 : 20);
-            Fight(s, t00, "", 0.5f);
-            taken[n] = life - Life(t00);
-            s.Do(ids[n] == 47 || ids[n] == 35 ? "release Fire\npress Fire" : "release Fire");
-        }
-        return taken;
+        Session s = Equip(level, id);
+        s.Do("press Select1");
+        GameObject t00 = Closing(s, 20);
+        float life = Life(t00);
+        s.Do(id == 1 ? "hold Fire\nwait 0.5\nrelease Fire" : "hold Fire");
+        for (int n = 0; n < 50 && Life(t00) >= life; n++)
+            Keep(s, t00, id == 47 ? 0 : 20);
+        Fight(s, t00, "", 0.5f);
+        return life - Life(t00);
     }
 
     [Fact]
@@ -92,8 +105,11 @@ public class BeamArmamentTests
         for (int slot = 2; slot <= 5; slot++)
         {
             s.Do("press Select" + slot);
-            Assert.InRange(Fight(s, Closing(s, 20), "hold Fire", 0.5f), 0.05f, 1);
+            t00 = Closing(s, 20);
+            Assert.InRange(Fight(s, t00, "hold Fire", 0.5f), 0.05f, 1);
             Assert.Equal("Info1", Style(s, slot));
+            // Beamed down, so that it does not stand in the next one's way.
+            Fight(s, t00, "", 10);
             s.Do("release Fire\nwait 0.1");
             Assert.Equal("Info0", Style(s, slot));
         }
@@ -186,9 +202,10 @@ public class BeamArmamentTests
     [Fact]
     public void AHigherLevelInTheLabsRecordMakesEachBeamThatScalesStronger()
     {
-        int[] ids = { 66, 32, 22, 72, 38, 1, 74, 47, 35 };
-        float[] low = Strengths(0, ids), high = Strengths(3, ids);
-        for (int n = 0; n < ids.Length; n++)
-            Assert.True(low[n] > 0 && high[n] > 2 * low[n], ids[n] + ": " + low[n] + " / " + high[n]);
+        foreach (int id in new[] { 66, 32, 22, 72, 38, 1, 74, 47, 35 })
+        {
+            float low = Strength(0, id), high = Strength(3, id);
+            Assert.True(low > 0 && high > 2 * low, id + ": " + low + " / " + high);
+        }
     }
 }

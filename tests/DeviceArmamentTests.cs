@@ -11,17 +11,6 @@ using static Pilot;
 /// by level.</summary>
 public class DeviceArmamentTests
 {
-    // Slot 1 as the lab leaves it: the Powerbeam and the ids given unlocked in that order, equipped
-    // in slots 1.. alike, each at the level given. The same seed flies the same battle.
-    private static Session Equip(int level, params int[] ids)
-    {
-        string unlocked = string.Join(" ", new[] { 26 }.Concat(ids).Concat(Enumerable.Repeat(0, 99 - ids.Length)));
-        var prefs = new List<(string, string)> { ("01A00", unlocked), ("01B00", string.Join(" ", Enumerable.Range(1, ids.Length))) };
-        prefs.AddRange(ids.Select(id => ("04A" + id.ToString("D2"), level + " 0 " + level)));
-        Random.InitState(1);
-        return Sortie(0, prefs.ToArray());
-    }
-
     private static float Life(GameObject craft)
     {
         return craft ? craft.GetComponent<LifeManager>().GetLifeRate() : 0;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -10,16 +11,47 @@ using Xunit;
 public static class Pilot
 {
     // Title, home base, the area's digit key and Fire, until the HUD says "Ready". The prefs
-    // given are seeded for slot 1 first, as the lab and earlier battles would leave them.
+    // given are seeded for slot 1 first, as the lab and earlier battles would leave them. The
+    // battle starts from the seed given on a plain date (1 February, 10:10: the calender's own
+    // debug date until the field has read it), so the same seed flies the same battle whatever
+    // the earlier tests left in the game's statics and whatever the clock says (from 2:00 to
+    // 2:30 the fields draw for a guest).
     public static Session Sortie(int area, params (string Key, string Value)[] prefs)
+    {
+        return Sortie(area, 1, prefs);
+    }
+
+    public static Session Sortie(int area, int seed, params (string Key, string Value)[] prefs)
     {
         Session s = new Session();
         foreach (var (key, value) in prefs)
             PlayerPrefs.SetString("UserPrefs_1_" + key, value);
-        s.Do("wait 2\npress Fire\nwait 4\npress Select" + area + "\nwait 0.1\npress Fire");
-        Until(s, 20, () => s.Shows("Ready"));
+        s.Do("wait 2\npress Fire\nwait 4\npress Select" + area + "\nwait 0.1");
+        CalenderManager calender = (CalenderManager)UnityEngine.Object.FindObjectsOfType(typeof(CalenderManager))[0];
+        calender.itsDebugDate = 201;
+        calender.ApplyDebugDate();
+        try
+        {
+            UnityEngine.Random.InitState(seed);
+            s.Do("press Fire");
+            Until(s, 20, () => s.Shows("Ready"));
+        }
+        finally
+        {
+            new GameObject("Calender").AddComponent<CalenderManager>().ApplyDebugDate();
+        }
         Assert.Equal("BattleField", Host.ActiveScene);
         return s;
+    }
+
+    // Slot 1 as the lab leaves it: the Powerbeam and the ids given unlocked in that order, equipped
+    // in slots 1.. alike, each at the level given; then into the Exercise Field.
+    public static Session Equip(int level, params int[] ids)
+    {
+        string unlocked = string.Join(" ", new[] { 26 }.Concat(ids).Concat(Enumerable.Repeat(0, 99 - ids.Length)));
+        var prefs = new List<(string, string)> { ("01A00", unlocked), ("01B00", string.Join(" ", Enumerable.Range(1, ids.Length))) };
+        prefs.AddRange(ids.Select(id => ("04A" + id.ToString("D2"), level + " 0 " + level)));
+        return Sortie(0, prefs.ToArray());
     }
 
     public static bool Until(Session s, float seconds, Func<bool> done)

@@ -13,21 +13,6 @@ public class ShotArmamentTests
 {
     private enum Kind { Hold, Shot, Toggle }
 
-    // A sortie with the ids unlocked after the Powerbeam and equipped in slots 1, 2 ... in order,
-    // each at the level given.
-    private static Session Equip(int level, params int[] ids)
-    {
-        List<(string, string)> prefs = new List<(string, string)>
-        {
-            ("01A00", string.Join(" ", ids.Prepend(26).Concat(Enumerable.Repeat(0, 99 - ids.Length)))),
-            ("01B00", string.Join(" ", Enumerable.Range(1, ids.Length))),
-        };
-        foreach (int id in ids)
-            prefs.Add(("04A" + id.ToString("D2"), level + " 0 " + level));
-        UnityEngine.Random.InitState(1);
-        return Sortie(0, prefs.ToArray());
-    }
-
     private static string Style(Session s, int slot)
     {
         return s.Screen.Single(e => e.Text.StartsWith(slot + " : ")).Style;
@@ -87,9 +72,15 @@ public class ShotArmamentTests
     {
         Session s = Equip(1, 2, 58, 52, 43, 33, 67, 12, 73, 61, 89);
         Assert.True(s.Shows("Start Balsamshot_1"));
-        GameObject t00 = Nearest("EnemyBody");
+        // The T00 straight ahead, the way to which runs clear of the targets; the ship brakes
+        // once within 40 of it and rams it from there, short and straight.
+        GameObject t00 = GameObject.FindGameObjectsWithTag("EnemyBody").OrderBy(e => (e.transform.position - new Vector3(0, 320, 0)).magnitude).First();
         LifeManager life = t00.GetComponent<LifeManager>();
         ParticleEmitter[] bursts = Ship.GetComponentsInChildren<BalsamshotDamage>().Select(d => d.GetComponent<ParticleEmitter>()).ToArray();
+        Rigidbody ship = Ship.GetComponent<Rigidbody>();
+        for (int n = 0; n < 300 && Steer(s, t00.transform.position, 40) > 40; n++) ;
+        for (int n = 0; n < 100 && ship.velocity.magnitude > 3; n++)
+            Steer(s, t00.transform.position, (t00.transform.position - Ship.position).magnitude + 20);
         for (int n = 0; n < 150 && !bursts.Any(e => e.particleCount > 0); n++)
             Steer(s, t00.transform.position, 0);
         s.Do("wait 0.3");
