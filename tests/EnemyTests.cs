@@ -10,32 +10,16 @@ using static Pilot;
 /// every enemy on the way.</summary>
 public class EnemyTests
 {
-    // Title, home base, the area at short level 10 and long level 10 + 10 x clears, on the date
-    // given (MMDD) through the calender's own debug date, until "Ready". The field has read the
-    // date by then, and the calender goes back to the clock. Other prefs given are seeded too;
-    // the same seed flies the same battle.
+    // Title, home base, the area at short level 10 and long level 10 + 10 x clears, launched on
+    // the date given (MMDD). Other prefs given are seeded too.
     private static Session Enter(int area, int date, int clears = 0, params (string Key, string Value)[] prefs)
     {
         Session s = new Session();
         PlayerPrefs.SetString("UserPrefs_1_00A00", "10 " + area + " 0 " + clears);
         foreach (var (key, value) in prefs)
             PlayerPrefs.SetString("UserPrefs_1_" + key, value);
-        s.Do("wait 2\npress Fire\nwait 4");
-        CalenderManager calender = (CalenderManager)Object.FindObjectsOfType(typeof(CalenderManager))[0];
-        calender.itsDebugDate = date;
-        calender.ApplyDebugDate();
-        try
-        {
-            s.Do("press Select" + area + "\nwait 0.1");
-            Random.InitState(1);
-            s.Do("press Fire");
-            Assert.True(Until(s, 20, () => s.Shows("Ready")));
-        }
-        finally
-        {
-            new GameObject("Calender").AddComponent<CalenderManager>().ApplyDebugDate();
-        }
-        return s;
+        s.Do("wait 2\npress Fire\nwait 4\npress Select" + area + "\nwait 0.1");
+        return Launch(s, 1, date);
     }
 
     // The long exercise, in its later stage.

@@ -171,8 +171,8 @@ public class PeopleTests
         Answer(s, 0);
         Assert.False(Busy);
 
-        s.Do("press Select0\nwait 0.1\npress Fire");
-        Assert.True(Pilot.Until(s, 20, () => s.Shows("Ready")));
+        s.Do("press Select0\nwait 0.1");
+        Pilot.Launch(s, 1, 201);
         Assert.NotNull(s.Find("1 : Longbeam_1"));
         s.Do("press Select1");
         GameObject t00 = Pilot.Nearest("EnemyBody");
@@ -304,8 +304,8 @@ public class PeopleTests
         Assert.Equal("2 0 2", UserPrefsManager.GetStringEntry("04A26", ""));
         Assert.NotNull(s.Find("Weakling1"));
 
-        s.Do("press Select0\nwait 0.1\npress Fire");
-        Assert.True(Pilot.Until(s, 20, () => s.Shows("Ready")));
+        s.Do("press Select0\nwait 0.1");
+        Pilot.Launch(s, 1, 201);
         Assert.NotNull(s.Find("0 : Powerbeam_2"));
         Assert.DoesNotContain("Exception", s.Log);
     }

@@ -10,12 +10,8 @@ using Xunit;
 /// </summary>
 public static class Pilot
 {
-    // Title, home base, the area's digit key and Fire, until the HUD says "Ready". The prefs
-    // given are seeded for slot 1 first, as the lab and earlier battles would leave them. The
-    // battle starts from the seed given on a plain date (1 February, 10:10: the calender's own
-    // debug date until the field has read it), so the same seed flies the same battle whatever
-    // the earlier tests left in the game's statics and whatever the clock says (from 2:00 to
-    // 2:30 the fields draw for a guest).
+    // Title, home base and the area's digit key, then Launch. The prefs given are seeded for slot
+    // 1 first, as the lab and earlier battles would leave them.
     public static Session Sortie(int area, params (string Key, string Value)[] prefs)
     {
         return Sortie(area, 1, prefs);
@@ -27,14 +23,23 @@ public static class Pilot
         foreach (var (key, value) in prefs)
             PlayerPrefs.SetString("UserPrefs_1_" + key, value);
         s.Do("wait 2\npress Fire\nwait 4\npress Select" + area + "\nwait 0.1");
+        return Launch(s, seed, 201);
+    }
+
+    // Fire from the home base until the HUD says "Ready". The battle starts from the seed given
+    // on the date given (MMDD at 10:10, the calender's own debug date until the field has read
+    // it), so the same seed flies the same battle whatever the earlier tests left in the game's
+    // statics and whatever the clock says (from 2:00 to 2:30 the fields draw for a guest).
+    public static Session Launch(Session s, int seed, int date)
+    {
         CalenderManager calender = (CalenderManager)UnityEngine.Object.FindObjectsOfType(typeof(CalenderManager))[0];
-        calender.itsDebugDate = 201;
+        calender.itsDebugDate = date;
         calender.ApplyDebugDate();
         try
         {
             UnityEngine.Random.InitState(seed);
             s.Do("press Fire");
-            Until(s, 20, () => s.Shows("Ready"));
+            Assert.True(Until(s, 20, () => s.Shows("Ready")));
         }
         finally
         {

@@ -169,9 +169,9 @@ public static class CompositeEnemyPrefabs {
 	static GameObject MakeM19(Transform theTemplates, GameObject[] theArmaments, GameObject theReleaser, GameObject theExplosion) {
 		GameObject theBomb = MakePart(theTemplates, theArmaments, theExplosion, "EnemyM19b", typeof(EnemyM19bController), null, 0.3f, 10, 25);
 		theBomb.GetComponent<EnemyM19bController>().itsArmament = null;
-		SetWarhead(theBomb, EnemyPrefabs.MakeWarhead(theTemplates, "M19bWarhead", 0.5f));
+		SetWarhead(theBomb, EnemyPrefabs.MakeWarhead(theTemplates, "M19bWarhead", 0, 0.5f, 0.5f));
 		GameObject theHost = MakeHost(theTemplates, theArmaments, theReleaser, theExplosion, "EnemyM19a", typeof(EnemyM19aController), typeof(EnemyArmSwitcher), 0.25f, 60, 1);
-		SetWarhead(theHost, EnemyPrefabs.MakeWarhead(theTemplates, "M19aWarhead", 1));
+		SetWarhead(theHost, EnemyPrefabs.MakeWarhead(theTemplates, "M19aWarhead", 0, 1, 1));
 		theHost.GetComponent<EnemyM19aController>().itsChild = theBomb;
 		return theHost;
 	}
@@ -182,7 +182,7 @@ public static class CompositeEnemyPrefabs {
 	// Itchycoma on and homes.
 	static GameObject MakeM29(Transform theTemplates, GameObject[] theArmaments, GameObject theReleaser, GameObject theExplosion) {
 		GameObject theHost = MakeHost(theTemplates, theArmaments, theReleaser, theExplosion, "EnemyM29a", typeof(EnemyM29aController), null, 1.2f, 60, 1.5f);
-		GameObject theWarhead = EnemyPrefabs.MakeWarhead(theTemplates, "M29Warhead", 1);
+		GameObject theWarhead = EnemyPrefabs.MakeWarhead(theTemplates, "M29Warhead", 0, 1, 1);
 		SetWarhead(theHost, theWarhead);
 		theHost.transform.Find("Body").Find("Hull").GetComponent<DamageDetector>().itsRadiusDefenceB = 2;
 		EnemyM29aController theController = theHost.GetComponent<EnemyM29aController>();

@@ -47,7 +47,7 @@ public static class DeviceArmamentPrefabs {
 	static GameObject MakeBlackbomb(Transform theTemplates) {
 		ArmBlackbombAction theAction = MakeLauncher<ArmBlackbombAction>(theTemplates, "Blackbomb");
 		theAction.itsBlackbomb = MakeShell(theTemplates, "BlackbombShell", 4);
-		theAction.itsBlackbomb.AddComponent<BlackbombController>().itsWarhead = MakeWarhead(theTemplates, "BlackbombWarhead", 0.4f, 100, 0.5f);
+		theAction.itsBlackbomb.AddComponent<BlackbombController>().itsWarhead = EnemyPrefabs.MakeWarhead(theTemplates, "BlackbombWarhead", 0.4f, 0.5f, 0);
 		return theAction.gameObject;
 	}
 
@@ -55,7 +55,7 @@ public static class DeviceArmamentPrefabs {
 	static GameObject MakePopseed(Transform theTemplates) {
 		ArmPopseedAction theAction = MakeLauncher<ArmPopseedAction>(theTemplates, "Popseed");
 		theAction.itsPopseed = MakeShell(theTemplates, "PopseedShell", 2);
-		theAction.itsPopseed.AddComponent<PopseedController>().itsWarhead = MakeWarhead(theTemplates, "PopseedWarhead", 0.8f, 100, 0.15f);
+		theAction.itsPopseed.AddComponent<PopseedController>().itsWarhead = EnemyPrefabs.MakeWarhead(theTemplates, "PopseedWarhead", 0.8f, 0.15f, 0);
 		return theAction.gameObject;
 	}
 
@@ -65,7 +65,7 @@ public static class DeviceArmamentPrefabs {
 		ArmMaelstromAction theAction = MakeLauncher<ArmMaelstromAction>(theTemplates, "Maelstrom");
 		GameObject theMine = EnemyPrefabs.MakeCraft("MaelstromMine", theTemplates, 0, 1, 1, 10);
 		theMine.AddComponent<EnemyNavigator>();
-		theMine.AddComponent<MaelstromController>().itsWarhead = MakeWarhead(theTemplates, "MaelstromWarhead", 5, 100, 0.2f);
+		theMine.AddComponent<MaelstromController>().itsWarhead = EnemyPrefabs.MakeWarhead(theTemplates, "MaelstromWarhead", 5, 0.2f, 0);
 		theMine.GetComponent<LifeManager>().itsCriticalRate = 0.95f;
 		theMine.transform.Find("Body").Find("Hull").GetComponent<DamageDetector>().itsImpactDefenceB = 0;
 		theAction.itsMaelstrom = theMine;
@@ -134,35 +134,6 @@ public static class DeviceArmamentPrefabs {
 		theMotor.itsExternalForceRate	= 1;
 		theShell.AddComponent<EnemyNavigator>();
 		return theShell;
-	}
-
-	// The warhead the shell carries: fragments out to about 15 and a denser core out to about 7,
-	// each hit worth thePower (the shell's level scales it). Its blast hurts every ship, of either
-	// side, that it reaches.
-	static GameObject MakeWarhead(Transform theTemplates, string theName, float theFuseTime, int theCount, float thePower) {
-		GameObject theWarhead = SceneBuilder.MakeObject(theName, theTemplates);
-		theWarhead.AddComponent<WarheadAction>().itsFuseTime = theFuseTime;
-		MakeBlast(theWarhead.transform, "FireEmitter1", theCount, 60).itsRadiusPower = thePower;
-		MakeBlast(theWarhead.transform, "FireEmitter2", theCount, 30).itsRadiusPower = thePower;
-		return theWarhead;
-	}
-
-	// A burst of particles for half a second that outlives the shell; each dies on the first hull
-	// it hits, on layers 11 to 15.
-	static CompositeDamage MakeBlast(Transform theParent, string theName, int theCount, float theSpread) {
-		ParticleEmitter theEmitter = ArmamentPrefabs.MakeEmitter(theParent, theName);
-		theEmitter.minEmission	= theCount;
-		theEmitter.maxEmission	= theCount;
-		theEmitter.minEnergy	= 0.5f;
-		theEmitter.maxEnergy	= 0.5f;
-		theEmitter.rndVelocity	= new Vector3(theSpread, theSpread, 0);
-		WorldParticleCollider theCollider = theEmitter.gameObject.AddComponent<WorldParticleCollider>();
-		theCollider.collidesWith			= 63488;
-		theCollider.sendCollisionMessage	= true;
-		theCollider.collisionEnergyLoss		= 1;
-		theEmitter.gameObject.AddComponent<ParticleAnimator>();
-		theEmitter.gameObject.AddComponent<ParticleCleaner>();
-		return theEmitter.gameObject.AddComponent<CompositeDamage>();
 	}
 
 	// A dart with its hit sound and the trail it shows from the start.

@@ -10,7 +10,7 @@ public static class EnemyPrefabs {
 
 	public static GameObject[] BuildEnemies(Transform theTemplates, GameObject[] theArmaments, GameObject theWreck, GameObject theExplosion) {
 		GameObject theReleaser = MakeReleaser(theTemplates, theWreck);
-		GameObject theWarhead = MakeWarhead(theTemplates, "EnemyWarhead", 0.5f);
+		GameObject theWarhead = MakeWarhead(theTemplates, "EnemyWarhead", 0, 0.5f, 0.5f);
 		System.Type theGunner = typeof(EnemyGunner);
 		System.Type theSwitcher = typeof(EnemyArmSwitcher);
 		GameObject[] theEnemies = new GameObject[100];
@@ -154,18 +154,20 @@ public static class EnemyPrefabs {
 		return theReleaser;
 	}
 
-	// The warhead a kamikaze carries: fragments out to about 15 and a denser core out to about 7,
-	// each hit worth thePower to whatever ship it reaches, the carrier's side's included.
-	public static GameObject MakeWarhead(Transform theTemplates, string theName, float thePower) {
+	// The warhead a kamikaze or a bomb carries: fragments out to about 15 and a denser core out to
+	// about 7, each hit worth theRadiusPower and, as a push, theBlastPower to whatever ship it
+	// reaches, the carrier's side's included. A bomb's warhead also burns its own fuse of
+	// theFuseTime; 0 leaves it to its carrier.
+	public static GameObject MakeWarhead(Transform theTemplates, string theName, float theFuseTime, float theRadiusPower, float theBlastPower) {
 		GameObject theWarhead = SceneBuilder.MakeObject(theName, theTemplates);
-		theWarhead.AddComponent<WarheadAction>();
-		MakeBlast(theWarhead.transform, "FireEmitter1", 60, thePower);
-		MakeBlast(theWarhead.transform, "FireEmitter2", 30, thePower);
+		theWarhead.AddComponent<WarheadAction>().itsFuseTime = theFuseTime;
+		MakeBlast(theWarhead.transform, "FireEmitter1", 60, theRadiusPower, theBlastPower);
+		MakeBlast(theWarhead.transform, "FireEmitter2", 30, theRadiusPower, theBlastPower);
 		return theWarhead;
 	}
 
 	// A burst of a hundred particles for half a second that outlives the carrier.
-	static void MakeBlast(Transform theParent, string theName, float theSpread, float thePower) {
+	static void MakeBlast(Transform theParent, string theName, float theSpread, float theRadiusPower, float theBlastPower) {
 		ParticleEmitter theEmitter = ArmamentPrefabs.MakeEmitter(theParent, theName);
 		theEmitter.minEmission	= 100;
 		theEmitter.maxEmission	= 100;
@@ -179,8 +181,8 @@ public static class EnemyPrefabs {
 		theEmitter.gameObject.AddComponent<ParticleAnimator>();
 		theEmitter.gameObject.AddComponent<ParticleCleaner>();
 		CompositeDamage theDamage = theEmitter.gameObject.AddComponent<CompositeDamage>();
-		theDamage.itsRadiusPower	= thePower;
-		theDamage.itsBlastPower		= thePower;
+		theDamage.itsRadiusPower	= theRadiusPower;
+		theDamage.itsBlastPower		= theBlastPower;
 	}
 
 	// A child with legacy animation clips of the length given, which only time their playing.
