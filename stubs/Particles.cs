@@ -18,8 +18,6 @@ namespace UnityEngine
         private static Vector3[] itsPaths = new Vector3[64];
 
         public bool emit = true;
-        public float minSize = 0.1f;
-        public float maxSize = 0.1f;
         public float minEnergy = 3;
         public float maxEnergy = 3;
         public float minEmission = 50;

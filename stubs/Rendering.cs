@@ -212,9 +212,6 @@ namespace UnityEngine
 
     public class Light : Behaviour
     {
-        public Color color = Color.white;
-        public float intensity = 1;
-        public float range = 10;
     }
 
     public class Camera : Behaviour

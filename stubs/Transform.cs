@@ -18,7 +18,7 @@ namespace UnityEngine
         }
 
         // The engine's parent setter keeps the world pose and recomputes the local one.
-        public void SetParent(Transform newParent, bool worldPositionStays)
+        private void SetParent(Transform newParent, bool worldPositionStays)
         {
             if (newParent != null && !newParent.IsAlive)
                 newParent = null;
@@ -64,11 +64,6 @@ namespace UnityEngine
             get { return itsChildren.Count; }
         }
 
-        public Transform GetChild(int index)
-        {
-            return itsChildren[index];
-        }
-
         public Vector3 localPosition
         {
             get { return itsLocalPosition; }
@@ -95,15 +90,6 @@ namespace UnityEngine
                 for (Transform t = itsParent; t != null; t = t.itsParent)
                     s = Vector3.Scale(s, t.itsLocalScale);
                 return s;
-            }
-        }
-
-        public Matrix4x4 localToWorldMatrix
-        {
-            get
-            {
-                Matrix4x4 m = Matrix4x4.TRS(itsLocalPosition, itsLocalRotation, itsLocalScale);
-                return itsParent != null ? itsParent.localToWorldMatrix * m : m;
             }
         }
 
