@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: renderers, materials, textures, meshes, cameras and lights. Nothing
 // is drawn; they hold the state the game's scripts set and read back.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -216,6 +217,8 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
+        private static readonly List<Camera> itsCameras = new List<Camera>();
+
         public Rect rect = new Rect(0, 0, 1, 1);
         public float fieldOfView = 60;
         public bool orthographic;
@@ -228,14 +231,9 @@ namespace UnityEngine
         {
             get
             {
-                foreach (GameObject go in Engine.LiveObjects())
-                {
-                    if (go.tag != "MainCamera" || !go.activeInHierarchy)
-                        continue;
-                    Camera c = go.GetComponent<Camera>();
-                    if (c != null && c.enabled)
+                foreach (Camera c in itsCameras)
+                    if (c.enabled && c.tag == "MainCamera" && c.gameObject.activeInHierarchy)
                         return c;
-                }
                 return null;
             }
         }
@@ -261,13 +259,20 @@ namespace UnityEngine
 
         internal static bool SeenByAny(Vector3 p)
         {
-            foreach (GameObject go in Engine.LiveObjects())
-            {
-                Camera c = go.GetComponent<Camera>();
-                if (c != null && c.Sees(p))
+            foreach (Camera c in itsCameras)
+                if (c.Sees(p))
                     return true;
-            }
             return false;
+        }
+
+        internal override void Attached()
+        {
+            itsCameras.Add(this);
+        }
+
+        internal override void Detached()
+        {
+            itsCameras.Remove(this);
         }
     }
 }
