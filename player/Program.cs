@@ -130,6 +130,9 @@ namespace Player
             string line;
             while (!commands.Ended && (line = Console.ReadLine()) != null)
                 commands.Execute(line);
+            // The end of the input closes the window: the game quits as it does on quit.
+            if (!commands.Ended)
+                Application.Quit();
             return 0;
         }
     }

@@ -38,7 +38,7 @@ namespace UnityEngine
     }
 
     /// <summary>One thing a frame's OnGUI drew: its kind, rect in screen pixels, rect in the
-    /// coordinates the script used (groups applied, matrix not), text and texture name.</summary>
+    /// coordinates the script used (groups applied, matrix not), text, texture and style name.</summary>
     public sealed class GuiElement
     {
         public string Kind;
@@ -57,7 +57,7 @@ namespace UnityEngine
             if (Tooltip.Length > 0)
                 what += " {" + Tooltip + "}";
             Rect r = ScreenRect;
-            return Kind + " (" + Mathf.RoundToInt(r.x) + ", " + Mathf.RoundToInt(r.y) + ", " + Mathf.RoundToInt(r.width) + ", " + Mathf.RoundToInt(r.height) + ") " + what.Replace("\n", "\\n");
+            return Kind + (Style.Length > 0 ? ":" + Style : "") + " (" + Mathf.RoundToInt(r.x) + ", " + Mathf.RoundToInt(r.y) + ", " + Mathf.RoundToInt(r.width) + ", " + Mathf.RoundToInt(r.height) + ") " + what.Replace("\n", "\\n");
         }
     }
 

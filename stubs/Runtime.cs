@@ -164,9 +164,11 @@ namespace UnityEngine
             get { return false; }
         }
 
+        // The engine writes the prefs to disk when the application quits.
         public static void Quit()
         {
             itsQuitRequested = true;
+            PlayerPrefs.Save();
         }
     }
 

@@ -5,7 +5,7 @@ using Xunit;
 using static Pilot;
 
 /// <summary>The battle field (scene "BattleField"), reached from the title through the home base:
-/// jobs B1, B2 (the default armament), B4, B5, B6 and B7.</summary>
+/// jobs B1, B2 (the default armament), B4, B5, B6, B7 and G1.</summary>
 public class BattleTests
 {
     // Beams A26s down as they come at the ship until one leaves a wreck, then flies over the
@@ -70,6 +70,12 @@ public class BattleTests
         return s.Screen.Single(e => e.GuiRect.x == 610 && e.GuiRect.y == 276).Text;
     }
 
+    // The line that `screen` prints for the element with that text.
+    private static string Row(Session s, string text)
+    {
+        return s.Do("screen").Split('\n').Single(l => l.EndsWith(") " + text));
+    }
+
     [Fact]
     public void ThrustAndTurnFlyTheShipUnderAConsoleWithItsFieldLifeRadarAndTitle()
     {
@@ -110,16 +116,27 @@ public class BattleTests
             bool fire = Steer(s, t00.transform.position, 15) < 30;
             s.Do(fire ? "hold Fire" : "release Fire");
             fired += fire ? 1 : 0;
-            marked &= (s.Find("0 : Powerbeam_1").Style == "Info1") == fire;
+            marked &= Row(s, "0 : Powerbeam_1").StartsWith("label:Info1 ") == fire;
         }
         s.Do("release Fire\nwait 0.1");
         Assert.False(t00);
         Assert.True(marked);
         Assert.InRange(fired, 1, 60);
-        Assert.Equal("Info0", s.Find("0 : Powerbeam_1").Style);
+        Assert.StartsWith("label:Info0 ", Row(s, "0 : Powerbeam_1"));
         s.Do("wait 1");
         Assert.Null(GameObject.FindWithTag("WreckBody"));
         Assert.DoesNotContain("Exception", s.Log);
+    }
+
+    [Fact]
+    public void AResizedWindowScalesAndLetterboxesTheConsoleTheHudAndTheArmamentList()
+    {
+        Session s = Sortie(0);
+        s.Do("resize 1600 900\nwait 0.3");
+        Assert.Equal(new Rect(1100, 0, 300, 900), s.Find("BattleConsole").ScreenRect);
+        Assert.Equal(new Rect(500, 495, 300, 30), s.Find("Ready").ScreenRect);
+        Assert.Equal(new Rect(1145, 465, 240, 27), s.Find("0 : Powerbeam_1").ScreenRect);
+        Assert.Equal(1122.5f, s.Find(">").ScreenRect.x);
     }
 
     [Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Walker;
 
-/// <summary>The home base (scene "HomeBase"): jobs H1 to H5, H16, H17 and G1.</summary>
+/// <summary>The home base (scene "HomeBase"): jobs H1 to H5, H16, H17 and G2.</summary>
 public class HomeBaseTests
 {
     [Fact]
@@ -13,12 +13,14 @@ public class HomeBaseTests
         s.Do("hold Void\naxis Thrust 1\nwait 1.5");
         Assert.Equal(Vector3.zero, Where("Player"));
 
-        // Facing north from the start, through the door into the chamber; its back wall holds.
+        // Facing north from the start, a step at a time onto the door cell and into the chamber;
+        // its back wall holds.
         s.Do("release Void");
         MeshFilter leaf = GameObject.Find("FieldDoorR").GetComponent<MeshFilter>();
         float closed = leaf.mesh.uv[0].x;
         bool opened = false;
-        WalkTo(s, "Thrust", 1, 0, 3, () => opened |= leaf.mesh.uv[0].x != closed);
+        for (int z = 1; z <= 3; z++)
+            WalkTo(s, "Thrust", 1, 0, z, () => opened |= leaf.mesh.uv[0].x != closed);
         Assert.True(opened);
         Assert.Equal(closed, leaf.mesh.uv[0].x);
         s.Do("axis Thrust 1\nwait 1.5\naxis Thrust 0\nwait 0.5");
@@ -31,7 +33,8 @@ public class HomeBaseTests
             s.Do("wait 0.02");
         Assert.Equal(new Vector3(0, 0, 3), Where("Player"));
 
-        WalkTo(s, "Thrust", -1, 0, 0);
+        for (int z = 2; z >= 0; z--)
+            WalkTo(s, "Thrust", -1, 0, z);
         WalkTo(s, "Turn", 1, 4, 0);
         Assert.Null(s.Find("Placard"));
         s.Do("axis Thrust 1\nwait 1.5");
@@ -39,6 +42,17 @@ public class HomeBaseTests
         Assert.NotNull(s.Find("Placard"));
         s.Do("axis Thrust 0\naxis Turn -1\nwait 1");
         Assert.Null(s.Find("Placard"));
+
+        // Through the side door into the warehouse; its locked door holds, and the way back
+        // east through the start cell and door D leads to the lab.
+        WalkTo(s, "Turn", -1, -5, 0);
+        WalkTo(s, "Thrust", -1, -5, -3);
+        s.Do("axis Thrust -1\nwait 1.5\naxis Thrust 0\nwait 0.5");
+        Assert.Equal(new Vector3(-5, 0, -3), Where("Player"));
+        WalkTo(s, "Thrust", 1, -5, 0);
+        WalkTo(s, "Turn", 1, 0, 0);
+        WalkTo(s, "Thrust", 1, 0, 2);
+        Talk(s, "Turn", -1);
     }
 
     [Fact]
@@ -53,7 +67,7 @@ public class HomeBaseTests
         Assert.Equal(new Rect(-192, -192, 384, 384), first.Find("SpeedScale").GuiRect);
         first.Do("wait 1.5");
         Assert.Null(first.Find("SpeedScale"));
-        first.Do("press Break\nwait 3");
+        first.Do("quit");
 
         Session second = Enter(new Session(first.PrefsPath));
         Assert.Equal("5 0", second.Saved("UserPrefs_1_99B01"));
@@ -162,15 +176,5 @@ public class HomeBaseTests
         Enter(s);
         Assert.Equal("2 2", UserPrefsManager.GetStringEntry("06A00", ""));
         Assert.Equal(223, UserPrefsManager.GetIntTable("02A00")[13]);
-    }
-
-    [Fact]
-    public void AWiderWindowKeepsTheConsoleAndTheLogInPlaceLetterboxed()
-    {
-        Session s = Enter();
-        s.Do("resize 1280 600\nwait 0.3");
-        Assert.Equal(new Rect(840, 0, 200, 600), s.Find("Console").ScreenRect);
-        Assert.Equal(new Rect(240, 450, 600, 150), s.Find("LogFrame").ScreenRect);
-        Assert.True(GameObject.Find("ScreenCamera").GetComponent<Camera>().enabled);
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -162,21 +163,25 @@ public class ShipPartsTests
     {
         Session s = new Session();
         s.Do("wait 1");
-        int frame = Time.frameCount;
+        // The next frames are numbered from this one; a file of the same name from before is
+        // told apart by its time.
+        string desktop = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+        string[] shots = Enumerable.Range(Time.frameCount, 3).Select(n => Path.Combine(desktop, "ScreenShot" + n + ".png")).ToArray();
+        DateTime[] before = shots.Select(File.GetLastWriteTimeUtc).ToArray();
         global::ScreenCapture.Capture(2);
         s.Do("wait 0.1");
-        string desktop = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-        string[] shots = Directory.GetFiles(desktop, "ScreenShot*.png");
+        bool[] written = shots.Select((f, n) => File.GetLastWriteTimeUtc(f) != before[n]).ToArray();
         try
         {
-            Assert.Equal(2, Array.FindAll(shots, f => int.Parse(Path.GetFileNameWithoutExtension(f).Substring(10)) >= frame).Length);
+            Assert.Equal(new[] { true, true, false }, written);
             byte[] png = File.ReadAllBytes(shots[0]);
             Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, png[..4]);
         }
         finally
         {
-            foreach (string f in shots)
-                File.Delete(f);
+            for (int n = 0; n < shots.Length; n++)
+                if (written[n])
+                    File.Delete(shots[n]);
         }
     }
 }

@@ -111,6 +111,7 @@ public static class BattleFieldScene {
 		theController.itsReadySoundVolume	= 0.5f;
 		theController.itsHudStyle			= SceneBuilder.MakeStyle("Hud");
 		ArmamentManager theArmaments = thePlayer.AddComponent<ArmamentManager>();
+		thePlayer.AddComponent<ScreenManagerGui>();
 		theArmaments.itsArmamentStore		= theStore;
 		theArmaments.itsConsole				= theConsole;
 		theArmaments.itsSelectSoundClip		= SceneBuilder.MakeSound("SelectSound", 0.1f);

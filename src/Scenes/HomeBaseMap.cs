@@ -91,7 +91,7 @@ public static class HomeBaseMap {
 					MakeBlock("FloorPlane", theLockedDoor.transform, Vector3.down * 0.5f, theFloorMaterial);
 					foreach (string theHidden in new string[] { "FieldDoorR", "FieldDoorL", "FloorPlane" })
 						theLockedDoor.transform.Find(theHidden).GetComponent<Renderer>().enabled = false;
-					GameObject theWallCollision = SceneBuilder.MakeObject("WallCollision", theLockedDoor.transform);
+					GameObject theWallCollision = SceneBuilder.MakeObject("WallCollision", theLockedDoor.transform, Vector3.zero);
 					theWallCollision.AddComponent<BoxCollider>();
 					theWallCollision.AddComponent<FieldCollisionAction>().itsType = 1;
 					break;

@@ -51,7 +51,7 @@ public static class HomeBaseScene {
 		KnowledgeBaseManager theKnowledge = theConsole.AddComponent<KnowledgeBaseManager>();
 		MiniGameManager theMiniGameManager = theConsole.AddComponent<MiniGameManager>();
 		theConsole.AddComponent<LuckyShrine>();
-		CalenderManager theCalender = theConsole.AddComponent<CalenderManager>();
+		theConsole.AddComponent<CalenderManager>();
 		theConsole.AddComponent<AudioSource>();
 		theConsole.AddComponent<ScreenManagerGui>();
 
@@ -113,7 +113,6 @@ public static class HomeBaseScene {
 		theKnowledge.itsKnowledgeBoundB			= theKnowledge.itsKnowledgeBaseB.Length;
 		theKnowledge.itsTestIndex				= 0;
 		theMiniGameManager.itsMiniGames			= new GameObject[1];
-		theCalender.itsDebugDate				= 401;
 		return theConsole;
 	}
 
@@ -163,13 +162,15 @@ public static class HomeBaseScene {
 
 	//----基地の設備--------
 
-	// Seen only from inside (z at or above the line); the model warps away when the sortie starts here.
+	// Seen only from inside: the line lies between the door row and the chamber's first row, off
+	// the grid, as the controller never yields while the player rests on it. The model warps away when
+	// the sortie starts here.
 	static GameObject BuildA26Chamber(GameObject thePlayer) {
 		GameObject theChamber = SceneBuilder.MakeObject("A26Chamber", null);
 		A26ChamberController theController = theChamber.AddComponent<A26ChamberController>();
 		AudioSource theAmbience = theChamber.AddComponent<AudioSource>();
 		theController.itsTarget = thePlayer;
-		theController.itsLimitLine = 1;
+		theController.itsLimitLine = 1.5f;
 		theAmbience.clip = SceneBuilder.MakeSound("ChamberSound", 4);
 		theAmbience.loop = true;
 
