@@ -36,7 +36,8 @@ public class ArmBalsamshotAction : ArmamentAction
             filters = thrustMotor.itsBody.GetComponentsInChildren<MeshFilter>();
         else
         {
-            // Without a thrust motor only the parent's own mesh is used, which may be null.
+            // Without a thrust motor only the parent's own mesh is used; with none the emitter
+            // keeps its own.
             filters = new MeshFilter[1];
             filters[0] = itsTransform.parent.GetComponent<MeshFilter>();
         }
@@ -60,8 +61,9 @@ public class ArmBalsamshotAction : ArmamentAction
                 itsEmitters[index].GetComponent<BalsamshotDamage>().SetPowerRate(
                     GetRuntimeLevel()
                 );
-                itsEmitters[index].GetComponent<MeshFilter>().mesh =
-                    filters[index].mesh;
+                if (filters[index])
+                    itsEmitters[index].GetComponent<MeshFilter>().mesh =
+                        filters[index].mesh;
                 itsEmitterComponents[index] =
                     itsEmitters[index].GetComponent<ParticleEmitter>();
                 index++;

@@ -58,9 +58,9 @@ public class ArmChaosfestAction : ArmamentAction
 	
 	public override void Update()
 	{
-		// The speed is the average of the current and previous frame velocity. It assumes
-		// deltaTime is nonzero.
-		Vector3 aSpeed = (itsTransform.position - itsLastPosition)/Time.deltaTime
+		// The speed is the average of the current and previous frame velocity; a frame with zero
+		// deltaTime takes the previous velocity as its own.
+		Vector3 aSpeed = ((0 < Time.deltaTime) ? (itsTransform.position - itsLastPosition)/Time.deltaTime : itsLastSpeed)
 			+ itsLastSpeed;
 		aSpeed *= 0.5f;
 		if( isFireActive ){
@@ -77,7 +77,7 @@ public class ArmChaosfestAction : ArmamentAction
 				Vector3 aPosition = itsTurret.position - aSpeed*0.018f;
 				// Particles emitted late in a frame's backlog are pushed further out. This
 				// approximates how far they would have travelled at 33 units per second.
-				Vector3 aModified = anOffset*( itsOffset - 1 + (aCurrent-itsParticleTime)*33*Time.deltaTime );
+				Vector3 aModified = anOffset*( itsOffset - 1 + (aCurrent-itsParticleTime)*33 );
 				Vector3 anEmitPos = aPosition + aModified;
 				Vector3 anEmitSpeed = aSpeed*0.5f + anOffset*33;
 				itsEmitter1Component.Emit( anEmitPos, anEmitSpeed, 1.5f, UnityEngine.Random.Range(1.0f,3.0f), Color.white, 0, UnityEngine.Random.Range(-10,10) );

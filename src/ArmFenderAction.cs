@@ -54,12 +54,12 @@ public class ArmFenderAction : ArmamentAction {
 	}
 	
 	/// <summary>
-	/// Toggling off stops the visual effect but leaves the audio playing; only TriggerOut stops
-	/// both.
+	/// Toggling off stops the visual effect and the audio, as TriggerOut does.
 	/// </summary>
 	public override void TriggerOn () {
 		if (isPowerActive) {
 			isPowerActive 		= false;
+			itsAudioSource		.Stop();
 			itsEffectAnimator	.StopEffect();
 		} else {
 			isPowerActive 		= true;

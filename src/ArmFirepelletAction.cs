@@ -40,8 +40,8 @@ public class ArmFirepelletAction : ArmamentAction {
 		Vector3 theSpeed;
 		
 		// Average of this frame's displacement speed and last frame's, smoothing the carrier
-		// velocity added to each pellet.
-		theVelocity				= ((itsTransform.position - itsLastPosition) / Time.deltaTime + itsLastSpeed) * 0.5f;
+		// velocity added to each pellet; a frame with no time keeps the last speed.
+		theVelocity				= (0 < Time.deltaTime) ? ((itsTransform.position - itsLastPosition) / Time.deltaTime + itsLastSpeed) * 0.5f : itsLastSpeed;
 		if ( isFireActive ) {
 			theTime = Time.time;
 			// Catches up on every 0.0125 s slot elapsed since the last frame; at 60 fps that is

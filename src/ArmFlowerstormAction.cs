@@ -31,8 +31,8 @@ public class ArmFlowerstormAction : ArmamentAction {
 		Vector3 thePosition;
 		
 		// Speed is averaged with the last frame to smooth jitter; it is measured every frame, even
-		// when inactive, so it is current when firing starts.
-		theSpeed = ((this.itsTransform.position - this.itsLastPosition) / Time.deltaTime + this.itsLastSpeed) * 0.5f;
+		// when inactive, so it is current when firing starts. A frame with no time keeps the last.
+		theSpeed = (0 < Time.deltaTime) ? ((this.itsTransform.position - this.itsLastPosition) / Time.deltaTime + this.itsLastSpeed) * 0.5f : this.itsLastSpeed;
 		if (this.isFireActive) {
 			theTime = Time.time;
 			while (this.itsParticleTime <= theTime) {

@@ -131,6 +131,7 @@ public class ArmHotflailAction : ArmamentAction
                                     }
                                     isExploded = true;
                                     itsFirePhase = 5;
+                                    break;
                                 }
                             }
                         }

@@ -37,9 +37,9 @@ public class ArmVenommistAction : ArmamentAction
 		Vector3 thePosition = new Vector3();
 		Vector3 theSpeed = new Vector3();
 
-		// Velocity is averaged with the previous frame's estimate to smooth jitter. A zero
-		// deltaTime makes this divide by zero.
-		theVelocity = ((itsTransform.position - itsLastPosition)/Time.deltaTime + itsLastSpeed) * 0.5f;
+		// Velocity is averaged with the previous frame's estimate to smooth jitter. A frame with
+		// zero deltaTime keeps the last estimate.
+		theVelocity = (0 < Time.deltaTime) ? ((itsTransform.position - itsLastPosition)/Time.deltaTime + itsLastSpeed) * 0.5f : itsLastSpeed;
 		if (isFireActive)
 		{
 			theCurrentTime = Time.time;

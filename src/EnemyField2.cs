@@ -7,7 +7,7 @@ public class EnemyField2 : EnemyFieldDefinition
 {
     public override IEnumerator StartEnemies(EnemyFieldManager theHost)
     {
-        theHost.DeployEnemy(35, new Vector2(-700, 700), new Vector3(700, 700, 0), 0);
+        theHost.DeployEnemy(35, new Vector2(-700, 700), new Vector3(-700, 700, 0), 0);
         yield return null;
         var theIndex = 0;
         for ( ; theIndex < 16; theIndex++ )

@@ -143,8 +143,8 @@ public class EnemyNavigator : MonoBehaviour
 			case 9:		//停止させる
 				// The velocity angle runs from -180 to 180: drifting backward fires the forward
 				// thrust, drifting forward fires the reverse.
-				if(    170 < wVelocityAngle )	wThrust =  0.5f;
-				else if( 10 > wVelocityAngle )	wThrust = -0.5f;
+				if(    170 < Mathf.Abs( wVelocityAngle ) )	wThrust =  0.5f;
+				else if( 10 > Mathf.Abs( wVelocityAngle ) )	wThrust = -0.5f;
 				else							wThrust =  0.0f;
 				wRotate = Mathf.Clamp( ( Mathf.Repeat( wVelocityAngle + 180, 180 ) - 90 ) * 0.1f, -0.5f, 0.5f );
 				break;

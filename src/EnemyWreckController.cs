@@ -105,8 +105,8 @@ public class EnemyWreckController : MonoBehaviour
                                         theEnemyCollider = theEnemy;
                                         // The overlap sphere uses radius 2 but a 1.5 planar check
                                         // filters it further; colliders without a parent transform
-                                        // would throw here.
-                                        if (Vector2.Distance(theEnemyCollider.transform.position, itsTransform.position) < 1.5f)
+                                        // are passed over.
+                                        if (theEnemyCollider.transform.parent && Vector2.Distance(theEnemyCollider.transform.position, itsTransform.position) < 1.5f)
                                         {
                                             wreckCatcherE = theEnemyCollider.transform.parent.GetComponent<WreckCatcherE>();
                                             if (wreckCatcherE)

@@ -145,9 +145,10 @@ public class EnemyX66aController : EnemyMainController
         // 子機が失われていたら去り際へ移る
         if (!itsGunControllers[itsTestIndex])
         {
-            // This can start again on later frames before the flag is read; the early return above
-            // stops it only from the next call.
+            // The sequence sets the flag at once; returning here keeps the minion check below from
+            // starting it a second time, and the early return above stops later calls.
             StartCoroutine(GoawaySequence());
+            return;
         }
 
         // 子分が在るなら、子分が出た記録をつける

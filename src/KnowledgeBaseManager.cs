@@ -132,6 +132,8 @@ void  SetupSessionTable (){
 			if (0 < itsTestIndex&&itsTestIndex<itsKnowledgeBound) anIndex = itsTestIndex;
 			else{
 				anIndex = (itsKnowledgeCurrent+UnityEngine.Random.Range(02,05))%itsKnowledgeBound;
+				// Base 0 is taken, so the pick moves on to the next free one, as the picks below do.
+				if (0 == anIndex) anIndex = 1;
 				if (Application.isEditor&&(0<itsTestIndex)) print("wrong value "+itsTestIndex.ToString()+" on itsTestIndex.");
 			}
 			itsSessionTable[0] = anIndex;

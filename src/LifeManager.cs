@@ -47,8 +47,8 @@ public class LifeManager : MonoBehaviour {
                     w = Mathf.Min(a + itsExternalRepair, itsMaxLife - itsLife);
                     itsLife = itsLife + w;
                     // For example, dt 0.02 with external 0.08 heals 0.1 but uses only 0.02 of the
-                    // repair budget.
-                    itsRepair = itsRepair - w * (a / (a + itsExternalRepair));
+                    // repair budget; a frame with no time and no external repair heals and uses none.
+                    if (0 < w) itsRepair = itsRepair - w * (a / (a + itsExternalRepair));
                 }
             }
         } else if (x == 1) {

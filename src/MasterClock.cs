@@ -47,7 +47,7 @@ public void  Update (){
 		float aPhase;
 		// All speed keys are ignored while "Void" is pressed. Up and Down each act only when the
 		// other is not held.
-		if (!Input.GetButtonDown("Void")) {
+		if (!Input.GetButton("Void")) {
 			//上キーでスピードアップ.
 			if (Input.GetButtonDown("Up")&&!Input.GetButton("Down")){
 				if(itsSpeedIndex < 9) {

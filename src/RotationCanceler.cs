@@ -27,7 +27,7 @@ public class RotationCanceler : MonoBehaviour
 			// 350 to 10 degrees yields -20, undoing the turn.
 			float theZ = Mathf.Repeat(540f - (num - itsLastRotation), 360f) - 180f;
 			itsTransform.Rotate(0f, 0f, theZ);
-			itsLastRotation = num;
+			itsLastRotation = itsTransform.eulerAngles.z;
 		}
 	}
 

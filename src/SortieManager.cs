@@ -115,8 +115,9 @@ public class SortieManager : MonoBehaviour {
 				itsCurrentEnemyArea = 1;
 				if (itsClearCount < 2) {
 					theIntTable = UserPrefsManager.GetIntTable("04A12");
-					// Only a value above 1 in table "04A12" can raise the clear count.
-					int theSaveStatus = theIntTable[1];
+					// Only a value above 1 in table "04A12" can raise the clear count; with no table
+					// it stays.
+					int theSaveStatus = (theIntTable != null) ? theIntTable[1] : 0;
 					if (1 < theSaveStatus) {
 						itsClearCount = theSaveStatus;
 					}

@@ -91,8 +91,8 @@ public class SoundVolumeDisplayController : MonoBehaviour {
 		Vector2 theVectorY = new Vector2(-0.352f * Mathf.Sin(theRadian), 0.352f * Mathf.Cos(theRadian));
 		itsUVs[0] = itsVectorS - theVectorX + theVectorY;
 		itsUVs[1] = itsVectorS + theVectorX + theVectorY;
-		itsUVs[2] = itsVectorS - theVectorX;
-		itsUVs[3] = itsVectorS + theVectorX;
+		itsUVs[2] = itsVectorS - theVectorX - theVectorY;
+		itsUVs[3] = itsVectorS + theVectorX - theVectorY;
 		itsMesh.uv = itsUVs;
 	}
 	

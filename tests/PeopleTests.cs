@@ -240,6 +240,10 @@ public class PeopleTests
         Assert.Equal(new Vector3(4, 0, -2), Where("Player"));
         int shown = int.Parse(s.Screen.Single(e => e.Style == "VolumeValue").Text);
         Assert.InRange(shown, 86, 100);
+        // The dial's texture square turns about its centre.
+        Vector2[] uv = GameObject.Find("SoundVolumeDisplay").GetComponent<MeshFilter>().mesh.uv;
+        Assert.Equal(0.5f, uv.Average(c => c.x), 3);
+        Assert.Equal(0.5f, uv.Average(c => c.y), 3);
 
         Answer(s, 0);
         Assert.True(s.Shows("音量を保存しました。"));
@@ -344,6 +348,15 @@ public class PeopleTests
         Assert.Equal("1 1 0 1", UserPrefsManager.GetStringEntry("00A00", ""));
         Assert.Equal(new[] { 26, 201, 0 }, UserPrefsManager.GetIntTable("02A00").Skip(10).Take(3));
         Assert.Null(s.Find("2 : Blast Zone"));
+        Assert.DoesNotContain("Exception", s.Log);
+    }
+
+    [Fact]
+    public void ANewCycleWithNoHeatcannonRecordStillStartsFromAreaOne()
+    {
+        Session s = Seeded(("00A00", "0 0 0 1"));
+        Assert.Equal("1 1 0 1", UserPrefsManager.GetStringEntry("00A00", ""));
+        Assert.NotNull(s.Find("1 : Boundary Area"));
         Assert.DoesNotContain("Exception", s.Log);
     }
 }
