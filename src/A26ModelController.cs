@@ -26,14 +26,14 @@ public class A26ModelController : MonoBehaviour {
 
 	public virtual void Start(){
 		Renderer[]	theRenderers;
-		int			theGeneratorCount;
+		int			theRendererCount;
 		int			theIndex;
 		
 		theRenderers = GetComponentsInChildren<Renderer> (true);
 		if (theRenderers != null){
-			theGeneratorCount = theRenderers.Length;
-			itsMaterials = new Material[theGeneratorCount];
-			for (theIndex = 0; theIndex < theGeneratorCount; theIndex++){
+			theRendererCount = theRenderers.Length;
+			itsMaterials = new Material[theRendererCount];
+			for (theIndex = 0; theIndex < theRendererCount; theIndex++){
 				// renderer.material gives each renderer its own material instance, so the alpha
 				// fade leaves shared materials untouched.
 				itsMaterials[theIndex] = theRenderers[theIndex].material;
