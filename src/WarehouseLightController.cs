@@ -46,20 +46,20 @@ public class WarehouseLightController : MonoBehaviour {
 	// [単体]エリア判定を行う
 	bool AreaTest(){
 		
-		Vector3 theWork;
+		Vector3 thePosition;
 		float theZ;
 		bool ret;
 		
 		ret = false;
-		theWork = itsTarget.position;
-		theZ = theWork.z;
+		thePosition = itsTarget.position;
+		theZ = thePosition.z;
 		
 		// The target is in the area when -8 <= z < 9 with x < -2, or when -15 < z < -8 with x < 0.
 		if ( -8 <= theZ ) {
-			if ( theZ < 9 && theWork.x < -2 ) {
+			if ( theZ < 9 && thePosition.x < -2 ) {
 				ret = true;
 			}
-		} else if ( -15 < theZ && theWork.x < 0 ) {
+		} else if ( -15 < theZ && thePosition.x < 0 ) {
 			ret = true;
 		}
 
