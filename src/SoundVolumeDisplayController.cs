@@ -13,7 +13,7 @@ public class SoundVolumeDisplayController : MonoBehaviour {
 
 	private bool isDisplayActive;
 
-	private Vector2 itsVectorS;
+	private Vector2 itsUvCenter;
 
 	/// <summary>
 	/// Builds a flat 10 by 10 quad from two triangles; its UVs turn to show the dial value.
@@ -21,7 +21,7 @@ public class SoundVolumeDisplayController : MonoBehaviour {
 	public virtual void Awake() {
 		itsValue = 0;
 		isDisplayActive = false;
-		itsVectorS = new Vector2(0.5f, 0.5f);
+		itsUvCenter = new Vector2(0.5f, 0.5f);
 		Vector3[] theVertices = new Vector3[4];
 		theVertices[0] = new Vector3(5, 0, -5);
 		theVertices[1] = new Vector3(-5, 0, -5);
@@ -89,10 +89,10 @@ public class SoundVolumeDisplayController : MonoBehaviour {
 		// of the texture.
 		Vector2 theVectorX = new Vector2(0.352f * Mathf.Cos(theRadian), 0.352f * Mathf.Sin(theRadian));
 		Vector2 theVectorY = new Vector2(-0.352f * Mathf.Sin(theRadian), 0.352f * Mathf.Cos(theRadian));
-		itsUVs[0] = itsVectorS - theVectorX + theVectorY;
-		itsUVs[1] = itsVectorS + theVectorX + theVectorY;
-		itsUVs[2] = itsVectorS - theVectorX - theVectorY;
-		itsUVs[3] = itsVectorS + theVectorX - theVectorY;
+		itsUVs[0] = itsUvCenter - theVectorX + theVectorY;
+		itsUVs[1] = itsUvCenter + theVectorX + theVectorY;
+		itsUVs[2] = itsUvCenter - theVectorX - theVectorY;
+		itsUVs[3] = itsUvCenter + theVectorX - theVectorY;
 		itsMesh.uv = itsUVs;
 	}
 	
