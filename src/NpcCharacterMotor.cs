@@ -76,7 +76,7 @@ public class NpcCharacterMotor : BillboardCharacterMotor
         return theMove;
     }
 
-    public virtual void SetMoveRequest(Vector2[] theTable, bool theMode)
+    public virtual void SetMoveRequest(Vector2[] theTable, bool theRelative)
     {
         int theIndex;
         int theX;
@@ -86,7 +86,7 @@ public class NpcCharacterMotor : BillboardCharacterMotor
 
         if ((0 < itsMoveRequestLength))
         {
-            if ((theMode))
+            if ((theRelative))
             {
                 theX = Mathf.RoundToInt(itsTransform.position.x);
                 theZ = Mathf.RoundToInt(itsTransform.position.z);
