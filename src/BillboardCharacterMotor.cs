@@ -49,7 +49,7 @@ public class BillboardCharacterMotor : MonoBehaviour {
 		// The setup steps run a frame apart, and Update stays idle until isActive is set at the
 		// end.
 		itsBillboardTransform = itsTransform.Find ("BillboardPlane");
-		itsBillboardController = (BillboardPlaneController)itsBillboardTransform.GetComponent<BillboardPlaneController> ();
+		itsBillboardController = itsBillboardTransform.GetComponent<BillboardPlaneController> ();
 		itsBillboardBase = itsBillboardTransform.localPosition;
 		yield return null;
 		SetDirection (itsInitialDirection);

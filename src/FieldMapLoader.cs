@@ -58,7 +58,7 @@ public class FieldMapLoader : MonoBehaviour
 
         yield return null;
 
-        var theChild = (UnityEngine.GameObject)Instantiate(itsMap);
+        var theChild = Instantiate(itsMap);
         theChild.transform.parent = transform.parent;
 
         yield return null;

@@ -35,8 +35,8 @@ public class GamePlayerController1 : MonoBehaviour {
 		}
 		
 		// 各種参照を記憶する
-		itsCharacterMotor = (PlayerCharacterMotor)GetComponent< PlayerCharacterMotor>();
-		itsLogManager = (PlayerLogManager)GetComponent<PlayerLogManager>();
+		itsCharacterMotor = GetComponent< PlayerCharacterMotor>();
+		itsLogManager = GetComponent<PlayerLogManager>();
 
 		// 操作を解除する
 		isControllEnable = false;
@@ -117,11 +117,11 @@ public class GamePlayerController1 : MonoBehaviour {
 						isControllEnable = false;
 
 						// ＮＰＣを消す
-						((BillboardCharacterMotor)itsDummy.GetComponent<NpcCharacterMotor>()).SetPositionY( 0 );
+						itsDummy.GetComponent<NpcCharacterMotor>().SetPositionY( 0 );
 
 						// 退場させる
-						((BillboardCharacterMotor)itsCharacterMotor).SetPositionY( -100f );
-						((BillboardCharacterMotor)itsCharacterMotor).Freeze();
+						itsCharacterMotor.SetPositionY( -100f );
+						itsCharacterMotor.Freeze();
 
 						// 戦場に向かう
 						StartCoroutine( itsHomeBaseManager.GoToBattle( ( 1f < this.transform.position.z ) ) );
@@ -132,8 +132,8 @@ public class GamePlayerController1 : MonoBehaviour {
 						isControllEnable = false;
 
 						// 方向を南に向ける
-						((BillboardCharacterMotor)itsCharacterMotor).SetDirection( 2 );
-						((BillboardCharacterMotor)itsCharacterMotor).Freeze();
+						itsCharacterMotor.SetDirection( 2 );
+						itsCharacterMotor.Freeze();
 
 						// 入口ホールに向かう
 						StartCoroutine( itsHomeBaseManager.ExitToEntrance( ( 1f < this.transform.position.z ) ) );
