@@ -74,8 +74,8 @@ public class FieldPlacardAction : MonoBehaviour
             itsPicture = itsPlacardPicture;
         itsPlacardWidth = itsPicture.width;
         itsPlacardHeight = itsPicture.height;
-        itsPlacardRect = new Rect((itsPlacardWidth * -0.5f), ((float)(-itsPlacardHeight)), ((float)(itsPlacardWidth)),
-                                  ((float)(itsPlacardHeight)));
+        itsPlacardRect = new Rect((itsPlacardWidth * -0.5f), -itsPlacardHeight, itsPlacardWidth,
+                                  itsPlacardHeight);
 
         itsGuiMatrix = ScreenManager.GetGuiMatrix(itsPlacardPosition, 1, 0);
     }

@@ -26,7 +26,7 @@ public class HallShrineController : MonoBehaviour
         float theAngle;
         bool isActive;
 
-        yield return new WaitForSeconds(((float)(3)));
+        yield return new WaitForSeconds(3);
 
         if ((itsLuckyShrine.RefLuck(1)))
         {
@@ -50,7 +50,7 @@ public class HallShrineController : MonoBehaviour
                     break;
                 }
 
-                yield return new WaitForSeconds(((float)(1)));
+                yield return new WaitForSeconds(1);
             }
 
             yield return null;
@@ -108,7 +108,7 @@ public class HallShrineController : MonoBehaviour
         theStartTime = Time.time;
         theFadeRate = 0;
         theStartColor = theMaterial.color;
-        theEndColor = new Color((float)1, 0.6f, (float)0);
+        theEndColor = new Color(1, 0.6f, 0);
 
         while (true)
         {
