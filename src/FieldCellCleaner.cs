@@ -6,15 +6,13 @@ public class FieldCellCleaner : MonoBehaviour {
 	
 	public virtual IEnumerator Start(){
 		Renderer[]	theRenderers;
-		Renderer	theRenderer;
 		
 		// A random delay spreads the cleanup over several frames. Destroying a disabled renderer's
 		// object also removes that object's children.
 		yield return new WaitForSeconds (Random.Range (0.1f, 0.5f));
 		theRenderers = GetComponentsInChildren<Renderer> (true);
 		if (theRenderers != null && 0 < theRenderers.Length){
-			foreach (Renderer temporaryRenderer in theRenderers){
-				theRenderer = temporaryRenderer;
+			foreach (Renderer theRenderer in theRenderers){
 				if (!theRenderer.enabled) Destroy (theRenderer.gameObject);
 			}
 		}
