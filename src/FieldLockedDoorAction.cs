@@ -181,6 +181,6 @@ public class FieldLockedDoorAction : MonoBehaviour
         }
     }
 
-    public virtual void DoorOpen(bool theStatus) { itsDoorRequest = ((!((theStatus))) ? 1 : 2); }
+    public virtual void DoorOpen(bool theStatus) { itsDoorRequest = !theStatus ? 1 : 2; }
     public virtual int RefDoorStatus() { return itsDoorStatus; }
 }

@@ -43,7 +43,7 @@ public class FieldMapLoader : MonoBehaviour
 
             if ((5 < theDistance))
             {
-                yield return new WaitForSeconds((((theDistance - 4.5f)) * 0.2f));
+                yield return new WaitForSeconds((theDistance - 4.5f) * 0.2f);
             }
 
             yield return null;

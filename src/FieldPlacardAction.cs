@@ -69,7 +69,7 @@ public class FieldPlacardAction : MonoBehaviour
         }
 
         if (CalenderManager.TestDate(CalenderManagerDateType.APRILFOOL))
-            itsPicture = (((!((itsPlacardAplPicture))) ? itsPlacardPicture : itsPlacardAplPicture));
+            itsPicture = !itsPlacardAplPicture ? itsPlacardPicture : itsPlacardAplPicture;
         else
             itsPicture = itsPlacardPicture;
         itsPlacardWidth = itsPicture.width;
@@ -85,7 +85,7 @@ public class FieldPlacardAction : MonoBehaviour
         switch (itsPlacardPhase)
         {
         case 0:
-            if ((((itsTargetTransform.position - itsTransform.position).magnitude < 0.7f)) &&
+            if ((itsTargetTransform.position - itsTransform.position).magnitude < 0.7f &&
                 (0 == itsPlayerMotor.RefDirection()))
                 if ((-1 < itsPlayerTransform.position.y))
                 {

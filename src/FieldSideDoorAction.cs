@@ -76,7 +76,7 @@ public class FieldSideDoorAction : MonoBehaviour
         switch (itsDoorPhase)
         {
         case 0:
-            if ((((itsTargetTransform.position - itsTransform.position).magnitude < 0.7f)))
+            if ((itsTargetTransform.position - itsTransform.position).magnitude < 0.7f)
             {
                 itsAudio.Play();
                 itsDoorPhase = 1;
