@@ -65,7 +65,6 @@ public class DamageDetector : MonoBehaviour {
     }
 
     public virtual void HitImpact(Collision theCollision) {
-        DamageDetector x = this;
         float a;
         a = default(float);
         if (itsScapegoat != null) {
@@ -79,9 +78,9 @@ public class DamageDetector : MonoBehaviour {
             // damage.
             if (!(0 >= a)) {
                 if ((bool)itsImpactEffect) {
-                    x.MakeImpactEffect(theCollision);
+                    MakeImpactEffect(theCollision);
                 }
-                x.RaiseDamage(a, 1);
+                RaiseDamage(a, 1);
             }
         }
         return;
@@ -107,7 +106,6 @@ public class DamageDetector : MonoBehaviour {
     }
 
     public virtual void HitBlast(Vector3 thePower, int theGranuleCount) {
-        DamageDetector w = this;
         float a;
         a = default(float);
         if (itsScapegoat != null) {
@@ -122,7 +120,7 @@ public class DamageDetector : MonoBehaviour {
                 a *= UnityEngine.Time.deltaTime * theGranuleCount;
             }
             if (!(0 >= a)) {
-                w.RaiseDamage(a, 2);
+                RaiseDamage(a, 2);
             }
             if (itsThrustMotor) {
                 if (0 < theGranuleCount) {
@@ -143,7 +141,6 @@ public class DamageDetector : MonoBehaviour {
     /// here and 7 onward.
     /// </summary>
     public virtual void HitRadius(Vector3 thePower, int theGranuleCount, bool isPiercing) {
-        DamageDetector z = this;
         float a;
         a = default(float);
         float w;
@@ -162,7 +159,7 @@ public class DamageDetector : MonoBehaviour {
                     y *= UnityEngine.Time.deltaTime * theGranuleCount;
                 }
                 if (!(0 >= y)) {
-                    z.RaiseDamage(y, 3);
+                    RaiseDamage(y, 3);
                 }
                 if (!(0 >= x)) {
                     // The power vector is rescaled to the remaining magnitude x while its
@@ -178,7 +175,7 @@ public class DamageDetector : MonoBehaviour {
                 y *= UnityEngine.Time.deltaTime * theGranuleCount;
             }
             if (!(0 >= y)) {
-                z.RaiseDamage(y, 3);
+                RaiseDamage(y, 3);
             }
         }
         return;

@@ -28,7 +28,6 @@ public class LifeManager : MonoBehaviour {
     }
 
     public virtual void Update() {
-        LifeManager y = this;
         float a;
         a = default(float);
         float w;
@@ -38,7 +37,7 @@ public class LifeManager : MonoBehaviour {
             if (itsLife < itsMaxLife) {
                 if (itsLife < itsCriticalLife) {
                     itsPhase = 1;
-                    y.SelectMessage("LifeCritical", false);
+                    SelectMessage("LifeCritical", false);
                 } else if (0 < itsRepair) {
                     a = UnityEngine.Time.deltaTime;
                     // Repair heals at 1 life per second plus any external repair this frame, and
@@ -57,7 +56,7 @@ public class LifeManager : MonoBehaviour {
             itsLife -= itsMaxLife * 0.005f * UnityEngine.Time.deltaTime;
             if (itsLife < itsCriticalLife * 0.5f) {
                 itsPhase = 2;
-                y.SelectMessage("LifeEnding", false);
+                SelectMessage("LifeEnding", false);
             }
         } else if (x == 2) {
             itsLife -= itsMaxLife * 0.01f * UnityEngine.Time.deltaTime;
@@ -65,13 +64,13 @@ public class LifeManager : MonoBehaviour {
                 itsPhase = 3;
                 // Only this message detaches the docked modules (true), so the parts break away as
                 // the part dies.
-                y.SelectMessage("LifeOver", true);
+                SelectMessage("LifeOver", true);
             }
         } else if (x == 3) {
             if ((bool)itsExplosion) {
                 Instantiate(itsExplosion, this.transform.position, Quaternion.identity);
             }
-            y.SelectMessage("LifeGone", false);
+            SelectMessage("LifeGone", false);
             Destroy(this.gameObject);
         }
         // External repair counts for one frame only, so callers have to add it again every frame.

@@ -19,8 +19,7 @@ public class ReturnPortalController : MonoBehaviour
 
 	public virtual bool OpenPortal()
 	{
-		ReturnPortalController returnPortalController = this;
-		StartCoroutine(returnPortalController.PortalSequence());
+		StartCoroutine(PortalSequence());
 		return true;
 	}
 
