@@ -34,21 +34,21 @@ public class DamageDetector : MonoBehaviour {
     /// may be missing there.
     /// </summary>
     public virtual void Start() {
-        Transform a = null;
-        Transform w = null;
-        a = this.transform.parent;
-        while (a != null) {
-            if (((Component)a).GetComponent<DockingController>()) {
-                itsLifeManager = ((Component)a).GetComponent<LifeManager>();
-                itsThrustMotor = ((Component)a).GetComponent<ThrustMotor>();
+        Transform ancestor = null;
+        Transform nextAncestor = null;
+        ancestor = this.transform.parent;
+        while (ancestor != null) {
+            if (((Component)ancestor).GetComponent<DockingController>()) {
+                itsLifeManager = ((Component)ancestor).GetComponent<LifeManager>();
+                itsThrustMotor = ((Component)ancestor).GetComponent<ThrustMotor>();
                 break;
             }
-            w = a.parent;
-            if (w){
-                a = w;
+            nextAncestor = ancestor.parent;
+            if (nextAncestor){
+                ancestor = nextAncestor;
             }else {
-                itsLifeManager = ((Component)a).GetComponent<LifeManager>();
-                itsThrustMotor = ((Component)a).GetComponent<ThrustMotor>();
+                itsLifeManager = ((Component)ancestor).GetComponent<LifeManager>();
+                itsThrustMotor = ((Component)ancestor).GetComponent<ThrustMotor>();
                 break;
             }
         }
@@ -65,62 +65,62 @@ public class DamageDetector : MonoBehaviour {
     }
 
     public virtual void HitImpact(Collision theCollision) {
-        float a;
-        a = default(float);
+        float damage;
+        damage = default(float);
         if (itsScapegoat != null) {
             itsScapegoat.HitImpact(theCollision);
         } else {
             // Damage is impact momentum minus a flat defence, divided by a scaling defence, for
             // example speed 10, mass 5, B 20, A 3 gives (50-20)/3 = 10 before luck. An
             // ImpactDefenceA of zero divides by zero.
-            a = (theCollision.relativeVelocity.magnitude * theCollision.rigidbody.mass - itsImpactDefenceB) / itsImpactDefenceA * itsLuckShift;
+            damage = (theCollision.relativeVelocity.magnitude * theCollision.rigidbody.mass - itsImpactDefenceB) / itsImpactDefenceA * itsLuckShift;
             // Non-positive results (momentum below the flat defence) cause no effect and no
             // damage.
-            if (!(0 >= a)) {
+            if (!(0 >= damage)) {
                 if ((bool)itsImpactEffect) {
                     MakeImpactEffect(theCollision);
                 }
-                RaiseDamage(a, 1);
+                RaiseDamage(damage, 1);
             }
         }
         return;
     }
 
     private void MakeImpactEffect(Collision theCollision) {
-        ContactPoint[] a = null;
-        Vector3 x = default(Vector3);
-        Vector3 y = default(Vector3);
-        GameObject z = null;
-        y = itsTransform.position;
-        a = theCollision.contacts;
-        foreach (ContactPoint contact in a) {
-            x = contact.point;
+        ContactPoint[] contacts = null;
+        Vector3 point = default(Vector3);
+        Vector3 centre = default(Vector3);
+        GameObject effect = null;
+        centre = itsTransform.position;
+        contacts = theCollision.contacts;
+        foreach (ContactPoint contact in contacts) {
+            point = contact.point;
             // Each contact point gets its own effect, facing outward from this part's centre, and
             // the effect is parented so it moves with the part.
-            z = Instantiate(itsImpactEffect, x, Quaternion.LookRotation(x - y));
-            z.layer = this.gameObject.layer;
-            z.transform.parent = itsTransform;
-            z.SendMessage("SetImpactTarget", theCollision.gameObject, SendMessageOptions.DontRequireReceiver);
+            effect = Instantiate(itsImpactEffect, point, Quaternion.LookRotation(point - centre));
+            effect.layer = this.gameObject.layer;
+            effect.transform.parent = itsTransform;
+            effect.SendMessage("SetImpactTarget", theCollision.gameObject, SendMessageOptions.DontRequireReceiver);
         }
         return;
     }
 
     public virtual void HitBlast(Vector3 thePower, int theGranuleCount) {
-        float a;
-        a = default(float);
+        float damage;
+        damage = default(float);
         if (itsScapegoat != null) {
             itsScapegoat.HitBlast(thePower, theGranuleCount);
         } else {
             // With a scapegoat set, the scapegoat alone takes both the damage and the knockback
             // from a blast.
-            a = (thePower.magnitude - itsBlastDefenceB) / itsBlastDefenceA * itsLuckShift;
+            damage = (thePower.magnitude - itsBlastDefenceB) / itsBlastDefenceA * itsLuckShift;
             // A positive granule count marks a continuous hit: damage is scaled per frame by
             // deltaTime times the count. Zero or less means a single instant hit.
             if (0 < theGranuleCount) {
-                a *= UnityEngine.Time.deltaTime * theGranuleCount;
+                damage *= UnityEngine.Time.deltaTime * theGranuleCount;
             }
-            if (!(0 >= a)) {
-                RaiseDamage(a, 2);
+            if (!(0 >= damage)) {
+                RaiseDamage(damage, 2);
             }
             if (itsThrustMotor) {
                 if (0 < theGranuleCount) {
@@ -141,41 +141,41 @@ public class DamageDetector : MonoBehaviour {
     /// here and 7 onward.
     /// </summary>
     public virtual void HitRadius(Vector3 thePower, int theGranuleCount, bool isPiercing) {
-        float a;
-        a = default(float);
-        float w;
-        w = default(float);
-        float x;
-        x = default(float);
-        float y;
-        y = default(float);
-        a = thePower.magnitude;
+        float power;
+        power = default(float);
+        float piercedPower;
+        piercedPower = default(float);
+        float passedPower;
+        passedPower = default(float);
+        float damage;
+        damage = default(float);
+        power = thePower.magnitude;
         if (itsScapegoat != null) {
             if (isPiercing) {
-                w = a * itsPierceAffect;
-                x = a - w;
-                y = (w - itsRadiusDefenceB) / itsRadiusDefenceA * itsLuckShift;
+                piercedPower = power * itsPierceAffect;
+                passedPower = power - piercedPower;
+                damage = (piercedPower - itsRadiusDefenceB) / itsRadiusDefenceA * itsLuckShift;
                 if (0 < theGranuleCount) {
-                    y *= UnityEngine.Time.deltaTime * theGranuleCount;
+                    damage *= UnityEngine.Time.deltaTime * theGranuleCount;
                 }
-                if (!(0 >= y)) {
-                    RaiseDamage(y, 3);
+                if (!(0 >= damage)) {
+                    RaiseDamage(damage, 3);
                 }
-                if (!(0 >= x)) {
-                    // The power vector is rescaled to the remaining magnitude x while its
+                if (!(0 >= passedPower)) {
+                    // The power vector is rescaled to the remaining magnitude passedPower while its
                     // direction is kept.
-                    itsScapegoat.HitRadius(thePower * x / a, theGranuleCount, isPiercing);
+                    itsScapegoat.HitRadius(thePower * passedPower / power, theGranuleCount, isPiercing);
                 }
             } else {
                 itsScapegoat.HitRadius(thePower, theGranuleCount, isPiercing);
             }
         } else {
-            y = (a - itsRadiusDefenceB) / itsRadiusDefenceA * itsLuckShift;
+            damage = (power - itsRadiusDefenceB) / itsRadiusDefenceA * itsLuckShift;
             if (0 < theGranuleCount) {
-                y *= UnityEngine.Time.deltaTime * theGranuleCount;
+                damage *= UnityEngine.Time.deltaTime * theGranuleCount;
             }
-            if (!(0 >= y)) {
-                RaiseDamage(y, 3);
+            if (!(0 >= damage)) {
+                RaiseDamage(damage, 3);
             }
         }
         return;
