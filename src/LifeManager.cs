@@ -28,29 +28,29 @@ public class LifeManager : MonoBehaviour {
     }
 
     public virtual void Update() {
-        float a;
-        a = default(float);
-        float w;
-        w = default(float);
-        int x = itsPhase;
-        if (x == 0) {
+        float deltaTime;
+        deltaTime = default(float);
+        float heal;
+        heal = default(float);
+        int phase = itsPhase;
+        if (phase == 0) {
             if (itsLife < itsMaxLife) {
                 if (itsLife < itsCriticalLife) {
                     itsPhase = 1;
                     SelectMessage("LifeCritical", false);
                 } else if (0 < itsRepair) {
-                    a = UnityEngine.Time.deltaTime;
+                    deltaTime = UnityEngine.Time.deltaTime;
                     // Repair heals at 1 life per second plus any external repair this frame, and
                     // never above itsMaxLife. Only the self-repair share is taken from the repair
                     // budget, so external repair costs no budget.
-                    w = Mathf.Min(a + itsExternalRepair, itsMaxLife - itsLife);
-                    itsLife = itsLife + w;
+                    heal = Mathf.Min(deltaTime + itsExternalRepair, itsMaxLife - itsLife);
+                    itsLife = itsLife + heal;
                     // For example, dt 0.02 with external 0.08 heals 0.1 but uses only 0.02 of the
                     // repair budget; a frame with no time and no external repair heals and uses none.
-                    if (0 < w) itsRepair = itsRepair - w * (a / (a + itsExternalRepair));
+                    if (0 < heal) itsRepair = itsRepair - heal * (deltaTime / (deltaTime + itsExternalRepair));
                 }
             }
-        } else if (x == 1) {
+        } else if (phase == 1) {
             // Once critical, health drains by 0.5% of the maximum per second until it falls below
             // half the critical level.
             itsLife -= itsMaxLife * 0.005f * UnityEngine.Time.deltaTime;
@@ -58,7 +58,7 @@ public class LifeManager : MonoBehaviour {
                 itsPhase = 2;
                 SelectMessage("LifeEnding", false);
             }
-        } else if (x == 2) {
+        } else if (phase == 2) {
             itsLife -= itsMaxLife * 0.01f * UnityEngine.Time.deltaTime;
             if (itsLife < 0) {
                 itsPhase = 3;
@@ -66,7 +66,7 @@ public class LifeManager : MonoBehaviour {
                 // the part dies.
                 SelectMessage("LifeOver", true);
             }
-        } else if (x == 3) {
+        } else if (phase == 3) {
             if ((bool)itsExplosion) {
                 Instantiate(itsExplosion, this.transform.position, Quaternion.identity);
             }
@@ -83,28 +83,28 @@ public class LifeManager : MonoBehaviour {
     /// get the message; they are undocked instead when detaching is asked for.
     /// </summary>
     private void SelectMessage(string theMessage, bool theDetouchOption) {
-        Transform[] a = null;
-        Transform w = null;
-        DockingController x = null;
+        Transform[] children = null;
+        Transform child = null;
+        DockingController docking = null;
         this.SendMessage(theMessage, SendMessageOptions.DontRequireReceiver);
-        x = ((Component)itsTransform).GetComponent<DockingController>();
-        if ((bool)x) {
+        docking = ((Component)itsTransform).GetComponent<DockingController>();
+        if ((bool)docking) {
             if (theDetouchOption) {
-                x.DockOff();
+                docking.DockOff();
             }
         }
-        a = this.GetComponentsInChildren<Transform>();
-        if (a != null) {
-            foreach (object obj in a) {
-                w = (Transform)obj;
-                if (w.parent == itsTransform) {
-                    x = ((Component)w).GetComponent<DockingController>();
-                    if ((bool)x) {
+        children = this.GetComponentsInChildren<Transform>();
+        if (children != null) {
+            foreach (object obj in children) {
+                child = (Transform)obj;
+                if (child.parent == itsTransform) {
+                    docking = ((Component)child).GetComponent<DockingController>();
+                    if ((bool)docking) {
                         if (theDetouchOption) {
-                            x.DockOff();
+                            docking.DockOff();
                         }
                     } else {
-                        ((Component)w).BroadcastMessage(theMessage, SendMessageOptions.DontRequireReceiver);
+                        ((Component)child).BroadcastMessage(theMessage, SendMessageOptions.DontRequireReceiver);
                     }
                 }
             }
