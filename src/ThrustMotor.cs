@@ -103,84 +103,84 @@ public class ThrustMotor : MonoBehaviour {
     }
 
     public virtual void FixedUpdate() {
-        ThrustMotor a = null;
-        float w;
-        w = default(float);
-        float x;
-        x = default(float);
-        Vector2 y;
-        y = default(Vector2);
-        Vector3 z;
-        z = default(Vector3);
-        y = itsExternalForce * itsExternalForceRate;
-        z = itsExternalTorque * itsExternalForceRate;
+        ThrustMotor parentMotor = null;
+        float forwardSpeed;
+        forwardSpeed = default(float);
+        float thrustFade;
+        thrustFade = default(float);
+        Vector2 force;
+        force = default(Vector2);
+        Vector3 torque;
+        torque = default(Vector3);
+        force = itsExternalForce * itsExternalForceRate;
+        torque = itsExternalTorque * itsExternalForceRate;
         itsExternalForce = Vector2.zero;
         itsExternalTorque = Vector3.zero;
         // A kinematic docked motor cannot move itself, so it hands 20% of the collected force and
         // torque to the parent's motor. This assumes the object has a parent.
         if (itsRigidbody.isKinematic) {
-            a = ((Component)itsTransform.parent).GetComponent<ThrustMotor>();
-            if (a != null) {
-                a.AddExternalForce(y * 0.2f);
-                a.AddExternalTorque(z * 0.2f);
+            parentMotor = ((Component)itsTransform.parent).GetComponent<ThrustMotor>();
+            if (parentMotor != null) {
+                parentMotor.AddExternalForce(force * 0.2f);
+                parentMotor.AddExternalTorque(torque * 0.2f);
             }
         } else {
             if (!(isThrustDown)) {
                 if (!(0 >= itsMaxSpeed) && !(0.001f >= Mathf.Abs(itsThrust))) {
-                    w = itsTransform.InverseTransformDirection(itsRigidbody.velocity).y;
+                    forwardSpeed = itsTransform.InverseTransformDirection(itsRigidbody.velocity).y;
                     if (!(0 >= itsThrust)) {
                         // Forward thrust fades quadratically as forward speed nears itsMaxSpeed,
                         // for example at half speed 1-0.25 = 0.75. Reverse thrust is handled the
                         // same way for backward speed.
-                        x = ((0 >= w)) ? 1 : (1 - Mathf.Clamp01(Mathf.Pow(w / itsMaxSpeed, 2)));
+                        thrustFade = ((0 >= forwardSpeed)) ? 1 : (1 - Mathf.Clamp01(Mathf.Pow(forwardSpeed / itsMaxSpeed, 2)));
                     } else {
-                        x = ((w >= 0)) ? 1 : (1 - Mathf.Clamp01(Mathf.Pow(w / itsMaxSpeed, 2)));
+                        thrustFade = ((forwardSpeed >= 0)) ? 1 : (1 - Mathf.Clamp01(Mathf.Pow(forwardSpeed / itsMaxSpeed, 2)));
                     }
-                    y = y + (Vector2)(itsTransform.up * (itsThrust * x * itsShieldBoost));
+                    force = force + (Vector2)(itsTransform.up * (itsThrust * thrustFade * itsShieldBoost));
                 }
                 // Torque steers angular velocity toward the target turn rate with a gain of 30.
                 // This acts as damping even when there is no rotate input.
-                z += ((-itsTransform.forward * itsRotate) - itsRigidbody.angularVelocity) * 30;
+                torque += ((-itsTransform.forward * itsRotate) - itsRigidbody.angularVelocity) * 30;
             }
             // Small results below 0.1 are skipped so the body is not woken or nudged by noise.
-            if ((0.1f < z.magnitude)) {
-                itsRigidbody.AddTorque(z, UnityEngine.ForceMode.Acceleration);
+            if ((0.1f < torque.magnitude)) {
+                itsRigidbody.AddTorque(torque, UnityEngine.ForceMode.Acceleration);
             }
-            if ((0.1f < y.magnitude)) {
-                itsRigidbody.AddForce(y, UnityEngine.ForceMode.Acceleration);
+            if ((0.1f < force.magnitude)) {
+                itsRigidbody.AddForce(force, UnityEngine.ForceMode.Acceleration);
             }
         }
     }
 
     public virtual void LateUpdate() {
-        bool a;
-        a = default(bool);
-        a = false;
+        bool changed;
+        changed = default(bool);
+        changed = false;
         // Drag is rebuilt only when the per-frame multiplier or addition changes. The inputs reset
         // to neutral after this, so callers have to apply them every frame.
         if (itsExternalDrag != itsDragRate) {
             itsDragRate = itsExternalDrag;
-            a = true;
+            changed = true;
         }
         if (itsExternalDragAdd != itsDragAdd) {
             itsDragAdd = itsExternalDragAdd;
-            a = true;
+            changed = true;
         }
-        if ((a)) {
+        if ((changed)) {
             itsRigidbody.drag = ((itsBaseDrag * itsDragRate) + itsDragAdd);
         }
         itsExternalDrag = 1;
         itsExternalDragAdd = 0;
-        a = false;
+        changed = false;
         if (itsExternalAdrag != itsAdragRate) {
             itsAdragRate = itsExternalAdrag;
-            a = true;
+            changed = true;
         }
         if (itsExternalAdragAdd != itsAdragAdd) {
             itsAdragAdd = itsExternalAdragAdd;
-            a = true;
+            changed = true;
         }
-        if ((a)) {
+        if ((changed)) {
             itsRigidbody.angularDrag = ((itsBaseAdrag * itsAdragRate) + itsAdragAdd);
         }
         itsExternalAdrag = 1;
@@ -188,7 +188,7 @@ public class ThrustMotor : MonoBehaviour {
     }
 
     public virtual void SetThrust(float theValue) {
-        ParticleEmitter a = null;
+        ParticleEmitter emitter = null;
         if (!(isThrustDown)) {
             itsThrust = theValue * itsMaxThrust;
             if (!(0 <= itsThrust)) {
@@ -203,8 +203,8 @@ public class ThrustMotor : MonoBehaviour {
                 isJetActive = false;
                 if (itsJetEmitters != null) {
                     foreach (object obj in itsJetEmitters) {
-                        a = (ParticleEmitter)obj;
-                        a.emit = isJetActive;
+                        emitter = (ParticleEmitter)obj;
+                        emitter.emit = isJetActive;
                     }
                     if ((bool)itsJetAudio) {
                         itsJetAudio.StopAudio(0.3f);
@@ -215,8 +215,8 @@ public class ThrustMotor : MonoBehaviour {
             isJetActive = true;
             if (itsJetEmitters != null) {
                 foreach (object obj in itsJetEmitters) {
-                    a = (ParticleEmitter)obj;
-                    a.emit = isJetActive;
+                    emitter = (ParticleEmitter)obj;
+                    emitter.emit = isJetActive;
                 }
                 if ((bool)itsJetAudio) {
                     itsJetAudio.PlayAudio(0.1f);
@@ -288,15 +288,15 @@ public class ThrustMotor : MonoBehaviour {
     }
 
     public virtual void LifeEnding() {
-        Vector2 a;
-        a = default(Vector2);
+        Vector2 spin;
+        spin = default(Vector2);
         isThrustDown = true;
         itsRigidbody.constraints = RigidbodyConstraints.FreezePositionZ;
         itsBody.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionZ;
         // The random spin scales with mass, so dying ships of every size tumble alike; the Z
         // component is lost when added.
-        a = UnityEngine.Random.onUnitSphere * 70 * itsRigidbody.mass;
-        AddExternalTorque(a);
+        spin = UnityEngine.Random.onUnitSphere * 70 * itsRigidbody.mass;
+        AddExternalTorque(spin);
     }
 
     public virtual void Main() {
