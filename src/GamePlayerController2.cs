@@ -98,8 +98,8 @@ public class GamePlayerController2 : MonoBehaviour {
    }
 
    public virtual void Update() {
-      int n;
-      int n2;
+      int selected;
+      int button;
 
       if (isControllEnable) {
          if (Input.GetButton("Void")) {
@@ -114,15 +114,15 @@ public class GamePlayerController2 : MonoBehaviour {
                 itsThrustMotor.SetRotate(Input.GetAxis("Turn"));
             }
             if (itsArmamentAction) itsArmamentAction.SetTrigger(Input.GetButton("Fire"));
-            n = 10;
+            selected = 10;
             // Scanning down from 9 makes the lowest pressed index win; 10 means no select button
             // was pressed this frame.
-            for (n2 = 9; 0 <= n2; n2--) if (Input.GetButtonDown(itsSelectButtonName[n2])) n = n2;
-            if (n < 10) {
+            for (button = 9; 0 <= button; button--) if (Input.GetButtonDown(itsSelectButtonName[button])) selected = button;
+            if (selected < 10) {
                 // This line has no null check, so an armament must already be selected before a
                 // weapon switch.
                 itsArmamentAction.SetTrigger(false);
-                itsArmamentAction = itsArmamentManager.SelectArmament(n);
+                itsArmamentAction = itsArmamentManager.SelectArmament(selected);
             }
             if (Input.GetButtonDown("Break")) {
                 // Control is disabled only when OpenPortal returns true.
@@ -149,18 +149,18 @@ public class GamePlayerController2 : MonoBehaviour {
    }
 
    public virtual void OnGUI() {
-      int n;
-      int n2;
+      int row;
+      int slot;
 
       // If the newest message has expired, every older one has too, so nothing is drawn.
       if (Time.time < itsHudLimit[itsHudCurrent]) {
          GUI.depth = 5;
          GUI.matrix = itsGuiMatrix;
-         for (n = 0; n < 5; n++) {
+         for (row = 0; row < 5; row++) {
             // Walks from the newest slot back to older ones; for example, with current slot 1 it
             // visits 1, 0, 4, 3, 2, so the newest message appears at the top.
-            n2 = (int)Mathf.Repeat((float)(itsHudCurrent - n + 5), (float)5);
-            if (Time.time < itsHudLimit[n2])  GUI.Label(new Rect(200, 330 + n * 20, 200, 20), itsHudString[n2], itsHudStyle);
+            slot = (int)Mathf.Repeat((float)(itsHudCurrent - row + 5), (float)5);
+            if (Time.time < itsHudLimit[slot])  GUI.Label(new Rect(200, 330 + row * 20, 200, 20), itsHudString[slot], itsHudStyle);
          }
       }
    }
