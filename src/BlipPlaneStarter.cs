@@ -4,18 +4,18 @@ using System.Collections;
 public class BlipPlaneStarter : MonoBehaviour
 {
 	private Renderer itsRenderer;
-	private Transform itsParent;
+	private Transform itsGrandparent;
 
 	public IEnumerator Start()
 	{
 		itsRenderer = GetComponent<Renderer>();
 		// Requires a grandparent transform; reads it once.
-		itsParent = transform.parent.parent;
+		itsGrandparent = transform.parent.parent;
 
 		if (! itsRenderer.enabled)
 		{
 			// A disabled renderer stays hidden until the grandparent object is destroyed.
-			while (itsParent)
+			while (itsGrandparent)
 			{
 				yield return new WaitForSeconds(0.1f);
 			}
