@@ -13,16 +13,16 @@ public class HomePointerMotor : MonoBehaviour {
 	}
 
    public virtual void Update() {
-      Vector2 itsDirection = (Vector2)itsTransform.position;
+      Vector2 direction = (Vector2)itsTransform.position;
       
-      if (299 < itsDirection.magnitude) {
+      if (299 < direction.magnitude) {
          if (!isMarkerActive) {
             isMarkerActive = true;
             itsRenderer.enabled = true;
          }
          // Angle is measured from -Y; the sign of x picks clockwise or counterclockwise, so the z
          // rotation ranges from -180 to 180.
-         itsTransform.localEulerAngles = new Vector3(0 , 0, Vector2.Angle(itsDirection, -Vector2.up) * Mathf.Sign(itsDirection.x));
+         itsTransform.localEulerAngles = new Vector3(0 , 0, Vector2.Angle(direction, -Vector2.up) * Mathf.Sign(direction.x));
       } else {
          if (isMarkerActive) {
             isMarkerActive = false;

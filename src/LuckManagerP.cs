@@ -7,18 +7,18 @@ public class LuckManagerP : LuckManager {
    int itsInternalLuck;
 
    protected override void SetupLuckLevel() {
-      int[] tempTable = null;
+      int[] luckTable = null;
 
       // Gives a base of 1 on a lucky day and 0 otherwise; the first two stored values are then
       // added to it.
       itsInternalLuck = CalenderManager.TestDate(CalenderManagerDateType.LUCKYDAY) ? 1 : 0;
-      tempTable = UserPrefsManager.GetIntTable("06A02");
-      if (null != tempTable) {
-         itsInternalLuck += tempTable[0] + tempTable[1];
+      luckTable = UserPrefsManager.GetIntTable("06A02");
+      if (null != luckTable) {
+         itsInternalLuck += luckTable[0] + luckTable[1];
          // The third entry is set to 1 and the table is written back, so every Awake stores this
          // value.
-         tempTable[2] = 1;
-         UserPrefsManager.SetIntTable("06A02", tempTable);
+         luckTable[2] = 1;
+         UserPrefsManager.SetIntTable("06A02", luckTable);
       }
    }
 

@@ -24,31 +24,31 @@ public class ObstacleMonumentController : MonoBehaviour {
    }
 
    public virtual void Update() {
-      var itsRange = default(Vector2);
-      var itsOffset = default(Vector2);
+      var toTarget = default(Vector2);
+      var toAnchor = default(Vector2);
 
       itsThrustMotor.SetThrust(0);
       if (itsTarget) {
-         itsRange = (Vector2)(itsTarget.position - itsTransform.position);
+         toTarget = (Vector2)(itsTarget.position - itsTransform.position);
          if (isInSight) {
             itsThrustMotor.SetRotate(1);
             // The hysteresis uses 70 to enter and 80 to leave, which stops the light from
             // flickering near the edge.
-            if (80 < itsRange.magnitude) {
+            if (80 < toTarget.magnitude) {
                isInSight = false;
                itsSubLight.enabled = false;
             }
          } else {
             itsThrustMotor.SetRotate(0);
-            if (itsRange.magnitude < 70) {
+            if (toTarget.magnitude < 70) {
                isInSight = true;
                itsSubLight.enabled = true;
             }
          }
       } else itsThrustMotor.SetRotate(0);
-      itsOffset = (Vector2)(itsAnchorPoint - itsTransform.position);
+      toAnchor = (Vector2)(itsAnchorPoint - itsTransform.position);
       // A constant push of magnitude 5 toward the anchor, ignored inside 0.1 units, keeps the
       // object from jittering at rest.
-      if (0.1f < itsOffset.magnitude) itsThrustMotor.AddExternalForce(itsOffset.normalized * 5);
+      if (0.1f < toAnchor.magnitude) itsThrustMotor.AddExternalForce(toAnchor.normalized * 5);
    }
 }

@@ -17,15 +17,15 @@ public class PortalDriver : MonoBehaviour {
    }
 
    public virtual void Update() {
-      Collider[] itsTarget = null;
+      Collider[] itsColliders = null;
       Transform itsCTransform = null;
       DamageDetector itsDamageDetector = null;
       float itsRange;
       Vector3 itsResultForce;
 
-      itsTarget = Physics.OverlapSphere(itsTransform.position, itsTestRadius);
-      if (itsTarget != null) {
-         foreach(Collider itsCollider in itsTarget) {
+      itsColliders = Physics.OverlapSphere(itsTransform.position, itsTestRadius);
+      if (itsColliders != null) {
+         foreach(Collider itsCollider in itsColliders) {
             itsCTransform = itsCollider.transform;
             // Skips colliders in its own hierarchy, so the portal never pushes itself.
             if (itsCTransform.root != itsRootTransform) {

@@ -15,13 +15,13 @@ public class RaderGuideMotor : MonoBehaviour {
 	}
 
 	public virtual void Update() {
-		var itsVector3 = default(Vector3);
+		var targetDown = default(Vector3);
 
 		if (itsTargetTransform) {
-			itsVector3 = -itsTargetTransform.up;
+			targetDown = -itsTargetTransform.up;
 			// Skips the update when the target's down vector is mostly along Z, because the 2D
 			// angle there would be unreliable.
-			if (Mathf.Abs(itsVector3.z) < 0.9f) itsTransform.localEulerAngles = new Vector3(0, 0, Vector2.Angle(itsVector3, -Vector2.up) * Mathf.Sign(itsVector3.x));
+			if (Mathf.Abs(targetDown.z) < 0.9f) itsTransform.localEulerAngles = new Vector3(0, 0, Vector2.Angle(targetDown, -Vector2.up) * Mathf.Sign(targetDown.x));
 		}
 	}
 }
