@@ -38,17 +38,17 @@ public class DamageDetector : MonoBehaviour {
         Transform nextAncestor = null;
         ancestor = this.transform.parent;
         while (ancestor != null) {
-            if (((Component)ancestor).GetComponent<DockingController>()) {
-                itsLifeManager = ((Component)ancestor).GetComponent<LifeManager>();
-                itsThrustMotor = ((Component)ancestor).GetComponent<ThrustMotor>();
+            if (ancestor.GetComponent<DockingController>()) {
+                itsLifeManager = ancestor.GetComponent<LifeManager>();
+                itsThrustMotor = ancestor.GetComponent<ThrustMotor>();
                 break;
             }
             nextAncestor = ancestor.parent;
             if (nextAncestor){
                 ancestor = nextAncestor;
             }else {
-                itsLifeManager = ((Component)ancestor).GetComponent<LifeManager>();
-                itsThrustMotor = ((Component)ancestor).GetComponent<ThrustMotor>();
+                itsLifeManager = ancestor.GetComponent<LifeManager>();
+                itsThrustMotor = ancestor.GetComponent<ThrustMotor>();
                 break;
             }
         }

@@ -87,8 +87,8 @@ public class LifeManager : MonoBehaviour {
         Transform child = null;
         DockingController docking = null;
         this.SendMessage(theMessage, SendMessageOptions.DontRequireReceiver);
-        docking = ((Component)itsTransform).GetComponent<DockingController>();
-        if ((bool)docking) {
+        docking = itsTransform.GetComponent<DockingController>();
+        if (docking) {
             if (theDetouchOption) {
                 docking.DockOff();
             }
@@ -98,13 +98,13 @@ public class LifeManager : MonoBehaviour {
             foreach (object obj in children) {
                 child = (Transform)obj;
                 if (child.parent == itsTransform) {
-                    docking = ((Component)child).GetComponent<DockingController>();
-                    if ((bool)docking) {
+                    docking = child.GetComponent<DockingController>();
+                    if (docking) {
                         if (theDetouchOption) {
                             docking.DockOff();
                         }
                     } else {
-                        ((Component)child).BroadcastMessage(theMessage, SendMessageOptions.DontRequireReceiver);
+                        child.BroadcastMessage(theMessage, SendMessageOptions.DontRequireReceiver);
                     }
                 }
             }

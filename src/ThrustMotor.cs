@@ -38,7 +38,7 @@ public class ThrustMotor : MonoBehaviour {
 
     public virtual void Awake() {
         itsTransform = this.transform;
-        itsRigidbody = ((Component)this).GetComponent<Rigidbody>();
+        itsRigidbody = GetComponent<Rigidbody>();
         itsShieldObject = null;
         itsShieldBoost = 1;
         itsSpeed = Vector2.zero;
@@ -70,7 +70,7 @@ public class ThrustMotor : MonoBehaviour {
 
             }
             theMountItem = itsTransform.Find("JetAudio");
-            itsJetAudio = theMountItem ? ((Component)theMountItem).GetComponent<ConcurrentAudio>() : null;
+            itsJetAudio = theMountItem ? theMountItem.GetComponent<ConcurrentAudio>() : null;
         } else {
             itsJetEmitters = null;
             itsJetAudio = null;
@@ -119,7 +119,7 @@ public class ThrustMotor : MonoBehaviour {
         // A kinematic docked motor cannot move itself, so it hands 20% of the collected force and
         // torque to the parent's motor. This assumes the object has a parent.
         if (itsRigidbody.isKinematic) {
-            parentMotor = ((Component)itsTransform.parent).GetComponent<ThrustMotor>();
+            parentMotor = itsTransform.parent.GetComponent<ThrustMotor>();
             if (parentMotor != null) {
                 parentMotor.AddExternalForce(force * 0.2f);
                 parentMotor.AddExternalTorque(torque * 0.2f);
