@@ -16,7 +16,7 @@ public class EntryPortalController : MonoBehaviour
         theTransform = transform;
         // Places the effect at z = -1 in world space, one unit in front of the z = 0 plane,
         // whatever this object's depth.
-        theEffectInstance = (GameObject)Instantiate(itsEffect, theTransform.position - (Vector3.forward * (theTransform.position.z + 1)), Quaternion.identity);
+        theEffectInstance = Instantiate(itsEffect, theTransform.position - (Vector3.forward * (theTransform.position.z + 1)), Quaternion.identity);
         theEffectInstance.transform.parent = theTransform;
 
         yield return new WaitForSeconds(1);

@@ -28,7 +28,7 @@ public class ReturnPortalController : MonoBehaviour
 		GameObject theEffectInstance = null;
 		// The effect spawns one unit toward the camera and is parented to this object, so it
 		// follows the portal until the root is moved.
-		theEffectInstance = (GameObject)Instantiate(itsEffect, itsTransform.position - Vector3.forward, Quaternion.identity);
+		theEffectInstance = Instantiate(itsEffect, itsTransform.position - Vector3.forward, Quaternion.identity);
 		theEffectInstance.transform.parent = itsTransform;
 		yield return new WaitForSeconds(1f);
 		itsRootTransform.BroadcastMessage("PortalActivated", SendMessageOptions.DontRequireReceiver);

@@ -32,7 +32,7 @@ public class RockExplosionAction : MonoBehaviour
 			if (!(UnityEngine.Random.value >= 0.8f))
 			{
 				// The push is the offset direction plus random jitter, scaled by 500.
-				GameObject theStone = (GameObject)Instantiate(itsStone, thePosition + itsOffset[theIndex], Quaternion.identity);
+				GameObject theStone = Instantiate(itsStone, thePosition + itsOffset[theIndex], Quaternion.identity);
 				((ThrustMotor)theStone.GetComponent(typeof(ThrustMotor))).AddExternalForce((Vector2)((itsOffset[theIndex] + (Vector3)UnityEngine.Random.insideUnitCircle) * 500f));
 			}
 		}

@@ -93,7 +93,7 @@ public class WreckCatcherP : MonoBehaviour
 		}
 		Vector3 theDropPosition = transform.TransformPoint(new Vector3(0f, -3.6f, 0f));
 		AudioSource.PlayClipAtPoint(itsDropSoundClip, theDropPosition, itsDropSoundVolume);
-		GameObject theWreck = (GameObject)Instantiate(itsWreck, theDropPosition, Quaternion.identity);
+		GameObject theWreck = Instantiate(itsWreck, theDropPosition, Quaternion.identity);
 		theWreck.GetComponent<Rigidbody>().AddForce(transform.TransformDirection(Vector3.up * -50f), ForceMode.VelocityChange);
 		yield return null;
 		// The id is set one frame after spawning.

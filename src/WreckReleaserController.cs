@@ -51,7 +51,7 @@ public class WreckReleaserController : MonoBehaviour
 		if (!(UnityEngine.Random.value >= itsReleaseRate * itsLuckTable[Mathf.Min(LuckManagerP.itsPlayerLuckLevel, 7)]))
 		{
 			yield return new WaitForSeconds(0.1f);
-			GameObject theWreck = (GameObject)Instantiate(itsWreck, transform.position, Quaternion.identity);
+			GameObject theWreck = Instantiate(itsWreck, transform.position, Quaternion.identity);
 			theWreck.GetComponent<EnemyWreckController>().SetWreckId(itsWreckId);
 		}
 		Destroy(gameObject);
