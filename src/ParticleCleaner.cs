@@ -22,7 +22,7 @@ public class ParticleCleaner : MonoBehaviour
 
     public virtual void LifeOver()
     {
-        if (!(bool)isCleanerActive)
+        if (!isCleanerActive)
         {
             isCleanerActive = true;
             ParticleClean();
@@ -31,7 +31,7 @@ public class ParticleCleaner : MonoBehaviour
 
     public virtual void BombActivate()
     {
-        if (!(bool)isCleanerActive)
+        if (!isCleanerActive)
         {
             isCleanerActive = true;
             ParticleClean();
@@ -40,7 +40,7 @@ public class ParticleCleaner : MonoBehaviour
 
     public virtual void PortalActivated()
     {
-        if (!(bool)isCleanerActive)
+        if (!isCleanerActive)
         {
             isCleanerActive = true;
             ParticleClean();
@@ -49,16 +49,16 @@ public class ParticleCleaner : MonoBehaviour
 
     public virtual void ParticleClean()
     {
-        ParticleEmitter theEmitter = (ParticleEmitter)null;
-        theEmitter = ((ParticleEmitter)(gameObject.GetComponent<ParticleEmitter>()) as ParticleEmitter);
+        ParticleEmitter theEmitter = null;
+        theEmitter = gameObject.GetComponent<ParticleEmitter>();
         // With no emitter or no live particles the object is left alone and goes with its parent.
-        if ((bool)((UnityEngine.Object)theEmitter) && 0 < theEmitter.particleCount)
+        if (theEmitter && 0 < theEmitter.particleCount)
         {
             // Unparenting keeps the particles alive when the parent is destroyed; autodestruct
             // then removes this object once the last particle dies.
-            gameObject.transform.parent = (Transform)null;
+            gameObject.transform.parent = null;
             ((ParticleAnimator)gameObject.GetComponent(typeof(ParticleAnimator))).autodestruct = true;
-            ((ParticleEmitter)gameObject.GetComponent<ParticleEmitter>()).emit = false;
+            gameObject.GetComponent<ParticleEmitter>().emit = false;
         }
     }
 
