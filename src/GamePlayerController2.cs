@@ -159,7 +159,7 @@ public class GamePlayerController2 : MonoBehaviour {
          for (row = 0; row < 5; row++) {
             // Walks from the newest slot back to older ones; for example, with current slot 1 it
             // visits 1, 0, 4, 3, 2, so the newest message appears at the top.
-            slot = (int)Mathf.Repeat((float)(itsHudCurrent - row + 5), (float)5);
+            slot = (int)Mathf.Repeat(itsHudCurrent - row + 5, 5);
             if (Time.time < itsHudLimit[slot])  GUI.Label(new Rect(200, 330 + row * 20, 200, 20), itsHudString[slot], itsHudStyle);
          }
       }

@@ -13,7 +13,7 @@ public class HomePointerMotor : MonoBehaviour {
 	}
 
    public virtual void Update() {
-      Vector2 direction = (Vector2)itsTransform.position;
+      Vector2 direction = itsTransform.position;
       
       if (299 < direction.magnitude) {
          if (!isMarkerActive) {

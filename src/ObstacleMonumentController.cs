@@ -29,7 +29,7 @@ public class ObstacleMonumentController : MonoBehaviour {
 
       itsThrustMotor.SetThrust(0);
       if (itsTarget) {
-         toTarget = (Vector2)(itsTarget.position - itsTransform.position);
+         toTarget = itsTarget.position - itsTransform.position;
          if (isInSight) {
             itsThrustMotor.SetRotate(1);
             // The hysteresis uses 70 to enter and 80 to leave, which stops the light from
@@ -46,7 +46,7 @@ public class ObstacleMonumentController : MonoBehaviour {
             }
          }
       } else itsThrustMotor.SetRotate(0);
-      toAnchor = (Vector2)(itsAnchorPoint - itsTransform.position);
+      toAnchor = itsAnchorPoint - itsTransform.position;
       // A constant push of magnitude 5 toward the anchor, ignored inside 0.1 units, keeps the
       // object from jittering at rest.
       if (0.1f < toAnchor.magnitude) itsThrustMotor.AddExternalForce(toAnchor.normalized * 5);
