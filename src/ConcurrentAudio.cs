@@ -29,14 +29,14 @@ public class ConcurrentAudio : MonoBehaviour
     public virtual void Start()
     {
         int cnt = default(int);
-        this.itsAudioSource = (AudioSource[])gameObject.GetComponentsInChildren<AudioSource>();
-        this.itsAudioCount = (int)this.itsAudioSource.Length;
-        this.itsBaseVolume = (float[])new float[this.itsAudioCount];
-        for (cnt = (int)0; cnt < this.itsAudioCount; cnt++)
+        this.itsAudioSource = gameObject.GetComponentsInChildren<AudioSource>();
+        this.itsAudioCount = this.itsAudioSource.Length;
+        this.itsBaseVolume = new float[this.itsAudioCount];
+        for (cnt = 0; cnt < this.itsAudioCount; cnt++)
         {
-            this.itsBaseVolume[cnt] = (float)this.itsAudioSource[cnt].volume;
+            this.itsBaseVolume[cnt] = this.itsAudioSource[cnt].volume;
         }
-        this.itsPhase = (int)0;
+        this.itsPhase = 0;
     }
 
     /// <summary>
@@ -50,14 +50,14 @@ public class ConcurrentAudio : MonoBehaviour
         {
             if (0 < theDelay)
             {
-                this.itsPhase = (int)1;
-                this.itsVolumeRate = (float)0;
-                this.itsVolumeSpeed = (float)(1 / theDelay);
+                this.itsPhase = 1;
+                this.itsVolumeRate = 0;
+                this.itsVolumeSpeed = 1 / theDelay;
             }
             else
             {
-                this.itsPhase = (int)2;
-                this.itsVolumeRate = (float)1;
+                this.itsPhase = 2;
+                this.itsVolumeRate = 1;
             }
             // Volume is applied before Play so sources do not sound at their base level for a
             // frame.
@@ -70,13 +70,13 @@ public class ConcurrentAudio : MonoBehaviour
             // continues, so no second one is started.
             if (0 < theDelay)
             {
-                this.itsPhase = (int)1;
-                this.itsVolumeSpeed = (float)(1 / theDelay);
+                this.itsPhase = 1;
+                this.itsVolumeSpeed = 1 / theDelay;
             }
             else
             {
-                this.itsPhase = (int)2;
-                this.itsVolumeRate = (float)1;
+                this.itsPhase = 2;
+                this.itsVolumeRate = 1;
                 SetVolumeLevel();
             }
         }
@@ -88,17 +88,17 @@ public class ConcurrentAudio : MonoBehaviour
         // Stopping is ignored while idle or already fading out.
         if (num == 2 || num == 1)
         {
-            this.itsPhase = (int)3;
+            this.itsPhase = 3;
             if (0 < theDelay)
             {
-                this.itsVolumeSpeed = (float)(1 / theDelay);
+                this.itsVolumeSpeed = 1 / theDelay;
             }
             else
             {
                 // Rate 0 with a positive speed makes the next coroutine step go below zero and end
                 // playback.
-                this.itsVolumeRate = (float)0;
-                this.itsVolumeSpeed = (float)1;
+                this.itsVolumeRate = 0;
+                this.itsVolumeSpeed = 1;
             }
         }
     }
@@ -121,32 +121,32 @@ public class ConcurrentAudio : MonoBehaviour
             theAudioSource.Play();
         }
         isActive = true;
-        while ((bool)isActive)
+        while (isActive)
         {
             int num = itsPhase;
             if (num == 1)
             {
-                itsVolumeRate += (float)(itsVolumeSpeed * Time.deltaTime);
+                itsVolumeRate += itsVolumeSpeed * Time.deltaTime;
                 if (1 < itsVolumeRate)
                 {
-                    this.itsVolumeRate = (float)1;
-                    this.itsPhase = (int)2;
+                    this.itsVolumeRate = 1;
+                    this.itsPhase = 2;
                 }
                 SetVolumeLevel();
             }
             else if (num == 3)
             {
-                itsVolumeRate -= (float)(itsVolumeSpeed * Time.deltaTime);
+                itsVolumeRate -= itsVolumeSpeed * Time.deltaTime;
                 // Stopping only when the rate goes below zero gives the fade one last step at 0.
                 if (!(0 <= itsVolumeRate))
                 {
-                    this.itsVolumeRate = (float)0;
+                    this.itsVolumeRate = 0;
                     this.isActive = false;
                 }
                 SetVolumeLevel();
             }
             // The frame wait is skipped once finished so sources stop in the same step.
-            if ((bool)isActive)
+            if (isActive)
             {
                 yield return null;
             }
@@ -162,15 +162,15 @@ public class ConcurrentAudio : MonoBehaviour
             theAudioSource = (AudioSource)current;
             theAudioSource.Stop();
         }
-        this.itsPhase = (int)0;
+        this.itsPhase = 0;
     }
 
     private void SetVolumeLevel()
     {
         int cnt = default(int);
-        for (cnt = (int)0; cnt < itsAudioCount; cnt++)
+        for (cnt = 0; cnt < itsAudioCount; cnt++)
         {
-            itsAudioSource[cnt].volume = (float)(itsBaseVolume[cnt] * itsVolumeRate);
+            itsAudioSource[cnt].volume = itsBaseVolume[cnt] * itsVolumeRate;
         }
     }
 
