@@ -58,7 +58,7 @@ public class DamageDetector : MonoBehaviour {
     public virtual void OnCollisionEnter(Collision theCollision) {
         // Collisions without a rigidbody, or with parts of the same ship hierarchy, deal no impact
         // damage.
-        if ((bool)theCollision.rigidbody && theCollision.transform.root != itsTransform.root) {
+        if (theCollision.rigidbody && theCollision.transform.root != itsTransform.root) {
             HitImpact(theCollision);
         }
         return;
@@ -77,7 +77,7 @@ public class DamageDetector : MonoBehaviour {
             // Non-positive results (momentum below the flat defence) cause no effect and no
             // damage.
             if (!(0 >= damage)) {
-                if ((bool)itsImpactEffect) {
+                if (itsImpactEffect) {
                     MakeImpactEffect(theCollision);
                 }
                 RaiseDamage(damage, 1);
@@ -182,7 +182,7 @@ public class DamageDetector : MonoBehaviour {
     }
 
     private void RaiseDamage(float theDamege, int theType) {
-        if ((bool)itsLifeManager) {
+        if (itsLifeManager) {
             itsLifeManager.AddDamage(theDamege, theType);
         }
         return;
@@ -197,7 +197,7 @@ public class DamageDetector : MonoBehaviour {
     }
 
     public virtual void HitForce(Vector3 thePower, int theGranuleCount) {
-        if ((bool)itsThrustMotor) {
+        if (itsThrustMotor) {
             if (0 < theGranuleCount) {
                 itsThrustMotor.AddExternalForce(thePower * UnityEngine.Time.deltaTime * theGranuleCount);
             } else {
@@ -208,7 +208,7 @@ public class DamageDetector : MonoBehaviour {
     }
 
     public virtual void HitTorque(float thePower, int theGranuleCount) {
-        if ((bool)itsThrustMotor) {
+        if (itsThrustMotor) {
             if (0 < theGranuleCount) {
                 itsThrustMotor.AddExternalTorque(Vector3.forward * thePower * UnityEngine.Time.deltaTime * theGranuleCount);
             } else {

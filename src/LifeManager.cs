@@ -67,7 +67,7 @@ public class LifeManager : MonoBehaviour {
                 SelectMessage("LifeOver", true);
             }
         } else if (phase == 3) {
-            if ((bool)itsExplosion) {
+            if (itsExplosion) {
                 Instantiate(itsExplosion, this.transform.position, Quaternion.identity);
             }
             SelectMessage("LifeGone", false);
@@ -129,7 +129,7 @@ public class LifeManager : MonoBehaviour {
     }
 
     public virtual void AddDamage(float theDamage, int theType) {
-        if ((bool)itsDamageAbsorber) {
+        if (itsDamageAbsorber) {
             // When an absorber is set, it decides how much of the damage gets through.
             itsLife = itsLife - itsDamageAbsorber.TestDamage(theDamage);
         } else {

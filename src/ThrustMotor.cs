@@ -206,7 +206,7 @@ public class ThrustMotor : MonoBehaviour {
                         emitter = (ParticleEmitter)obj;
                         emitter.emit = isJetActive;
                     }
-                    if ((bool)itsJetAudio) {
+                    if (itsJetAudio) {
                         itsJetAudio.StopAudio(0.3f);
                     }
                 }
@@ -218,7 +218,7 @@ public class ThrustMotor : MonoBehaviour {
                     emitter = (ParticleEmitter)obj;
                     emitter.emit = isJetActive;
                 }
-                if ((bool)itsJetAudio) {
+                if (itsJetAudio) {
                     itsJetAudio.PlayAudio(0.1f);
                 }
             }
@@ -273,7 +273,7 @@ public class ThrustMotor : MonoBehaviour {
     }
 
     public virtual void SetShieldObject(GameObject theValue) {
-        if ((bool)theValue) {
+        if (theValue) {
             itsShieldObject = theValue;
             itsShieldBoost = 1.5f;
         } else {
