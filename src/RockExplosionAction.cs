@@ -33,7 +33,7 @@ public class RockExplosionAction : MonoBehaviour
 			{
 				// The push is the offset direction plus random jitter, scaled by 500.
 				GameObject theStone = Instantiate(itsStone, thePosition + itsOffset[theIndex], Quaternion.identity);
-				((ThrustMotor)theStone.GetComponent(typeof(ThrustMotor))).AddExternalForce((Vector2)((itsOffset[theIndex] + (Vector3)UnityEngine.Random.insideUnitCircle) * 500f));
+				((ThrustMotor)theStone.GetComponent(typeof(ThrustMotor))).AddExternalForce((itsOffset[theIndex] + (Vector3)UnityEngine.Random.insideUnitCircle) * 500f);
 			}
 		}
 	}
