@@ -7,7 +7,7 @@ public class EnemyA01Controller : EnemyMainController {
         // Chases targets closer than 300, and fires only below 30. Farther away it prowls if
         // itsProwlRange is not negative, and otherwise roams free.
         if (!(300 <= theTargetDistance)) {
-            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 3);
+            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.SHOOTING2);
             if (!(30 <= theTargetDistance)) {
                 itsGunner.FireDirection(theTargetAngle, theTargetDistance, theTargetSpeed);
             }

@@ -17,14 +17,14 @@ public class EnemyA22Controller : EnemyMainController
 		{
 			if (0 < itsAttackPhase)
 			{
-				itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 3);
+				itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.SHOOTING2);
 				if (theTargetDistance < 30)
 					itsGunner.FireDirection(theTargetAngle, theTargetDistance, theTargetSpeed);
 			}
 			else
 			{
 				// Before the first close pass it moves in mode 8, and fires nothing.
-				itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 8);
+				itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.FACE);
 				if (theTargetDistance < 50)
 				{
 					// The phase never returns to 0, so the later out-of-range behaviour is prowl

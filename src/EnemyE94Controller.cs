@@ -66,24 +66,24 @@ public class EnemyE94Controller : EnemyMainController
             // heading, otherwise 8.
             if (!(magnitude >= 5f)) {
                 if (!(Mathf.Abs(num) >= 15f))
-                    itsNavigator.MoveDirection(num, magnitude, 0f, 7);
+                    itsNavigator.MoveDirection(num, magnitude, 0f, (int)EnemyNavigatorMode.FREE);
                 else
-                    itsNavigator.MoveDirection(num, magnitude, 0f, 8);
+                    itsNavigator.MoveDirection(num, magnitude, 0f, (int)EnemyNavigatorMode.FACE);
             }
             else {
-                itsNavigator.MoveDirection(num, magnitude, 0f, 1);
+                itsNavigator.MoveDirection(num, magnitude, 0f, (int)EnemyNavigatorMode.NORMAL);
             }
         } else if (!(theTargetDistance >= 300f)) {
             // While the prowl error count is under 2 it keeps chasing. After that it falls back to
             // prowling, if a non-negative prowl range allows it.
             if (!(itsNavigator.GetProwlError() >= 2)) {
-                itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 5);
+                itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.DISTANCE);
             }
             else if (!(0f > itsProwlRange)) {
                 itsNavigator.ProwlAround();
             }
             else {
-                itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 5);
+                itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.DISTANCE);
             }
         }
         else if (!(0f > itsProwlRange)) {

@@ -15,7 +15,7 @@ public class EnemyF72Controller : EnemyMainController
     public override void MainControll(float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance)
     {
         if (!(theTargetDistance >= 300f)) {
-            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 2);
+            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.SHOOTING1);
             if (!(theTargetDistance >= 25f))
                 itsGunner.FireDirection(theTargetAngle, theTargetDistance, theTargetSpeed);
         }
