@@ -20,7 +20,7 @@ public class EnemyM14Controller : EnemyMainController
     public override void MainControll(float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance)
     {
         if (!(theTargetDistance >= 50f))
-            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 8);
+            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.FACE);
         else if (!(theCameraDistance >= 300f))
             itsNavigator.TurnRight();
         else

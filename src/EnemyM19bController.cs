@@ -25,7 +25,7 @@ public class EnemyM19bController : EnemyMainController
         int num = itsDockPhase;
         if (num == 0) return;
         if (num == 2) {
-            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 1);
+            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.NORMAL);
             // The fuse unlocks once, inside 8 units, and phase 3 keeps chasing without repeating
             // it.
             if (!(theTargetDistance >= 8f)) {
@@ -45,7 +45,7 @@ public class EnemyM19bController : EnemyMainController
             }
         }
         else if (num == 3) {
-            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 1);
+            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.NORMAL);
         }
     }
 

@@ -30,7 +30,7 @@ public class EnemyM29aController : EnemyMainController
         // A destroyed head also tests false here, so it counts as lost too.
         if ((bool)itsHead) {
             if (!(theTargetDistance >= 100f)) {
-                itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 8);
+                itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.FACE);
                 // Launch needs both range under 28 and heading within 5 degrees.
                 if (!(theTargetDistance >= 28f) && !(Mathf.Abs(theTargetAngle) >= 5f))
                     enemyM29aController.ReleaseHead();

@@ -37,7 +37,7 @@ public class EnemyM29bController : EnemyMainController
             }
         }
         else if (num == 2) {
-            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 1);
+            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.NORMAL);
         }
     }
 

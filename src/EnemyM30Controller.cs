@@ -22,7 +22,7 @@ public class EnemyM30Controller : EnemyMainController
     public override void MainControll(float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance)
     {
         if (!(theTargetDistance >= 50f)) {
-            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 8);
+            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.FACE);
             // Refreshed every frame in range, so the 2 second hold counts from the last frame the
             // player was inside 50.
             itsHoldTime = Time.time + 2f;

@@ -7,7 +7,7 @@ public class EnemyT00Controller : EnemyMainController
 	{
 		// Chases within 100 units, otherwise prowls when an area was set, else roams.
 		if (theTargetDistance < 100) {
-			itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 1);
+			itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.NORMAL);
 		} else if (0 <= itsProwlRange) {
 			itsNavigator.ProwlAround();
 		} else {
