@@ -14,7 +14,7 @@ public class EnemyX03Controller : EnemyMainController
 	public override void MainControll (float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance)
 	{
 		if (theTargetDistance < 300) {
-			itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 1);
+			itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.NORMAL);
 		} else if (0 <= itsProwlRange) {
 			itsNavigator.ProwlAround();
 		} else {

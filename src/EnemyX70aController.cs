@@ -79,7 +79,7 @@ public class EnemyX70aController : EnemyMainController
     {
         // Under 150 units it chases; otherwise it circles left while the camera is under 450 away.
         if (!(150 <= theTargetDistance)) {
-            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 12);
+            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.LEFTS);
         }
 
         else if (!(450 <= theCameraDistance))

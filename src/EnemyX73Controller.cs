@@ -19,7 +19,7 @@ public class EnemyX73Controller : EnemyMainController
 
             // Without a target, a negative itsProwlRange means drift free instead of returning to
             // its post.
-            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 3);
+            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.SHOOTING2);
 
             // 攻撃できる距離なら
             if (!(30 <= theTargetDistance))

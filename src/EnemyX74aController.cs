@@ -93,7 +93,7 @@ public class EnemyX74aController : EnemyMainController
         if (!(300 <= theTargetDistance || 0.9f <= itsNavigator.GetProwlError()))
         {
             // Fires only within 50 units, inside the 300-unit chase range.
-            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 3);
+            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.SHOOTING2);
 
             // 攻撃できる距離なら
             if (!(50 <= theTargetDistance))

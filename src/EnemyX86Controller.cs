@@ -17,7 +17,7 @@ public class EnemyX86Controller : EnemyMainController
         // 追尾エリア内なら
         if (!(100 <= theTargetDistance)){
             // 目標の方角へ移動をする
-            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 8);
+            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.FACE);
 
             // 攻撃できる距離なら
             if (!(60 <= theTargetDistance))

@@ -73,7 +73,7 @@ public class EnemyX98Controller : EnemyMainController
         if (!(25 <= theTargetDistance))
         {
             // 離れる
-            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 8);
+            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.FACE);
         }
 
         // 接近を受けていなければ、X99のいる方角へ進む
@@ -89,7 +89,7 @@ public class EnemyX98Controller : EnemyMainController
             theDistanceX99 = theVectorX99.magnitude;
 
             // X99へ向かって直進する
-            itsNavigator.MoveDirection(theAngleX99, theDistanceX99, 0, 8);
+            itsNavigator.MoveDirection(theAngleX99, theDistanceX99, 0, (int)EnemyNavigatorMode.FACE);
         }
 
         // X99が見つかっていなければ右に回る

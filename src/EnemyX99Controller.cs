@@ -30,7 +30,7 @@ public class EnemyX99Controller : EnemyMainController
         if (!(100 <= theTargetDistance))
         {
             // 追尾対象へ近付く
-            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 1);
+            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.NORMAL);
         }
         // 追尾エリア外なら
         else if (!(0 > itsProwlRange))
