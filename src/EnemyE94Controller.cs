@@ -29,7 +29,7 @@ public class EnemyE94Controller : EnemyMainController
         // it is destroyed.
         for (;;) {
             yield return new WaitForSeconds(1f);
-            if (!(bool)itsTargetWreck) {
+            if (!itsTargetWreck) {
                 GameObject[] array = GameObject.FindGameObjectsWithTag("WreckBody");
                 if (array != null && 0 < array.Length) {
                     // Starting bound of 300: wrecks 300 or more units away are never picked. Each
@@ -56,7 +56,7 @@ public class EnemyE94Controller : EnemyMainController
         Vector2 vector = default(Vector2);
         float num = default(float);
         float magnitude = default(float);
-        if ((bool)itsTargetWreck) {
+        if (itsTargetWreck) {
             vector = itsTransform.InverseTransformPoint(itsTargetWreck.transform.position);
             // Signed angle from local up: the sign of x makes targets on the right positive and on
             // the left negative.

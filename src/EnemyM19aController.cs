@@ -68,7 +68,7 @@ public class EnemyM19aController : EnemyMainController
             if (!(obj is GameObject))
                 obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(GameObject));
             gameObject = (GameObject)obj;
-            if ((bool)gameObject) {
+            if (gameObject) {
                 gameObject.GetComponent<DockingController>().DockOff();
                 gameObject = null;
             }

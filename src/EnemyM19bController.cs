@@ -61,7 +61,7 @@ public class EnemyM19bController : EnemyMainController
         // carrier's self-destruct.
         if (itsDockPhase == 0) {
             transform = itsTransform.parent;
-            if ((bool)transform) transform.GetComponent<EnemyM19aController>().ChildLost();
+            if (transform) transform.GetComponent<EnemyM19aController>().ChildLost();
         }
     }
 

@@ -28,7 +28,7 @@ public class EnemyM29aController : EnemyMainController
     {
         EnemyM29aController enemyM29aController = this;
         // A destroyed head also tests false here, so it counts as lost too.
-        if ((bool)itsHead) {
+        if (itsHead) {
             if (!(theTargetDistance >= 100f)) {
                 itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.FACE);
                 // Launch needs both range under 28 and heading within 5 degrees.
