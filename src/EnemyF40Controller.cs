@@ -49,12 +49,12 @@ public class EnemyF40Controller : EnemyMainController
                     itsAttackPhase = 1;
                     // Integer Range(10, 20) excludes 20, so the next attack lasts 10 to 19 whole
                     // seconds.
-                    itsPhaseLimit = Time.time + (float)UnityEngine.Random.Range(10, 20);
+                    itsPhaseLimit = Time.time + UnityEngine.Random.Range(10, 20);
                 }
             }
             else if (!(theTargetDistance >= 45f)) {
                 itsAttackPhase = 1;
-                itsPhaseLimit = Time.time + (float)UnityEngine.Random.Range(5, 10);
+                itsPhaseLimit = Time.time + UnityEngine.Random.Range(5, 10);
             }
             itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)itsAttackMode);
             if (!(theTargetDistance >= 25f))

@@ -26,7 +26,7 @@ public class EnemyG12aController : EnemyMainController
         for (; 0 <= num; num--) {
             transform = UnityEngine.Object.Instantiate<GameObject>(itsRim, itsTransform.position + Vector3.up * 6.2f, Quaternion.identity).transform;
             if (0 < num)
-                transform.RotateAround(itsTransform.position, -Vector3.forward, (float)(num * 45));
+                transform.RotateAround(itsTransform.position, -Vector3.forward, num * 45);
             transform.parent = itsTransform;
             // Each rim's G12b collider ignores the body so the attached parts don't push against
             // it.

@@ -30,7 +30,7 @@ public class EnemyM19aController : EnemyMainController
         num = 5;
         for (; 0 < num; num--) {
             gameObject = UnityEngine.Object.Instantiate<GameObject>(itsChild, itsTransform.position + Vector3.up * 0.64f, Quaternion.identity);
-            gameObject.transform.RotateAround(itsTransform.position, -Vector3.forward, (float)(num * 60));
+            gameObject.transform.RotateAround(itsTransform.position, -Vector3.forward, num * 60);
             gameObject.transform.parent = itsTransform;
             itsChildInstance[num] = gameObject;
         }
