@@ -53,7 +53,7 @@ public class EnemyM29aController : EnemyMainController
 
     private void ReleaseHead()
     {
-        ((DockingController)(object)itsHead.GetComponent(typeof(DockingController))).DockOff();
+        ((DockingController)itsHead.GetComponent(typeof(DockingController))).DockOff();
         // Clearing the reference sends the next frame into the headless branch, which unlocks the
         // fuse once.
         itsHead = null;
