@@ -17,7 +17,7 @@ public class EnemyD47aController : EnemyMainController
 		// Five petals at 72 degree steps around the body; petal 0 stays unrotated.
 		for (int n = 4; 0 <= n; n--)
 		{
-			GameObject obj = MonoBehaviour.Instantiate(itsPetal, itsTransform.position + new Vector3(0, 1.5f, 0), Quaternion.identity) as GameObject;
+			GameObject obj = MonoBehaviour.Instantiate(itsPetal, itsTransform.position + new Vector3(0, 1.5f, 0), Quaternion.identity);
 			
 			Transform tran = obj.transform;
 			if (0 < n)

@@ -78,7 +78,7 @@ public class EnemyX02Controller : EnemyMainController
 		while (0 < itsGunPhase) {
 			yield return null;
 		}
-		theEffectInstance = (GameObject)Instantiate(itsGoawayEffect, itsTransform.position - Vector3.forward, Quaternion.identity);
+		theEffectInstance = Instantiate(itsGoawayEffect, itsTransform.position - Vector3.forward, Quaternion.identity);
 		theEffectInstance.transform.parent = itsTransform;
 		yield return new WaitForSeconds(1);
 		// The effect is detached before Destroy so it outlives the craft.

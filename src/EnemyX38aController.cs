@@ -21,7 +21,7 @@ public class EnemyX38aController : EnemyMainController
 		// Builds a chain of five B segments and a C tail, each parented to and hinged on the
 		// previous body; the first hinge connects to this object's Rigidbody.
 		for (i = 0; i < 5; i += 1) {
-			theTemp = (GameObject)Instantiate(itsBodyB, itsTransform.position - Vector3.up * 5.5f, Quaternion.identity);
+			theTemp = Instantiate(itsBodyB, itsTransform.position - Vector3.up * 5.5f, Quaternion.identity);
 			theTransform = theTemp.transform;
 			theTransform.parent = theParent;
 			// Same local offset and -45 degree turn for every link, so the chain bends
@@ -32,7 +32,7 @@ public class EnemyX38aController : EnemyMainController
 			theParent = theTransform;
 			theRigidbody = theTemp.GetComponent<Rigidbody>();
 		}
-		theTemp = (GameObject)Instantiate(itsBodyC, itsTransform.position - Vector3.up * 5.5f, Quaternion.identity);
+		theTemp = Instantiate(itsBodyC, itsTransform.position - Vector3.up * 5.5f, Quaternion.identity);
 		theTransform = theTemp.transform;
 		theTransform.parent = theParent;
 		theTransform.localPosition = new Vector3(3.8891f, -1.6109f, 0);
