@@ -17,10 +17,9 @@ public class EnemyE94Controller : EnemyMainController
 
     public override void StartControll()
     {
-        EnemyE94Controller enemyE94Controller = this;
         itsTargetWreck = null;
         itsArmSwitcher.SwitchArmament(true);
-        StartCoroutine(enemyE94Controller.SearchSequence());
+        StartCoroutine(SearchSequence());
     }
 
     private IEnumerator SearchSequence()

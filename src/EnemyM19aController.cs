@@ -43,11 +43,10 @@ public class EnemyM19aController : EnemyMainController
 
     public override void MainControll(float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance)
     {
-        EnemyM19aController enemyM19aController = this;
         // After the bombs are gone or a child is lost, no movement is issued.
         if (!isChildLost && !(theCameraDistance >= 45f)) {
             if (!(theTargetDistance >= 28f)) {
-                enemyM19aController.ReleaseBomb();
+                ReleaseBomb();
             }
             else {
                 itsNavigator.TurnLeft();
@@ -90,8 +89,7 @@ public class EnemyM19aController : EnemyMainController
 
     public override void LifeCritical()
     {
-        EnemyM19aController enemyM19aController = this;
-        enemyM19aController.ReleaseBomb();
+        ReleaseBomb();
     }
 
     public override int GetEnemyId()

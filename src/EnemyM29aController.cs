@@ -26,14 +26,13 @@ public class EnemyM29aController : EnemyMainController
 
     public override void MainControll(float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance)
     {
-        EnemyM29aController enemyM29aController = this;
         // A destroyed head also tests false here, so it counts as lost too.
         if (itsHead) {
             if (!(theTargetDistance >= 100f)) {
                 itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.FACE);
                 // Launch needs both range under 28 and heading within 5 degrees.
                 if (!(theTargetDistance >= 28f) && !(Mathf.Abs(theTargetAngle) >= 5f))
-                    enemyM29aController.ReleaseHead();
+                    ReleaseHead();
             }
             else if (!(theCameraDistance >= 150f)) {
                 itsNavigator.TurnRight();
