@@ -33,16 +33,16 @@ public class EnemyE94Controller : EnemyMainController
                 if (array != null && 0 < array.Length) {
                     // Starting bound of 300: wrecks 300 or more units away are never picked. Each
                     // closer hit lowers the bound, so the last pick is the nearest.
-                    float num = 300f;
+                    float nearestDistance = 300f;
                     for (IEnumerator enumerator = array.GetEnumerator(); enumerator.MoveNext(); ) {
                         object obj = enumerator.Current;
                         if (!(obj is GameObject))
                             obj = (GameObject)obj;
-                        GameObject gameObject = (GameObject)obj;
-                        float num2 = Vector2.Distance(itsTransform.position, gameObject.transform.position);
-                        if (!(num2 >= num)) {
-                            itsTargetWreck = gameObject;
-                            num = num2;
+                        GameObject wreck = (GameObject)obj;
+                        float distance = Vector2.Distance(itsTransform.position, wreck.transform.position);
+                        if (!(distance >= nearestDistance)) {
+                            itsTargetWreck = wreck;
+                            nearestDistance = distance;
                         }
                     }
                 }
@@ -53,24 +53,24 @@ public class EnemyE94Controller : EnemyMainController
     public override void MainControll(float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance)
     {
         Vector2 vector = default(Vector2);
-        float num = default(float);
+        float wreckAngle = default(float);
         float magnitude = default(float);
         if (itsTargetWreck) {
             vector = itsTransform.InverseTransformPoint(itsTargetWreck.transform.position);
             // Signed angle from local up: the sign of x makes targets on the right positive and on
             // the left negative.
-            num = Vector2.Angle(vector, Vector2.up) * Mathf.Sign(vector.x);
+            wreckAngle = Vector2.Angle(vector, Vector2.up) * Mathf.Sign(vector.x);
             magnitude = vector.magnitude;
             // Within 5 units the mode depends on alignment: 7 when less than 15 degrees off
             // heading, otherwise 8.
             if (!(magnitude >= 5f)) {
-                if (!(Mathf.Abs(num) >= 15f))
-                    itsNavigator.MoveDirection(num, magnitude, 0f, (int)EnemyNavigatorMode.FREE);
+                if (!(Mathf.Abs(wreckAngle) >= 15f))
+                    itsNavigator.MoveDirection(wreckAngle, magnitude, 0f, (int)EnemyNavigatorMode.FREE);
                 else
-                    itsNavigator.MoveDirection(num, magnitude, 0f, (int)EnemyNavigatorMode.FACE);
+                    itsNavigator.MoveDirection(wreckAngle, magnitude, 0f, (int)EnemyNavigatorMode.FACE);
             }
             else {
-                itsNavigator.MoveDirection(num, magnitude, 0f, (int)EnemyNavigatorMode.NORMAL);
+                itsNavigator.MoveDirection(wreckAngle, magnitude, 0f, (int)EnemyNavigatorMode.NORMAL);
             }
         } else if (!(theTargetDistance >= 300f)) {
             // While the prowl error count is under 2 it keeps chasing. After that it falls back to
