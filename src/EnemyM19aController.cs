@@ -22,21 +22,21 @@ public class EnemyM19aController : EnemyMainController
 
     public override void StartControll()
     {
-        GameObject gameObject = null;
+        GameObject child = null;
         int num = default(int);
         // Slots 5 to 1 are rotated 60 to 300 degrees around the centre. Slot 0 is added unrotated
         // afterwards, giving six evenly spaced children.
         itsChildInstance = new GameObject[6];
         num = 5;
         for (; 0 < num; num--) {
-            gameObject = UnityEngine.Object.Instantiate<GameObject>(itsChild, itsTransform.position + Vector3.up * 0.64f, Quaternion.identity);
-            gameObject.transform.RotateAround(itsTransform.position, -Vector3.forward, num * 60);
-            gameObject.transform.parent = itsTransform;
-            itsChildInstance[num] = gameObject;
+            child = UnityEngine.Object.Instantiate<GameObject>(itsChild, itsTransform.position + Vector3.up * 0.64f, Quaternion.identity);
+            child.transform.RotateAround(itsTransform.position, -Vector3.forward, num * 60);
+            child.transform.parent = itsTransform;
+            itsChildInstance[num] = child;
         }
-        gameObject = UnityEngine.Object.Instantiate<GameObject>(itsChild, itsTransform.position + Vector3.up * 0.64f, Quaternion.identity);
-        gameObject.transform.parent = itsTransform;
-        itsChildInstance[0] = gameObject;
+        child = UnityEngine.Object.Instantiate<GameObject>(itsChild, itsTransform.position + Vector3.up * 0.64f, Quaternion.identity);
+        child.transform.parent = itsTransform;
+        itsChildInstance[0] = child;
         isChildLost = false;
         itsArmSwitcher.SwitchArmament(true);
     }
@@ -60,16 +60,16 @@ public class EnemyM19aController : EnemyMainController
     /// </summary>
     private void ReleaseBomb()
     {
-        GameObject gameObject = null;
+        GameObject child = null;
         IEnumerator enumerator = itsChildInstance.GetEnumerator();
         while (enumerator.MoveNext()) {
             object obj = enumerator.Current;
             if (!(obj is GameObject))
                 obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(GameObject));
-            gameObject = (GameObject)obj;
-            if (gameObject) {
-                gameObject.GetComponent<DockingController>().DockOff();
-                gameObject = null;
+            child = (GameObject)obj;
+            if (child) {
+                child.GetComponent<DockingController>().DockOff();
+                child = null;
             }
         }
         // Setting the flag before children report loss keeps ChildLost from self-destroying the

@@ -56,12 +56,12 @@ public class EnemyM19bController : EnemyMainController
 
     public virtual void LifeOver()
     {
-        Transform transform = null;
+        Transform carrier = null;
         // Only a still-docked bomb reports loss, so released bombs dying never trigger the
         // carrier's self-destruct.
         if (itsDockPhase == 0) {
-            transform = itsTransform.parent;
-            if (transform) transform.GetComponent<EnemyM19aController>().ChildLost();
+            carrier = itsTransform.parent;
+            if (carrier) carrier.GetComponent<EnemyM19aController>().ChildLost();
         }
     }
 
