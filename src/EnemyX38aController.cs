@@ -9,7 +9,7 @@ public class EnemyX38aController : EnemyMainController
 	
 	public override void StartControll ()
 	{
-		GameObject theTemp = null;
+		GameObject theBody = null;
 		Transform theParent = null;
 		Transform theTransform = null;
 		Rigidbody theRigidbody = null;
@@ -21,23 +21,23 @@ public class EnemyX38aController : EnemyMainController
 		// Builds a chain of five B segments and a C tail, each parented to and hinged on the
 		// previous body; the first hinge connects to this object's Rigidbody.
 		for (i = 0; i < 5; i += 1) {
-			theTemp = Instantiate(itsBodyB, itsTransform.position - Vector3.up * 5.5f, Quaternion.identity);
-			theTransform = theTemp.transform;
+			theBody = Instantiate(itsBodyB, itsTransform.position - Vector3.up * 5.5f, Quaternion.identity);
+			theTransform = theBody.transform;
 			theTransform.parent = theParent;
 			// Same local offset and -45 degree turn for every link, so the chain bends
 			// progressively.
 			theTransform.localPosition = new Vector3(3.8891f, -1.6109f, 0);
 			theTransform.localEulerAngles = Vector3.forward * -45;
-			theTemp.GetComponent<HingeJoint>().connectedBody = theRigidbody;
+			theBody.GetComponent<HingeJoint>().connectedBody = theRigidbody;
 			theParent = theTransform;
-			theRigidbody = theTemp.GetComponent<Rigidbody>();
+			theRigidbody = theBody.GetComponent<Rigidbody>();
 		}
-		theTemp = Instantiate(itsBodyC, itsTransform.position - Vector3.up * 5.5f, Quaternion.identity);
-		theTransform = theTemp.transform;
+		theBody = Instantiate(itsBodyC, itsTransform.position - Vector3.up * 5.5f, Quaternion.identity);
+		theTransform = theBody.transform;
 		theTransform.parent = theParent;
 		theTransform.localPosition = new Vector3(3.8891f, -1.6109f, 0);
 		theTransform.localEulerAngles = Vector3.forward * -45;
-		theTemp.GetComponent<HingeJoint>().connectedBody = theRigidbody;
+		theBody.GetComponent<HingeJoint>().connectedBody = theRigidbody;
 	}
 	
 	public override void MainControll (float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance)
