@@ -41,7 +41,7 @@ public class EnemyX66aController : EnemyMainController
     {
         Transform theChildTransform = null; // 子機のTransformを列挙するとき用
         Vector3 theChildPosition = new();   // 子機の配置用
-        int theMaxCount;                    // 子機の数
+        int theChildIndex;                  // 子機の数
 
         // 子機の管理コードを初期化する
         itsGunControllers = new EnemyX66bController[5];
@@ -50,17 +50,17 @@ public class EnemyX66aController : EnemyMainController
         // 子機の作成処理を行う
         theChildPosition = itsTransform.position + Vector3.up * 20.7f;
         // Counts down from 4 to 0 inclusive, filling all five slots of itsGunControllers.
-        theMaxCount = 4;
-        for (; 0 <= theMaxCount; theMaxCount--)
+        theChildIndex = 4;
+        for (; 0 <= theChildIndex; theChildIndex--)
         {
             // 子機の管理コードを紐づける
-            itsGunControllers[theMaxCount] = Instantiate(itsGun, theChildPosition, Quaternion.identity).GetComponent<EnemyX66bController>();
+            itsGunControllers[theChildIndex] = Instantiate(itsGun, theChildPosition, Quaternion.identity).GetComponent<EnemyX66bController>();
 
             // 子機の姿勢の制御を行う
-            theChildTransform = itsGunControllers[theMaxCount].transform;
+            theChildTransform = itsGunControllers[theChildIndex].transform;
             // Spreads the guns 72 degrees apart about the body: slot 0 sits at -180, slot 4 at
             // 108.
-            theChildTransform.RotateAround(itsTransform.position, - Vector3.forward, theMaxCount * 72 - 180);
+            theChildTransform.RotateAround(itsTransform.position, - Vector3.forward, theChildIndex * 72 - 180);
 
             // 子機を機体の背骨下に配置する
             theChildTransform.parent = itsTransform;
