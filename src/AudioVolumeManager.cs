@@ -13,37 +13,37 @@ public class AudioVolumeManager : MonoBehaviour
     public string itsPrefsKey;
     public int itsDefaultPosition;
 
-    private int itsCurrentPosition = (int)0;
+    private int itsCurrentPosition = 0;
 
     public virtual void Awake()
     {
         if (0 < itsPrefsKey.Length)
         {
             // A stored value from outside 0..1000 is clamped before use.
-            itsCurrentPosition = (int)Mathf.Clamp(PlayerPrefs.GetInt(itsPrefsKey, (int)itsDefaultPosition), (int)0, (int)1000);
+            itsCurrentPosition = Mathf.Clamp(PlayerPrefs.GetInt(itsPrefsKey, itsDefaultPosition), 0, 1000);
         }
         else
         {
-            itsCurrentPosition = (int)Mathf.Clamp(itsDefaultPosition, (int)0, (int)1000);
+            itsCurrentPosition = Mathf.Clamp(itsDefaultPosition, 0, 1000);
         }
-        SetAudioVolume((int)itsCurrentPosition);
+        SetAudioVolume(itsCurrentPosition);
     }
 
     public virtual void SetVolumePosition(int thePosition)
     {
-        itsCurrentPosition = (int)Mathf.Clamp(thePosition, (int)0, (int)1000);
-        SetAudioVolume((int)itsCurrentPosition);
+        itsCurrentPosition = Mathf.Clamp(thePosition, 0, 1000);
+        SetAudioVolume(itsCurrentPosition);
     }
 
     public virtual int LinearToPosition(float theLinearPosition)
     {
         // Inverse of SetAudioVolume: linear 0 gives 0, 1 gives 1000, 0.5 gives about 852.
-        return (int)(int)Mathf.RoundToInt((float)(((float)Mathf.Log((float)(theLinearPosition * 100 + 1), (float)101)) * 1000));
+        return Mathf.RoundToInt(Mathf.Log(theLinearPosition * 100 + 1, 101) * 1000);
     }
 
     public virtual int RefVolumePosition()
     {
-        return (int)itsCurrentPosition;
+        return itsCurrentPosition;
     }
 
     public virtual void SavePrefs()
@@ -51,7 +51,7 @@ public class AudioVolumeManager : MonoBehaviour
         // With no key the position lives only in memory.
         if (0 < itsPrefsKey.Length)
         {
-            PlayerPrefs.SetInt(itsPrefsKey, (int)itsCurrentPosition);
+            PlayerPrefs.SetInt(itsPrefsKey, itsCurrentPosition);
         }
     }
 
@@ -59,7 +59,7 @@ public class AudioVolumeManager : MonoBehaviour
     {
         // volume = (101^(p/1000) - 1) / 100: position 0 gives 0, 500 gives about 0.09, 1000 gives
         // 1.
-        AudioListener.volume = (float)Mathf.Clamp01((float)(((float)(((float)Mathf.Pow((float)101, (float)(thePosition * 0.001f))) - 1)) / 100));
+        AudioListener.volume = Mathf.Clamp01((Mathf.Pow(101, thePosition * 0.001f) - 1) / 100);
     }
 
     public virtual void Main()
