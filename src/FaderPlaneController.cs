@@ -14,27 +14,27 @@ public class FaderPlaneController : MonoBehaviour
 
     private Renderer itsRenderer;
     private Material itsFadeMaterial;
-    private int itsPhase = (int)0;
-    private float itsFadeAlpha = (float)0;
-    private float itsFullVolume = (float)0;
-    private float itsFadeVolume = (float)0;
+    private int itsPhase = 0;
+    private float itsFadeAlpha = 0;
+    private float itsFullVolume = 0;
+    private float itsFadeVolume = 0;
 
     public virtual void Awake()
     {
         // The plane starts shown and all audio paused, so the scene opens black and silent until
         // FadeIn is called.
-        itsRenderer = ((UnityEngine.Component)(gameObject.GetComponent<Renderer>()) as Renderer);
+        itsRenderer = gameObject.GetComponent<Renderer>();
         itsRenderer.enabled = true;
         AudioListener.pause = true;
-        itsPhase = (int)0;
-        itsFadeAlpha = (float)1;
+        itsPhase = 0;
+        itsFadeAlpha = 1;
     }
 
     public virtual void Start()
     {
         // Renderer.material yields this renderer's own material instance, so changing its color
         // does not touch other objects sharing the asset.
-        itsFadeMaterial = (Material)itsRenderer.material;
+        itsFadeMaterial = itsRenderer.material;
     }
 
     public virtual void Update()
@@ -45,20 +45,20 @@ public class FaderPlaneController : MonoBehaviour
             itsFadeAlpha -= itsFadeSpeed * Time.deltaTime;
             if (0 < itsFadeAlpha)
             {
-                itsFadeMaterial.color = (Color)new Color(((float)(0)), ((float)(0)), ((float)(0)), itsFadeAlpha);
+                itsFadeMaterial.color = new Color(0, 0, 0, itsFadeAlpha);
                 // Volume rises as alpha falls; with a full volume of 0.8 and alpha 0.25 the
                 // listener plays at 0.6.
-                AudioListener.volume = (float)(itsFullVolume * (1 - itsFadeAlpha));
+                AudioListener.volume = itsFullVolume * (1 - itsFadeAlpha);
             }
             else
             {
-                itsFadeAlpha = (float)0;
-                itsFadeMaterial.color = (Color)new Color(((float)(0)), ((float)(0)), ((float)(0)), ((float)(0)));
+                itsFadeAlpha = 0;
+                itsFadeMaterial.color = new Color(0, 0, 0, 0);
                 itsRenderer.enabled = false;
                 // The last step restores the exact stored volume instead of the last interpolated
                 // one.
-                AudioListener.volume = (float)itsFullVolume;
-                itsPhase = (int)2;
+                AudioListener.volume = itsFullVolume;
+                itsPhase = 2;
             }
         }
         else if (num == 3)
@@ -66,18 +66,18 @@ public class FaderPlaneController : MonoBehaviour
             itsFadeAlpha += itsFadeSpeed * Time.deltaTime;
             if (itsFadeAlpha < 1)
             {
-                itsFadeMaterial.color = (Color)new Color(((float)(0)), ((float)(0)), ((float)(0)), itsFadeAlpha);
-                AudioListener.volume = (float)(itsFullVolume * (1 - itsFadeAlpha));
+                itsFadeMaterial.color = new Color(0, 0, 0, itsFadeAlpha);
+                AudioListener.volume = itsFullVolume * (1 - itsFadeAlpha);
             }
             else
             {
-                itsFadeAlpha = (float)1;
-                itsFadeMaterial.color = (Color)new Color(((float)(0)), ((float)(0)), ((float)(0)), ((float)(1)));
+                itsFadeAlpha = 1;
+                itsFadeMaterial.color = new Color(0, 0, 0, 1);
                 // Pausing before restoring the volume keeps the restored level inaudible until the
                 // next FadeIn.
                 AudioListener.pause = true;
-                AudioListener.volume = (float)itsFullVolume;
-                itsPhase = (int)0;
+                AudioListener.volume = itsFullVolume;
+                itsPhase = 0;
             }
         }
     }
@@ -89,10 +89,10 @@ public class FaderPlaneController : MonoBehaviour
     {
         if (itsPhase == 0)
         {
-            itsFullVolume = (float)AudioListener.volume;
-            AudioListener.volume = (float)0;
+            itsFullVolume = AudioListener.volume;
+            AudioListener.volume = 0;
             AudioListener.pause = false;
-            itsPhase = (int)1;
+            itsPhase = 1;
         }
     }
 
@@ -104,14 +104,14 @@ public class FaderPlaneController : MonoBehaviour
         if (itsPhase == 2)
         {
             itsRenderer.enabled = true;
-            itsFullVolume = (float)AudioListener.volume;
-            itsPhase = (int)3;
+            itsFullVolume = AudioListener.volume;
+            itsPhase = 3;
         }
     }
 
     public virtual int GetPhase()
     {
-        return (int)itsPhase;
+        return itsPhase;
     }
 
     public virtual void Main()
