@@ -15,24 +15,24 @@ public class ScreenCapture : MonoBehaviour
     [NonSerialized]
     private static ScreenCapture itsInstance;
     [NonSerialized]
-    private static int itsCaptureCount = (int)0;
+    private static int itsCaptureCount = 0;
     [NonSerialized]
-    private static string itsCapturePath = (string)String.Empty;
+    private static string itsCapturePath = String.Empty;
 
     public virtual void Awake()
     {
         // The path is built once and kept across later instances.
         if (itsCapturePath == String.Empty)
         {
-            itsCapturePath = (string)(RuntimeServices.op_Addition(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), "/ScreenShot"));
+            itsCapturePath = RuntimeServices.op_Addition(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), "/ScreenShot");
         }
         // The newest instance takes over, so only one component captures per frame.
-        itsInstance = (ScreenCapture)this;
+        itsInstance = this;
     }
 
     public virtual void LateUpdate()
     {
-        if ((UnityEngine.Object)itsInstance == this && 0 < itsCaptureCount)
+        if (itsInstance == this && 0 < itsCaptureCount)
         {
             itsCaptureCount--;
             StartCoroutine(CaptureSequence());
@@ -44,7 +44,7 @@ public class ScreenCapture : MonoBehaviour
         // Capturing after end of frame includes the finished render of the frame.
         yield return new WaitForEndOfFrame();
         // Frame numbers keep names distinct, e.g. "ScreenShot1520.png" beside the desktop folder.
-        string current = (string)(RuntimeServices.op_Addition(RuntimeServices.op_Addition(itsCapturePath, Time.frameCount.ToString()), ".png"));
+        string current = RuntimeServices.op_Addition(RuntimeServices.op_Addition(itsCapturePath, Time.frameCount.ToString()), ".png");
         UnityEngine.ScreenCapture.CaptureScreenshot(current);
     }
 
@@ -53,7 +53,7 @@ public class ScreenCapture : MonoBehaviour
     /// </summary>
     public static void Capture(int theFrames)
     {
-        itsCaptureCount = (int)Mathf.Max((int)theFrames, (int)itsCaptureCount);
+        itsCaptureCount = Mathf.Max(theFrames, itsCaptureCount);
     }
 
     public virtual void Main()
