@@ -15,9 +15,9 @@ public class ScreenManager : MonoBehaviour
     public int itsStandardWidth;
     public int itsStandardHeight;
     [NonSerialized]
-    private static float itsAspectScale = (float)0;
+    private static float itsAspectScale = 0;
     [NonSerialized]
-    private static float itsGuiScale = (float)0;
+    private static float itsGuiScale = 0;
     [NonSerialized]
     private static Vector2 itsGuiOffset = default(Vector2);
     [NonSerialized]
@@ -28,19 +28,19 @@ public class ScreenManager : MonoBehaviour
     private static Vector2 itsCurrentSize = default(Vector2);
 
     private Camera itsCamera;
-    private int itsCurrentWidth = (int)0;
-    private int itsCurrentHeight = (int)0;
+    private int itsCurrentWidth = 0;
+    private int itsCurrentHeight = 0;
     private float itsCurrentAspect;
     private float itsStandardAspect;
 
     public virtual void Awake()
     {
-        itsCamera = ((UnityEngine.Component)(gameObject.GetComponent<Camera>()) as Camera);
-        itsStandardSize = (Vector2)new Vector2((float)itsStandardWidth, (float)itsStandardHeight);
+        itsCamera = gameObject.GetComponent<Camera>();
+        itsStandardSize = new Vector2(itsStandardWidth, itsStandardHeight);
         // The factor 90 cancels in the ratio below; only width over height matters.
-        itsStandardAspect = (float)((90f * itsStandardWidth) / itsStandardHeight);
-        itsCurrentWidth = (int)itsStandardWidth;
-        itsCurrentHeight = (int)itsStandardHeight;
+        itsStandardAspect = (90f * itsStandardWidth) / itsStandardHeight;
+        itsCurrentWidth = itsStandardWidth;
+        itsCurrentHeight = itsStandardHeight;
         SetupAspect();
     }
 
@@ -55,10 +55,10 @@ public class ScreenManager : MonoBehaviour
         {
             if (itsCurrentWidth != UnityEngine.Screen.width || itsCurrentHeight != UnityEngine.Screen.height)
             {
-                this.itsCurrentWidth = (int)UnityEngine.Screen.width;
-                this.itsCurrentHeight = (int)UnityEngine.Screen.height;
+                this.itsCurrentWidth = UnityEngine.Screen.width;
+                this.itsCurrentHeight = UnityEngine.Screen.height;
                 SetupAspect();
-                theScreenManagerCameras = (ScreenManagerCamera[])(ScreenManagerCamera[])UnityEngine.Object.FindObjectsOfType(typeof(ScreenManagerCamera));
+                theScreenManagerCameras = (ScreenManagerCamera[])UnityEngine.Object.FindObjectsOfType(typeof(ScreenManagerCamera));
                 if (theScreenManagerCameras != null)
                 {
                     IEnumerator enumerator = theScreenManagerCameras.GetEnumerator();
@@ -70,73 +70,73 @@ public class ScreenManager : MonoBehaviour
                             current = RuntimeServices.Coerce(current, typeof(ScreenManagerCamera));
                         }
                         theScreenManagerCamera = (ScreenManagerCamera)current;
-                        theScreenManagerCamera.ChangeAspect((float)itsAspectScale);
+                        theScreenManagerCamera.ChangeAspect(itsAspectScale);
                     }
                 }
-                theScreenManagerGuis = (ScreenManagerGui[])(ScreenManagerGui[])UnityEngine.Object.FindObjectsOfType(typeof(ScreenManagerGui));
+                theScreenManagerGuis = (ScreenManagerGui[])UnityEngine.Object.FindObjectsOfType(typeof(ScreenManagerGui));
                 if (theScreenManagerGuis != null)
                 {
                     int cnt = default(int);
-                    for (cnt = (int)0; cnt < theScreenManagerGuis.Length; cnt++)
+                    for (cnt = 0; cnt < theScreenManagerGuis.Length; cnt++)
                     {
                         // Each GUI receives the matrix for position 0, size 1, angle 0, the
                         // top-left of the fitted area.
-                        theScreenManagerGuis[cnt].ChangeMatrix((Matrix4x4)ScreenManager.GetGuiMatrix((Vector2)Vector2.zero, (float)1, (float)0));
+                        theScreenManagerGuis[cnt].ChangeMatrix(ScreenManager.GetGuiMatrix(Vector2.zero, 1, 0));
                     }
                 }
             }
-            yield return new WaitForSeconds((float)0.1f);
+            yield return new WaitForSeconds(0.1f);
         }
     }
 
     private void SetupAspect()
     {
         float fit = default(float);
-        this.itsCurrentAspect = (float)((90f * itsCurrentWidth) / itsCurrentHeight);
+        this.itsCurrentAspect = (90f * itsCurrentWidth) / itsCurrentHeight;
         // Above 1 the screen is wider than designed, below 1 taller.
-        itsAspectScale = (float)(itsCurrentAspect / itsStandardAspect);
-        itsCurrentSize = (Vector2)new Vector2((float)itsCurrentWidth, (float)itsCurrentHeight);
+        itsAspectScale = itsCurrentAspect / itsStandardAspect;
+        itsCurrentSize = new Vector2(itsCurrentWidth, itsCurrentHeight);
         // An exact match disables this object's camera, which only shows while bars are needed.
         if (itsAspectScale == 1)
         {
-            if ((bool)((UnityEngine.Object)itsCamera))
+            if (itsCamera)
             {
-                ((UnityEngine.Behaviour)itsCamera).enabled = false;
+                itsCamera.enabled = false;
             }
-            itsGuiScale = (float)((float)(1f * itsCurrentWidth) / itsStandardWidth);
-            itsGuiOffset = (Vector2)Vector2.zero;
-            itsGuiView = (Vector2)Vector2.one;
+            itsGuiScale = (1f * itsCurrentWidth) / itsStandardWidth;
+            itsGuiOffset = Vector2.zero;
+            itsGuiView = Vector2.one;
         }
         else
         {
-            if ((bool)((UnityEngine.Object)itsCamera))
+            if (itsCamera)
             {
-                ((UnityEngine.Behaviour)itsCamera).enabled = true;
+                itsCamera.enabled = true;
             }
             if (1 < itsAspectScale)
             {
                 // Wider screen: height sets the scale and the content is centred horizontally;
                 // 1280x720 on a 1920x1080 design at 2560x1080 gives scale 1, fit 0.75, offset
                 // 0.125.
-                itsGuiScale = (float)((float)(1f * itsCurrentHeight) / itsStandardHeight);
-                fit = (float)(((float)(itsStandardWidth * itsGuiScale)) / itsCurrentWidth);
-                itsGuiOffset = (Vector2)new Vector2((float)((1 - fit) / 2), (float)0);
-                itsGuiView = (Vector2)new Vector2((float)fit, (float)1);
+                itsGuiScale = (1f * itsCurrentHeight) / itsStandardHeight;
+                fit = (itsStandardWidth * itsGuiScale) / itsCurrentWidth;
+                itsGuiOffset = new Vector2((1 - fit) / 2, 0);
+                itsGuiView = new Vector2(fit, 1);
             }
             else
             {
                 // Taller screen: width sets the scale and the content is centred vertically.
-                itsGuiScale = (float)((float)(1f * itsCurrentWidth) / itsStandardWidth);
-                fit = (float)(((float)(itsStandardHeight * itsGuiScale)) / itsCurrentHeight);
-                itsGuiOffset = (Vector2)new Vector2((float)0, (float)((1 - fit) / 2));
-                itsGuiView = (Vector2)new Vector2((float)1, (float)fit);
+                itsGuiScale = (1f * itsCurrentWidth) / itsStandardWidth;
+                fit = (itsStandardHeight * itsGuiScale) / itsCurrentHeight;
+                itsGuiOffset = new Vector2(0, (1 - fit) / 2);
+                itsGuiView = new Vector2(1, fit);
             }
         }
     }
 
     public static float GetAspectScale()
     {
-        return (float)itsAspectScale;
+        return itsAspectScale;
     }
 
     public static Matrix4x4 GetGuiMatrix(Vector2 thePosition, float theSize, float theAngle)
@@ -150,17 +150,17 @@ public class ScreenManager : MonoBehaviour
         {
             // thePosition is a 0..1 fraction of the fitted area; the offset and view map it to
             // screen pixels.
-            position = (Vector3)Vector3.Scale((Vector3)itsCurrentSize, (Vector3)(itsGuiOffset + Vector2.Scale((Vector2)thePosition, (Vector2)itsGuiView)));
-            rotation = (Quaternion)Quaternion.Euler((float)0, (float)0, (float)theAngle);
-            scale = (Vector3)(new Vector3((float)itsGuiScale, (float)itsGuiScale, (float)1) * theSize);
+            position = Vector3.Scale((Vector3)itsCurrentSize, (Vector3)(itsGuiOffset + Vector2.Scale(thePosition, itsGuiView)));
+            rotation = Quaternion.Euler(0, 0, theAngle);
+            scale = new Vector3(itsGuiScale, itsGuiScale, 1) * theSize;
         }
         else
         {
-            position = (Vector3)Vector3.zero;
-            rotation = (Quaternion)Quaternion.Euler((float)0, (float)0, (float)theAngle);
-            scale = (Vector3)(new Vector3((float)((float)(1f * UnityEngine.Screen.width) / itsStandardSize.x), (float)((float)(1f * UnityEngine.Screen.height) / itsStandardSize.y), (float)1) * theSize);
+            position = Vector3.zero;
+            rotation = Quaternion.Euler(0, 0, theAngle);
+            scale = new Vector3((1f * UnityEngine.Screen.width) / itsStandardSize.x, (1f * UnityEngine.Screen.height) / itsStandardSize.y, 1) * theSize;
         }
-        return (Matrix4x4)Matrix4x4.TRS((Vector3)position, (Quaternion)rotation, (Vector3)scale);
+        return Matrix4x4.TRS(position, rotation, scale);
     }
 
     public virtual void Main()
