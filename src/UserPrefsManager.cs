@@ -13,20 +13,20 @@ public class UserPrefsManager : MonoBehaviour
     [NonSerialized]
     private static int itsCurrentEntry;
     [NonSerialized]
-    private static string itsCurrentPrefix = (string)"UserPrefs_undefined_";
+    private static string itsCurrentPrefix = "UserPrefs_undefined_";
 
     public virtual void Awake()
     {
         // The default of 10 is outside 1..9, so a first run falls into the reset below and stores
         // slot 1.
-        itsCurrentEntry = (int)PlayerPrefs.GetInt("UserPrefs_0_CurrentEntry", (int)10);
+        itsCurrentEntry = PlayerPrefs.GetInt("UserPrefs_0_CurrentEntry", 10);
         if (itsCurrentEntry < 1 || 9 < itsCurrentEntry)
         {
-            itsCurrentEntry = (int)1;
-            PlayerPrefs.SetInt("UserPrefs_0_CurrentEntry", (int)itsCurrentEntry);
+            itsCurrentEntry = 1;
+            PlayerPrefs.SetInt("UserPrefs_0_CurrentEntry", itsCurrentEntry);
         }
         // For slot 3 the prefix is "UserPrefs_3_".
-        itsCurrentPrefix = (string)(RuntimeServices.op_Addition(RuntimeServices.op_Addition("UserPrefs_", itsCurrentEntry.ToString("D")), "_"));
+        itsCurrentPrefix = RuntimeServices.op_Addition(RuntimeServices.op_Addition("UserPrefs_", itsCurrentEntry.ToString("D")), "_");
     }
 
     public virtual void SetCurrentEntry(int theEntry)
@@ -35,16 +35,16 @@ public class UserPrefsManager : MonoBehaviour
         // happens.
         if (0 < theEntry && theEntry < 10 && theEntry != itsCurrentEntry)
         {
-            itsCurrentEntry = (int)theEntry;
-            itsCurrentPrefix = (string)(RuntimeServices.op_Addition(RuntimeServices.op_Addition("UserPrefs_", itsCurrentEntry.ToString("D")), "_"));
-            PlayerPrefs.SetInt("UserPrefs_0_CurrentEntry", (int)itsCurrentEntry);
+            itsCurrentEntry = theEntry;
+            itsCurrentPrefix = RuntimeServices.op_Addition(RuntimeServices.op_Addition("UserPrefs_", itsCurrentEntry.ToString("D")), "_");
+            PlayerPrefs.SetInt("UserPrefs_0_CurrentEntry", itsCurrentEntry);
             PlayerPrefs.Save();
         }
     }
 
     public virtual int GetCurrentEntry()
     {
-        return (int)itsCurrentEntry;
+        return itsCurrentEntry;
     }
 
     /// <summary>
@@ -52,7 +52,7 @@ public class UserPrefsManager : MonoBehaviour
     /// </summary>
     public virtual string GetStringIndexed(int theIndex, string theKey)
     {
-        string current = (string)(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("UserPrefs_", theIndex.ToString("D")), "_"), theKey));
+        string current = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("UserPrefs_", theIndex.ToString("D")), "_"), theKey);
         return PlayerPrefs.GetString(current, String.Empty);
     }
 
@@ -68,49 +68,49 @@ public class UserPrefsManager : MonoBehaviour
     {
         // Static access uses the prefix set by the last Awake or SetCurrentEntry; before either
         // runs it is the "undefined" prefix.
-        string current = (string)(RuntimeServices.op_Addition(itsCurrentPrefix, theKey));
+        string current = RuntimeServices.op_Addition(itsCurrentPrefix, theKey);
         return PlayerPrefs.HasKey(current);
     }
 
     public static void DeleteEntry(string theKey)
     {
-        string current = (string)(RuntimeServices.op_Addition(itsCurrentPrefix, theKey));
+        string current = RuntimeServices.op_Addition(itsCurrentPrefix, theKey);
         PlayerPrefs.DeleteKey(current);
     }
 
     public static int GetIntEntry(string theKey, int theDefaultValue)
     {
-        string current = (string)(RuntimeServices.op_Addition(itsCurrentPrefix, theKey));
+        string current = RuntimeServices.op_Addition(itsCurrentPrefix, theKey);
         return PlayerPrefs.GetInt(current, theDefaultValue);
     }
 
     public static float GetFloatEntry(string theKey, float theDefaultValue)
     {
-        string current = (string)(RuntimeServices.op_Addition(itsCurrentPrefix, theKey));
+        string current = RuntimeServices.op_Addition(itsCurrentPrefix, theKey);
         return PlayerPrefs.GetFloat(current, theDefaultValue);
     }
 
     public static string GetStringEntry(string theKey, string theDefaultValue)
     {
-        string current = (string)(RuntimeServices.op_Addition(itsCurrentPrefix, theKey));
+        string current = RuntimeServices.op_Addition(itsCurrentPrefix, theKey);
         return PlayerPrefs.GetString(current, theDefaultValue);
     }
 
     public static void SetIntEntry(string theKey, int theValue)
     {
-        string current = (string)(RuntimeServices.op_Addition(itsCurrentPrefix, theKey));
+        string current = RuntimeServices.op_Addition(itsCurrentPrefix, theKey);
         PlayerPrefs.SetInt(current, theValue);
     }
 
     public static void SetFloatEntry(string theKey, float theValue)
     {
-        string current = (string)(RuntimeServices.op_Addition(itsCurrentPrefix, theKey));
+        string current = RuntimeServices.op_Addition(itsCurrentPrefix, theKey);
         PlayerPrefs.SetFloat(current, theValue);
     }
 
     public static void SetStringEntry(string theKey, string theValue)
     {
-        string current = (string)(RuntimeServices.op_Addition(itsCurrentPrefix, theKey));
+        string current = RuntimeServices.op_Addition(itsCurrentPrefix, theKey);
         PlayerPrefs.SetString(current, theValue);
     }
 
@@ -119,45 +119,45 @@ public class UserPrefsManager : MonoBehaviour
     /// </summary>
     public static int[] GetIntTable(string theKey)
     {
-        string data = (string)null;
-        string[] dataTable = (string[])null;
+        string data = null;
+        string[] dataTable = null;
         int[] theTable = null;
         int cnt = default(int);
-        data = (string)GetStringEntry(theKey, String.Empty);
+        data = GetStringEntry(theKey, String.Empty);
         if (0 < data.Length)
         {
             // Split with no separators splits on whitespace, matching the single spaces
             // SetIntTable writes; "3 7 12" gives {3, 7, 12}.
-            dataTable = (string[])data.Split(new char[0]);
-            theTable = (int[])new int[dataTable.Length];
-            for (cnt = (int)0; cnt < dataTable.Length; cnt++)
+            dataTable = data.Split(new char[0]);
+            theTable = new int[dataTable.Length];
+            for (cnt = 0; cnt < dataTable.Length; cnt++)
             {
                 // A non-numeric entry makes Convert.ToInt32 throw.
-                theTable[cnt] = (int)Convert.ToInt32(dataTable[cnt]);
+                theTable[cnt] = Convert.ToInt32(dataTable[cnt]);
             }
         }
         else
         {
-            theTable = (int[])null;
+            theTable = null;
         }
-        return (int[])theTable;
+        return theTable;
     }
 
     public static void SetIntTable(string theKey, int[] theTable)
     {
-        string data = (string)null;
-        string[] dataTable = (string[])null;
+        string data = null;
+        string[] dataTable = null;
         int cnt = default(int);
-        data = (string)String.Empty;
+        data = String.Empty;
         // A null or empty table is stored as an empty string, which reads back as null.
         if (theTable != null && 0 < theTable.Length)
         {
-            dataTable = (string[])new string[theTable.Length];
-            for (cnt = (int)0; cnt < theTable.Length; cnt++)
+            dataTable = new string[theTable.Length];
+            for (cnt = 0; cnt < theTable.Length; cnt++)
             {
-                dataTable[cnt] = (string)theTable[cnt].ToString("D");
+                dataTable[cnt] = theTable[cnt].ToString("D");
             }
-            data = (string)String.Join(" ", dataTable);
+            data = String.Join(" ", dataTable);
         }
         SetStringEntry(theKey, data);
     }
