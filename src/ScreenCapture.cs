@@ -44,8 +44,7 @@ public class ScreenCapture : MonoBehaviour
         // Capturing after end of frame includes the finished render of the frame.
         yield return new WaitForEndOfFrame();
         // Frame numbers keep names distinct, e.g. "ScreenShot1520.png" beside the desktop folder.
-        string current = RuntimeServices.op_Addition(RuntimeServices.op_Addition(itsCapturePath, Time.frameCount.ToString()), ".png");
-        UnityEngine.ScreenCapture.CaptureScreenshot(current);
+        UnityEngine.ScreenCapture.CaptureScreenshot(RuntimeServices.op_Addition(RuntimeServices.op_Addition(itsCapturePath, Time.frameCount.ToString()), ".png"));
     }
 
     /// <summary>

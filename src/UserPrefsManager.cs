@@ -52,8 +52,7 @@ public class UserPrefsManager : MonoBehaviour
     /// </summary>
     public virtual string GetStringIndexed(int theIndex, string theKey)
     {
-        string current = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("UserPrefs_", theIndex.ToString("D")), "_"), theKey);
-        return PlayerPrefs.GetString(current, String.Empty);
+        return PlayerPrefs.GetString(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("UserPrefs_", theIndex.ToString("D")), "_"), theKey), String.Empty);
     }
 
     /// <summary>
@@ -68,50 +67,42 @@ public class UserPrefsManager : MonoBehaviour
     {
         // Static access uses the prefix set by the last Awake or SetCurrentEntry; before either
         // runs it is the "undefined" prefix.
-        string current = RuntimeServices.op_Addition(itsCurrentPrefix, theKey);
-        return PlayerPrefs.HasKey(current);
+        return PlayerPrefs.HasKey(RuntimeServices.op_Addition(itsCurrentPrefix, theKey));
     }
 
     public static void DeleteEntry(string theKey)
     {
-        string current = RuntimeServices.op_Addition(itsCurrentPrefix, theKey);
-        PlayerPrefs.DeleteKey(current);
+        PlayerPrefs.DeleteKey(RuntimeServices.op_Addition(itsCurrentPrefix, theKey));
     }
 
     public static int GetIntEntry(string theKey, int theDefaultValue)
     {
-        string current = RuntimeServices.op_Addition(itsCurrentPrefix, theKey);
-        return PlayerPrefs.GetInt(current, theDefaultValue);
+        return PlayerPrefs.GetInt(RuntimeServices.op_Addition(itsCurrentPrefix, theKey), theDefaultValue);
     }
 
     public static float GetFloatEntry(string theKey, float theDefaultValue)
     {
-        string current = RuntimeServices.op_Addition(itsCurrentPrefix, theKey);
-        return PlayerPrefs.GetFloat(current, theDefaultValue);
+        return PlayerPrefs.GetFloat(RuntimeServices.op_Addition(itsCurrentPrefix, theKey), theDefaultValue);
     }
 
     public static string GetStringEntry(string theKey, string theDefaultValue)
     {
-        string current = RuntimeServices.op_Addition(itsCurrentPrefix, theKey);
-        return PlayerPrefs.GetString(current, theDefaultValue);
+        return PlayerPrefs.GetString(RuntimeServices.op_Addition(itsCurrentPrefix, theKey), theDefaultValue);
     }
 
     public static void SetIntEntry(string theKey, int theValue)
     {
-        string current = RuntimeServices.op_Addition(itsCurrentPrefix, theKey);
-        PlayerPrefs.SetInt(current, theValue);
+        PlayerPrefs.SetInt(RuntimeServices.op_Addition(itsCurrentPrefix, theKey), theValue);
     }
 
     public static void SetFloatEntry(string theKey, float theValue)
     {
-        string current = RuntimeServices.op_Addition(itsCurrentPrefix, theKey);
-        PlayerPrefs.SetFloat(current, theValue);
+        PlayerPrefs.SetFloat(RuntimeServices.op_Addition(itsCurrentPrefix, theKey), theValue);
     }
 
     public static void SetStringEntry(string theKey, string theValue)
     {
-        string current = RuntimeServices.op_Addition(itsCurrentPrefix, theKey);
-        PlayerPrefs.SetString(current, theValue);
+        PlayerPrefs.SetString(RuntimeServices.op_Addition(itsCurrentPrefix, theKey), theValue);
     }
 
     /// <summary>
