@@ -33,7 +33,7 @@ public class PlayerSettingManager : MonoBehaviour {
 			//整合性チェック
 			if(1000 > itsVoluneLevel) {
 				//前回と同じ値
-				itsVoluneLevel = (int)itsAudioVolumeManager.LinearToPosition(itsVoluneLevel * .01f);
+				itsVoluneLevel = itsAudioVolumeManager.LinearToPosition(itsVoluneLevel * .01f);
 			} else {
 				//位置指定
 				itsVoluneLevel -= 1000;
