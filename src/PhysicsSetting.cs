@@ -6,10 +6,10 @@ public class PhysicsSetting : MonoBehaviour {
     public int itsSolverIterations;
 
     public virtual void Start() {
-        Rigidbody a = null;
-        a = this.GetComponent<Rigidbody>();
-        if (a != null && 0 < itsSolverIterations) {
-            a.solverIterations = itsSolverIterations;
+        Rigidbody body = null;
+        body = this.GetComponent<Rigidbody>();
+        if (body != null && 0 < itsSolverIterations) {
+            body.solverIterations = itsSolverIterations;
         }
         return;
     }
