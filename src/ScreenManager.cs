@@ -49,7 +49,7 @@ public class ScreenManager : MonoBehaviour
         ScreenManagerCamera[] theScreenManagerCameras = null;
         ScreenManagerCamera theScreenManagerCamera = null;
         ScreenManagerGui[] theScreenManagerGuis = null;
-        ScreenManagerGui theScreenManagerGuia = null;
+        ScreenManagerGui theScreenManagerGui = null;
         // Polls screen size every 0.1 s; work is done only when the size changes.
         while (true)
         {
