@@ -29,9 +29,9 @@ public class ScreenManagerCamera : MonoBehaviour
         ChangeAspect(itsAspectScale);
     }
 
-    public virtual void ChangeRect(Rect theValue)
+    public virtual void ChangeRect(Rect theBaseRect)
     {
-        itsBaseRect = theValue;
+        itsBaseRect = theBaseRect;
         ChangeAspect(itsAspectScale);
     }
 
