@@ -13,13 +13,12 @@ public class DockingController : MonoBehaviour {
 
     public virtual void Awake() {
         itsTransform = this.transform;
-        itsRigidbody = ((Component)this).GetComponent<Rigidbody>();
+        itsRigidbody = this.GetComponent<Rigidbody>();
         itsLinkType = 0;
         return;
     }
 
     public virtual void Start() {
-        DockingController a = this;
         if (itsTransform.parent) {
             itsParentBody = itsTransform.parent.GetComponent<Rigidbody>();
             // A module is docked only if its direct parent has a Rigidbody.
@@ -27,14 +26,14 @@ public class DockingController : MonoBehaviour {
         }
         if (isDockOn) {
             if (itsRigidbody) {
-                itsJoint = ((Component)this).GetComponent(typeof(Joint)) as Joint;
+                itsJoint = this.GetComponent(typeof(Joint)) as Joint;
                 // Type 1: a joint that is already on the object is reused. Type 3: a kinematic
                 // body is moved by its parent. Type 2: an unbreakable FixedJoint is added.
                 if (itsJoint) {
                     itsLinkType = 1;
                 } else if (itsRigidbody.isKinematic) {
                     itsLinkType = 3;
-                    a.SetKinematic(true);
+                    SetKinematic(true);
                 } else {
                     itsLinkType = 2;
                     itsJoint = this.gameObject.AddComponent<FixedJoint>();
@@ -46,40 +45,35 @@ public class DockingController : MonoBehaviour {
                     itsJoint.enablePreprocessing = false;
                 }
             }
-            a.DockingMessage(true);
+            DockingMessage(true);
         }
         return;
     }
 
     public virtual void DockOff() {
-        DockingController w = this;
         if (isDockOn) {
             isDockOn = false;
             // The object is unparented first, so the module moves on its own after it detaches.
             itsTransform.parent = null;
-            int a = itsLinkType;
-            if ((2 == a || 1 == a)) {
+            if (2 == itsLinkType || 1 == itsLinkType) {
                 Destroy(itsJoint);
-            } else if (3 == a) {
-                w.SetKinematic(false);
+            } else if (3 == itsLinkType) {
+                SetKinematic(false);
             }
-            w.DockingMessage(false);
+            DockingMessage(false);
         }
         return;
     }
 
     private void SetKinematic(bool theValue) {
-        Rigidbody[] a = null;
-        Rigidbody w = null;
-        a = this.GetComponentsInChildren<Rigidbody>();
-        if (a != null) {
-            foreach (object obj in a) {
-                w = (Rigidbody)obj;
-                if (w.transform == itsTransform) {
-                    w.isKinematic = theValue;
-                } else if (w.transform.parent == itsTransform && !(DockingController)((Component)w).GetComponent(typeof(DockingController))) {
-                    if (!isFreeJoint || !w.GetComponent<HingeJoint>()) {
-                        w.isKinematic = theValue;
+        Rigidbody[] bodies = this.GetComponentsInChildren<Rigidbody>();
+        if (bodies != null) {
+            foreach (Rigidbody body in bodies) {
+                if (body.transform == itsTransform) {
+                    body.isKinematic = theValue;
+                } else if (body.transform.parent == itsTransform && !body.GetComponent(typeof(DockingController))) {
+                    if (!isFreeJoint || !body.GetComponent<HingeJoint>()) {
+                        body.isKinematic = theValue;
                     }
                 }
             }
