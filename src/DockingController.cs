@@ -86,15 +86,12 @@ public class DockingController : MonoBehaviour {
     /// modules, which send their own.
     /// </summary>
     private void DockingMessage(bool theStatus) {
-        Transform[] a = null;
-        Transform w = null;
         this.SendMessage("DockingAction", theStatus, SendMessageOptions.DontRequireReceiver);
-        a = this.GetComponentsInChildren<Transform>();
-        if (a != null) {
-            foreach (object obj in a) {
-                w = (Transform)obj;
-                if (w.parent == itsTransform && !(DockingController)((Component)w).GetComponent(typeof(DockingController))) {
-                    ((Component)w).BroadcastMessage("DockingAction", theStatus, SendMessageOptions.DontRequireReceiver);
+        Transform[] transforms = this.GetComponentsInChildren<Transform>();
+        if (transforms != null) {
+            foreach (Transform child in transforms) {
+                if (child.parent == itsTransform && !child.GetComponent(typeof(DockingController))) {
+                    child.BroadcastMessage("DockingAction", theStatus, SendMessageOptions.DontRequireReceiver);
                 }
             }
         }
