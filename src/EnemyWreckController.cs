@@ -61,7 +61,6 @@ public class EnemyWreckController : MonoBehaviour
     public void Update()
     {
         Single theDistance = 0;
-        Collider theEnemyCollider = null;
         WreckCatcherE wreckCatcherE = null;
 
         switch (itsPhase)
@@ -102,13 +101,12 @@ public class EnemyWreckController : MonoBehaviour
                                 {
                                     foreach (Collider theEnemy in itsNearEnemies)
                                     {
-                                        theEnemyCollider = theEnemy;
                                         // The overlap sphere uses radius 2 but a 1.5 planar check
                                         // filters it further; colliders without a parent transform
                                         // are passed over.
-                                        if (theEnemyCollider.transform.parent && Vector2.Distance(theEnemyCollider.transform.position, itsTransform.position) < 1.5f)
+                                        if (theEnemy.transform.parent && Vector2.Distance(theEnemy.transform.position, itsTransform.position) < 1.5f)
                                         {
-                                            wreckCatcherE = theEnemyCollider.transform.parent.GetComponent<WreckCatcherE>();
+                                            wreckCatcherE = theEnemy.transform.parent.GetComponent<WreckCatcherE>();
                                             if (wreckCatcherE)
                                             {
                                                 if (wreckCatcherE.PickupWreck())
