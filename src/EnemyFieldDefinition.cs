@@ -6,7 +6,7 @@ using UnityScript.Lang;
 [Serializable]
 public class EnemyFieldDefinition : MonoBehaviour
 {
-    public virtual System.Collections.IEnumerator StartEnemies(EnemyFieldManager itsHost)
+    public virtual System.Collections.IEnumerator StartEnemies(EnemyFieldManager theHost)
     {
         return UnityRuntimeServices.EmptyEnumerator;
     }
