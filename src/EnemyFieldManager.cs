@@ -118,14 +118,14 @@ public class EnemyFieldManager : MonoBehaviour
 	}
 
 	//敵を配置する機能
-	public virtual void DeployEnemy( int theEnemyId, Vector2 thePosition, Vector3 thrProwlArea, float theWaitTime ){
+	public virtual void DeployEnemy( int theEnemyId, Vector2 thePosition, Vector3 theProwlArea, float theWaitTime ){
 		GameObject wEnemyStarter;
 		if( itsEnemies[ theEnemyId ] ){
 			//指定IDの敵を配置するオブジェクトを生成する
 			wEnemyStarter = UnityEngine.Object.Instantiate<GameObject>( itsEnemyStarter, new Vector3( thePosition.x, thePosition.y, 0 ), Quaternion.identity );
 			// "D2" pads to two digits, so id 7 gives "Enemy07Starter".
 			wEnemyStarter.name = "Enemy" + theEnemyId.ToString( "D2" ) + "Starter";
-			wEnemyStarter.GetComponent<EnemyStarterController>().Setup( itsEnemies[ theEnemyId ], itsTarget, thrProwlArea, theWaitTime );
+			wEnemyStarter.GetComponent<EnemyStarterController>().Setup( itsEnemies[ theEnemyId ], itsTarget, theProwlArea, theWaitTime );
 		}else{
 			//警告
 			print( "Enemy " + theEnemyId.ToString( "D0" ) + " is not exist." );

@@ -9,7 +9,7 @@ public class EnemyNavigator : MonoBehaviour
 	Rigidbody itsRigidbody;
 	ThrustMotor itsThrustMotor;
 	EnemyGunner itsGunner;
-	float itsGunnerRabge;
+	float itsGunnerRange;
 	float itsTargetAngle;
 	float itsTargetDistance;
 	float itsTargetSpeed;
@@ -29,7 +29,7 @@ public class EnemyNavigator : MonoBehaviour
 		itsRigidbody		= this.GetComponent<Rigidbody>();
 		itsThrustMotor		= null;
 		itsGunner			= null;
-		itsGunnerRabge		= 15;
+		itsGunnerRange		= 15;
 		itsTargetAngle		= 0;
 		itsTargetDistance	= 0;
 		itsNavigateMode		= 0;
@@ -84,7 +84,7 @@ public class EnemyNavigator : MonoBehaviour
 					wFaceAngle = Mathf.Clamp( itsTargetAngle * 1.5f + wDangerVelocity, -135, 135 );
 					if( 7.5f + itsPersonalValue * 5 < itsTargetDistance ){
 						if( Mathf.Abs( Mathf.DeltaAngle( wVelocityAngle, itsTargetAngle ) ) < 45 ){
-							if( itsGunnerRabge + itsPersonalValue * 5 < itsTargetDistance){
+							if( itsGunnerRange + itsPersonalValue * 5 < itsTargetDistance){
 								wThrust = Mathf.Clamp(  90 - Mathf.Abs( itsTargetAngle ) * 0.01f, -0.5f, 0.5f );
 							}else{
 								wThrust = Mathf.Clamp( ( Mathf.Abs( itsTargetAngle ) -  90 ) * 0.03f, -0.5f, 0.5f );
@@ -238,7 +238,7 @@ public class EnemyNavigator : MonoBehaviour
 		if( itsGunner ){
 			// The gunner's range is scaled by 0.7 and held to 10..20, so a range of 40 still gives
 			// 20.
-			itsGunnerRabge  = Mathf.Clamp( itsGunner.GetActionRangeD() * 0.7f, 10, 20 );
+			itsGunnerRange  = Mathf.Clamp( itsGunner.GetActionRangeD() * 0.7f, 10, 20 );
 		}
 	}
 
