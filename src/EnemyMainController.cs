@@ -56,7 +56,7 @@ public class EnemyMainController : MonoBehaviour
 		if (itsArmament) {
 			// The armament is placed itsArmamentOffset units along the craft's up axis and
 			// parented so it moves with it.
-			theArmament = (GameObject)Instantiate(itsArmament, itsTransform.position + itsTransform.up * itsArmamentOffset, itsTransform.rotation);
+			theArmament = Instantiate(itsArmament, itsTransform.position + itsTransform.up * itsArmamentOffset, itsTransform.rotation);
 			theArmament.transform.parent = itsTransform;
 			itsArmamentAction = (ArmamentAction)theArmament.GetComponent(typeof(ArmamentAction));
 			itsArmamentAction.SetLayer(gameObject.layer);
@@ -64,14 +64,14 @@ public class EnemyMainController : MonoBehaviour
 			itsArmamentAction = null;
 		}
 		if (itsWarhead) {
-			theWarhead = (GameObject)Instantiate(itsWarhead, itsTransform.position, itsTransform.rotation);
+			theWarhead = Instantiate(itsWarhead, itsTransform.position, itsTransform.rotation);
 			theWarhead.transform.parent = itsTransform;
 			itsWarheadAction = (WarheadAction)theWarhead.GetComponent(typeof(WarheadAction));
 		} else {
 			itsWarheadAction = null;
 		}
 		if (itsWreckReleaser) {
-			theWreckReleaser = (GameObject)Instantiate(itsWreckReleaser, itsTransform.position, itsTransform.rotation);
+			theWreckReleaser = Instantiate(itsWreckReleaser, itsTransform.position, itsTransform.rotation);
 			theWreckReleaser.transform.parent = itsTransform;
 			itsWreckReleaserController = (WreckReleaserController)theWreckReleaser.GetComponent(typeof(WreckReleaserController));
 			// Wreck setup takes the subclass id, so GetEnemyId must be valid before Start runs.
