@@ -61,7 +61,7 @@ public class EnemyField7 : EnemyFieldDefinition {
 		yield return null;
 		theHost.DeployEnemy(63, new Vector2(200, 200), new Vector3(200, 200, 0), 0);
 		yield return null;
-		theHost.DeployEnemy(99, RandomOnUnitCircle() * 10000, new Vector3(0, 0, 10000), 30 * -1);
+		theHost.DeployEnemy(99, RandomOnUnitCircle() * 10000, new Vector3(0, 0, 10000), -30);
 		theHost.DeployEnemy(98, new Vector2(-770, -770), new Vector3(-770, -770, 0), 5);
 		theHost.DeployEnemy(93, new Vector2(-750, -700), new Vector3(-700, -700, 50), 5);
 		// Both Random.Range arguments are integers, so the distance is 2100 to 4099; this spawn

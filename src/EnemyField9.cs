@@ -17,7 +17,6 @@ public class EnemyField9 : EnemyFieldDefinition
     public override System.Collections.IEnumerator StartEnemies(EnemyFieldManager theHost)
     {
         int theIndexX = 0;
-        int theIndexY = 0;
         float thePointX = 0;
         float thePointY = 0;
         // The fort sits at (0, 2000); every ring below is centred on that point, which is why each
