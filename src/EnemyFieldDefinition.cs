@@ -23,8 +23,8 @@ public class EnemyFieldDefinition : MonoBehaviour
     protected virtual Vector2 RandomOnUnitCircle()
     {
         float angle = 0;
-        // 0.017453292 converts degrees to radians; for example 90 gives about 1.5708.
-        angle = UnityEngine.Random.Range(0, 360) * 0.017453292f;
+        // Mathf.Deg2Rad converts degrees to radians; for example 90 gives about 1.5708.
+        angle = UnityEngine.Random.Range(0, 360) * Mathf.Deg2Rad;
         return new Vector2(Mathf.Sin(angle), Mathf.Cos(angle));
     }
 
