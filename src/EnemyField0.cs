@@ -16,11 +16,11 @@ public class EnemyField0 : EnemyFieldDefinition
 			theHost.DeployEnemy(0, new Vector2(theX + Random.Range(-5, 5), theY + Random.Range(-5, 5)), new Vector3(theX, theY, 10), 0);
 		}
 		
-		for(int theDeep = 0; theDeep < 4; theDeep++){
+		for(int theRow = 0; theRow < 4; theRow++){
 			// A 4×4 grid of obstacles spans -150 to 150 at 100-unit spacing.
-			theY								= theDeep * 100 - 150;
-			for(int theBranch = 0; theBranch < 4; theBranch++){
-				theX							= theBranch * 100 - 150;
+			theY								= theRow * 100 - 150;
+			for(int theColumn = 0; theColumn < 4; theColumn++){
+				theX							= theColumn * 100 - 150;
 				theHost.DeployObstacle(0, new Vector2(theX, theY), 0);
 			}
 		}
@@ -44,9 +44,9 @@ public class EnemyField0 : EnemyFieldDefinition
 				}
 				yield return new WaitForSeconds(1);
 			}
-			Transform thePlayers				= GameObject.FindWithTag("Player").transform;
+			Transform thePlayer					= GameObject.FindWithTag("Player").transform;
 			// The next stage waits until the player is at least 45 units from the origin.
-			while(thePlayers.position.magnitude < 45){
+			while(thePlayer.position.magnitude < 45){
 				yield return new WaitForSeconds(0.5f);
 			}
 			theHost.DeployObstacle(4, new Vector2(0, 0), -1);
