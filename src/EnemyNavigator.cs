@@ -32,7 +32,7 @@ public class EnemyNavigator : MonoBehaviour
 		itsGunnerRange		= 15;
 		itsTargetAngle		= 0;
 		itsTargetDistance	= 0;
-		itsNavigateMode		= 0;
+		itsNavigateMode		= (int)EnemyNavigatorMode.IDLE;
 		// A random side and a random personal value in 0..1 keep ships from flying identical
 		// paths.
 		itsGapSign			= UnityEngine.Random.value >= 0.5f ? 1 : -1;
@@ -52,9 +52,9 @@ public class EnemyNavigator : MonoBehaviour
 			float wRotate;
 			float wFaceAngle;
 			// Mode 2 uses a lower approach threshold factor (0.15 rather than 0.45) than mode 3.
-			bool wBrakeSwitch = itsNavigateMode == 2;
+			bool wBrakeSwitch = itsNavigateMode == (int)EnemyNavigatorMode.SHOOTING1;
 			switch( itsNavigateMode ){
-			case 1:		//目標点で停止する
+			case (int)EnemyNavigatorMode.NORMAL:		//目標点で停止する
 				//到達直前に停止する
 				if( itsTargetDistance > 1 ){
 					//正面で停止するように姿勢を調整する
@@ -69,8 +69,8 @@ public class EnemyNavigator : MonoBehaviour
 					wRotate    = 0.0f;
 				}
 				break;
-			case 2:		//攻撃始点に移動させながら待機させる
-			case 3:		//行動開始位置に向かわせる
+			case (int)EnemyNavigatorMode.SHOOTING1:		//攻撃始点に移動させながら待機させる
+			case (int)EnemyNavigatorMode.SHOOTING2:		//行動開始位置に向かわせる
 				if( itsTargetDistance > 50 ){
 					//イレギュラーな吹き飛びがない限り前進のみで到着する
 					wFaceAngle = SetFaceAngle( wVelocityAngle, wVelocityValue, 10 + itsPersonalValue * 5 );
@@ -98,7 +98,7 @@ public class EnemyNavigator : MonoBehaviour
 					wRotate = Mathf.Clamp( wFaceAngle * 0.03f, -0.7f, 0.7f );
 				}
 				break;
-			case 4:		//停止しながら整端位置に移動する
+			case (int)EnemyNavigatorMode.FLYBY:		//停止しながら整端位置に移動する
 				//目標点に向かって前進を強めて行く
 				if( itsTargetDistance > 50 ){
 					wFaceAngle = SetFaceAngle( wVelocityAngle, wVelocityValue, 8 + itsPersonalValue * 2 );
@@ -116,7 +116,7 @@ public class EnemyNavigator : MonoBehaviour
 					}
 				}
 				break;
-			case 5:		//目標点に正対する
+			case (int)EnemyNavigatorMode.DISTANCE:		//目標点に正対する
 				if( itsTargetDistance > 200 ){
 					wThrust = Mathf.Clamp( ( 90 - Mathf.Abs( itsTargetAngle ) ) * 0.02f,	 	-0.5f, 0.5f );
 					wRotate = Mathf.Clamp( itsTargetAngle * 0.1f,	-0.5f, 0.5f );
@@ -128,19 +128,19 @@ public class EnemyNavigator : MonoBehaviour
 					wRotate = Mathf.Clamp( ( Mathf.Repeat( itsTargetAngle + 360, 360 ) - 180 ) * 0.1f, -0.5f, 0.5f);
 				}
 				break;
-			case 6:		//目標点に正対する
+			case (int)EnemyNavigatorMode.ESCAPE:		//目標点に正対する
 				wThrust = Mathf.Clamp( ( Mathf.Abs( itsTargetAngle ) - 60 ) * 0.02f,	 		-0.5f, 0.5f );
 				wRotate = Mathf.Clamp( ( Mathf.Repeat( itsTargetAngle + 360, 360 ) - 180 ) * 0.1f, 	-0.5f, 0.5f );
 				break;
-			case 7:		//前進させる
+			case (int)EnemyNavigatorMode.FREE:		//前進させる
 				wThrust = 0.5f;
 				wRotate = 0.0f;
 				break;
-			case 8:		//旋回させる
+			case (int)EnemyNavigatorMode.FACE:		//旋回させる
 				wThrust = 0.0f;
 				wRotate = Mathf.Clamp( itsTargetAngle * 0.1f, -0.5f, 0.5f );
 				break;
-			case 9:		//停止させる
+			case (int)EnemyNavigatorMode.STOP:		//停止させる
 				// The velocity angle runs from -180 to 180: drifting backward fires the forward
 				// thrust, drifting forward fires the reverse.
 				if(    170 < Mathf.Abs( wVelocityAngle ) )	wThrust =  0.5f;
@@ -148,15 +148,15 @@ public class EnemyNavigator : MonoBehaviour
 				else							wThrust =  0.0f;
 				wRotate = Mathf.Clamp( ( Mathf.Repeat( wVelocityAngle + 180, 180 ) - 90 ) * 0.1f, -0.5f, 0.5f );
 				break;
-			case 10:	//左方向に旋回させる
+			case (int)EnemyNavigatorMode.LEFT:	//左方向に旋回させる
 				wThrust = 0.0f;
 				wRotate = -1.0f;
 				break;
-			case 11:	//右方向に旋回させる
+			case (int)EnemyNavigatorMode.RIGHT:	//右方向に旋回させる
 				wThrust = 0.0f;
 				wRotate =  1.0f;
 				break;
-			case 12:	//到達直前に停止する（左旋回版）
+			case (int)EnemyNavigatorMode.LEFTS:	//到達直前に停止する（左旋回版）
 				if( itsTargetDistance > 1 ){
 					wFaceAngle = SetFaceAngle( wVelocityAngle, wVelocityValue, 0 );
 					wThrust    = Mathf.Clamp( Mathf.Pow( 90 - Mathf.Abs( wFaceAngle ), 3 ) * 1.5e-6f, -0.5f, 0.5f );
@@ -167,7 +167,7 @@ public class EnemyNavigator : MonoBehaviour
 					wRotate    = -1;
 				}
 				break;
-			case 13:	//到達直前に停止する（右旋回版）
+			case (int)EnemyNavigatorMode.RIGHTS:	//到達直前に停止する（右旋回版）
 				if( itsTargetDistance > 1 ){
 					wFaceAngle = SetFaceAngle( wVelocityAngle, wVelocityValue, 0 );
 					wThrust    = Mathf.Clamp( Mathf.Pow( 90 - Mathf.Abs( wFaceAngle ), 3 ) * 1.5e-6f, -0.5f, 0.5f );
@@ -192,7 +192,7 @@ public class EnemyNavigator : MonoBehaviour
 		//フレーム単位の変数の初期化
 		itsTargetAngle    = 0;
 		itsTargetDistance = 0;
-		itsNavigateMode   = 0;
+		itsNavigateMode   = (int)EnemyNavigatorMode.IDLE;
 	}
 
 	float SetFaceAngle( float theVelocityAngle, float theVelocityValue, float theGap ){
@@ -262,21 +262,21 @@ public class EnemyNavigator : MonoBehaviour
 			if( wCenterValue < itsProwlRange * 0.5f ){
 				itsTargetAngle    = wCenterAngle * 0.9f;
 				itsTargetDistance = wCenterValue;
-				itsNavigateMode   = 1;
+				itsNavigateMode   = (int)EnemyNavigatorMode.NORMAL;
 			}else{
 				itsTargetAngle    = wCenterAngle;
 				itsTargetDistance = wCenterValue;
-				itsNavigateMode   = 1;
+				itsNavigateMode   = (int)EnemyNavigatorMode.NORMAL;
 			}
 		}else{
 			if( wCenterValue < itsProwlRange ){
 				itsTargetAngle    = wCenterAngle;
 				itsTargetDistance = wCenterValue;
-				itsNavigateMode   = 6;
+				itsNavigateMode   = (int)EnemyNavigatorMode.ESCAPE;
 			}else{
 				itsTargetAngle    = wCenterAngle;
 				itsTargetDistance = wCenterValue;
-				itsNavigateMode   = 1;
+				itsNavigateMode   = (int)EnemyNavigatorMode.NORMAL;
 			}
 		}
 	}
@@ -318,7 +318,7 @@ public class EnemyNavigator : MonoBehaviour
 				//回転方向移動点の距離と方角でスラスターを制御する
 				itsTargetAngle    = Vector2.Angle( wWayPoint, Vector2.up ) * Mathf.Sign( wWayPoint.x );
 				itsTargetDistance = wWayPoint.magnitude;
-				itsNavigateMode   = 1;
+				itsNavigateMode   = (int)EnemyNavigatorMode.NORMAL;
 			}
 		}
 	}
@@ -347,7 +347,7 @@ public class EnemyNavigator : MonoBehaviour
 		//待機命令
 		itsTargetAngle    = 0;
 		itsTargetDistance = 0;
-		itsNavigateMode   = 0;
+		itsNavigateMode   = (int)EnemyNavigatorMode.IDLE;
 	}
 
 	//前進命令を設定する機能
@@ -355,7 +355,7 @@ public class EnemyNavigator : MonoBehaviour
 		//前進命令
 		itsTargetAngle    = 0;
 		itsTargetDistance = 0;
-		itsNavigateMode   = 7;
+		itsNavigateMode   = (int)EnemyNavigatorMode.FREE;
 	}
 
 	//制動命令を設定する機能
@@ -363,7 +363,7 @@ public class EnemyNavigator : MonoBehaviour
 		//急停止命令
 		itsTargetAngle    = 0;
 		itsTargetDistance = 0;
-		itsNavigateMode   = 9;
+		itsNavigateMode   = (int)EnemyNavigatorMode.STOP;
 	}
 
 	//左旋回命令を設定する機能
@@ -371,7 +371,7 @@ public class EnemyNavigator : MonoBehaviour
 		//左旋回命令
 		itsTargetAngle    = 0;
 		itsTargetDistance = 0;
-		itsNavigateMode   = 10;
+		itsNavigateMode   = (int)EnemyNavigatorMode.LEFT;
 	}
 
 	//右旋回命令を設定する機能
@@ -379,6 +379,6 @@ public class EnemyNavigator : MonoBehaviour
 		//右旋回命令
 		itsTargetAngle    = 0;
 		itsTargetDistance = 0;
-		itsNavigateMode   = 11;
+		itsNavigateMode   = (int)EnemyNavigatorMode.RIGHT;
 	}
 }
