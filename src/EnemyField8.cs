@@ -15,13 +15,13 @@ public class EnemyField8 : EnemyFieldDefinition
     {
         // The variables are declared at the top and reused by both loops. theIndex must be reset
         // to 0 before the second loop.
-        int theIndex = default(int);
-        float thePointX1 = default(float);
-        float thePointY1 = default(float);
-        float thePointX2 = default(float);
-        float thePointY2 = default(float);
-        float thePointX3 = default(float);
-        float thePointY3 = default(float);
+        int theIndex;
+        float thePointX1;
+        float thePointY1;
+        float thePointX2;
+        float thePointY2;
+        float thePointX3;
+        float thePointY3;
         theHost.DeployEnemy(35, new Vector2(-1000f, 1000f), new Vector3(-1000f, 1000f, 0f), 0f);
         // Each yield return null suspends the coroutine until the next frame, so every group is
         // deployed on its own frame after the one before it.
