@@ -41,22 +41,22 @@ public class ArmDarkfieldAction : ArmamentAction
 	}
 	
 	public override void Update(){
-		Collider[] aGUIDs = null;
-		Transform aTransform = null;
+		Collider[] aColliders = null;
+		Transform aRoot = null;
 		DamageDetector aDetector = null;
 		if( isPowerActive ){
-			aGUIDs = Physics.OverlapSphere(itsTransform.position, 30);
-			if( null != aGUIDs ){
-				aTransform = itsTransform.root;
-				foreach( Collider aGUID in aGUIDs ){
+			aColliders = Physics.OverlapSphere(itsTransform.position, 30);
+			if( null != aColliders ){
+				aRoot = itsTransform.root;
+				foreach( Collider aCollider in aColliders ){
 					// Colliders under this craft's own root are skipped, so the field never pulls
 					// its owner.
-					if( aGUID.transform.root != aTransform ){
-						aDetector = aGUID.GetComponent<DamageDetector>();
+					if( aCollider.transform.root != aRoot ){
+						aDetector = aCollider.GetComponent<DamageDetector>();
 						// Only detectors on a main body are pulled, which stops a craft made of
 						// several colliders from being pulled more than once.
 						if( aDetector && aDetector.RefMainBody() )
-							aDetector.HitRadius(itsActualPower*(itsTransform.position-aGUID.transform.position).normalized, 1, true);
+							aDetector.HitRadius(itsActualPower*(itsTransform.position-aCollider.transform.position).normalized, 1, true);
 					}
 				}
 			}
