@@ -48,8 +48,8 @@ public class ArmHeatcannonAction : ArmamentAction {
 	
 	public override void Start() {
 		Transform theTransformA = null;
-		Transform theTransformB = null;
 		Transform theTransformC = null;
+		Transform theTransformD = null;
 		Vector3 thePosition;
 		Quaternion theRotation;
 		float thePitchVariation;
@@ -80,14 +80,14 @@ public class ArmHeatcannonAction : ArmamentAction {
 		}
 		this.itsEmitterB = (this.itsTransform.Find("FireEmitterB")).GetComponent(typeof(ParticleEmitter)) as ParticleEmitter;
 		this.itsEmitterMotorB = this.itsEmitterB.GetComponent(typeof(ParticleEmitterMotor)) as ParticleEmitterMotor;
-		theTransformB = this.itsTransform.Find("FireEmitterC");
-		theTransformB.Translate(this.itsEmitOffset);
-		(theTransformB.GetComponent(typeof(ParticleEmitter)) as ParticleEmitter).maxEmission *= this.itsFireLevel;
-		(theTransformB.GetComponent(typeof(ParticleEmitter)) as ParticleEmitter).minEmission *= this.itsFireLevel;
-		this.itsEmitterMotorC = theTransformB.GetComponent(typeof(ParticleEmitterMotor)) as ParticleEmitterMotor;
-		theTransformC = this.itsTransform.Find("FireEmitterD");
+		theTransformC = this.itsTransform.Find("FireEmitterC");
 		theTransformC.Translate(this.itsEmitOffset);
-		this.itsEmitterMotorD = theTransformC.GetComponent(typeof(ParticleEmitterMotor)) as ParticleEmitterMotor;
+		(theTransformC.GetComponent(typeof(ParticleEmitter)) as ParticleEmitter).maxEmission *= this.itsFireLevel;
+		(theTransformC.GetComponent(typeof(ParticleEmitter)) as ParticleEmitter).minEmission *= this.itsFireLevel;
+		this.itsEmitterMotorC = theTransformC.GetComponent(typeof(ParticleEmitterMotor)) as ParticleEmitterMotor;
+		theTransformD = this.itsTransform.Find("FireEmitterD");
+		theTransformD.Translate(this.itsEmitOffset);
+		this.itsEmitterMotorD = theTransformD.GetComponent(typeof(ParticleEmitterMotor)) as ParticleEmitterMotor;
 		this.itsEmitterE = (this.itsTransform.Find("EffectEmitter")).GetComponent(typeof(ParticleEmitter)) as ParticleEmitter;
 	}
 	
