@@ -31,9 +31,9 @@ public class ArmFirewingAction : ArmamentAction {
 		float theTime;
 		float thePhase;
 		float thePhaseSpan;
-		float thePhaseSize;
-		float thePhaseAcceleration;
-		float thePhaseVariation;
+		float theHeight;
+		float theVerticalSpeed;
+		float theLifetime;
 		
 		if (this.isFireActive) {
 			theTime = Time.time;
@@ -45,13 +45,13 @@ public class ArmFirewingAction : ArmamentAction {
 				// 5 units from the centre, matching how far a particle at speed 100 would have
 				// travelled.
 				thePhaseSpan = (theTime - this.itsParticleTime) * 100;
-				thePhaseSize = thePhase - 2;
-				thePhaseAcceleration = (thePhase - 1) * 5;
-				thePhaseVariation = Random.Range(0.3f, 0.4f) + thePhase * 0.05f;
+				theHeight = thePhase - 2;
+				theVerticalSpeed = (thePhase - 1) * 5;
+				theLifetime = Random.Range(0.3f, 0.4f) + thePhase * 0.05f;
 				// Each step emits one mirrored pair, one particle to the right and one to the
 				// left.
-				this.itsEmitter.Emit(new Vector3(thePhaseSpan, thePhaseSize, 0), new Vector3(100, thePhaseAcceleration, 0), 1.5f, thePhaseVariation, Color.white);
-				this.itsEmitter.Emit(new Vector3(-thePhaseSpan, thePhaseSize, 0), new Vector3(-100, thePhaseAcceleration, 0), 1.5f, thePhaseVariation, Color.white);
+				this.itsEmitter.Emit(new Vector3(thePhaseSpan, theHeight, 0), new Vector3(100, theVerticalSpeed, 0), 1.5f, theLifetime, Color.white);
+				this.itsEmitter.Emit(new Vector3(-thePhaseSpan, theHeight, 0), new Vector3(-100, theVerticalSpeed, 0), 1.5f, theLifetime, Color.white);
 				this.itsParticleTime += 0.02f;
 			}
 		} 
