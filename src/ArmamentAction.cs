@@ -244,7 +244,7 @@ public class ArmamentAction : MonoBehaviour {
 		//動的オブジェクト用フレームが登録されていればレイヤーを載せて更新する
 		if (theChildren != null) {
 			foreach (Component theObject in theChildren) {
-				theRendere = (Component)theObject;
+				theRendere = theObject;
 				// Only objects on layer 0, including this one and inactive children, are moved.
 				// Objects already on other layers keep theirs.
 				if (theRendere.gameObject.layer == 0)
