@@ -239,16 +239,16 @@ public class ArmamentAction : MonoBehaviour {
 	//上昇している配置物の全フレイムを表示レイヤーを変更させる
 /*hide*/public void SetLayer(int theLayer) {
 		Component[] theChildren = null;
-		Component theRendere = null;
+		Component theChild = null;
 		theChildren = transform.GetComponentsInChildren (typeof(Transform), true);
 		//動的オブジェクト用フレームが登録されていればレイヤーを載せて更新する
 		if (theChildren != null) {
 			foreach (Component theObject in theChildren) {
-				theRendere = theObject;
+				theChild = theObject;
 				// Only objects on layer 0, including this one and inactive children, are moved.
 				// Objects already on other layers keep theirs.
-				if (theRendere.gameObject.layer == 0)
-					theRendere.gameObject.layer = theLayer;
+				if (theChild.gameObject.layer == 0)
+					theChild.gameObject.layer = theLayer;
 			}
 		}
 	}
