@@ -73,8 +73,7 @@ public class ArmArmourorbAction : ArmamentAction
                     itsBody,
                     itsTransform.position,
                     Quaternion.identity
-                ) as
-                    GameObject;
+                );
             controller =
             itsBodyInstance.GetComponent(typeof(ArmourorbController)) as
                 ArmourorbController;

@@ -54,8 +54,7 @@ public class ArmBalsamshotAction : ArmamentAction
                     go,
                     itsTransform.position,
                     itsTransform.rotation
-                ) as
-                    GameObject;
+                );
                 itsEmitters[index].transform.parent = itsTransform;
                 // A clone does not keep the power rate, so each takes the level itself.
                 itsEmitters[index].GetComponent<BalsamshotDamage>().SetPowerRate(

@@ -72,8 +72,7 @@ public class ArmBlackbombAction : ArmamentAction
                     itsBlackbomb,
                     itsTransform.TransformPoint(itsVectorUL * 0.5f),
                     itsTransform.rotation
-                ) as
-                    GameObject;
+                );
             goL.layer = gameObject.layer;
             goL.GetComponent<BlackbombController>().SetShellLevel(
                 itsShellLevel,
@@ -83,8 +82,7 @@ public class ArmBlackbombAction : ArmamentAction
                     itsBlackbomb,
                     itsTransform.TransformPoint(itsVectorUR * 0.5f),
                     itsTransform.rotation
-                ) as
-                    GameObject;
+                );
             goR.layer = gameObject.layer;
             goR.GetComponent<BlackbombController>().SetShellLevel(
                 itsShellLevel,

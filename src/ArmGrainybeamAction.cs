@@ -39,7 +39,7 @@ public class ArmGrainybeamAction : ArmamentAction {
 		thePosition = theTransforms[0].position;
 		theRotation = theTransforms[0].rotation;
 		for (int i = 1; i < 9; i++) {
-			theTransforms[i] = (GameObject.Instantiate(theTransforms[0].gameObject, thePosition, theRotation) as GameObject).transform;
+			theTransforms[i] = GameObject.Instantiate(theTransforms[0].gameObject, thePosition, theRotation).transform;
 			theTransforms[i].parent = this.itsTransform;
 		}
 		theRuntimeLevel = this.GetRuntimeLevel();

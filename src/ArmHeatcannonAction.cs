@@ -68,7 +68,7 @@ public class ArmHeatcannonAction : ArmamentAction {
 		this.itsEmitterA = new ParticleEmitter[this.itsFireCount];
 		this.itsEmitterA[0] = theTransformA.GetComponent(typeof(ParticleEmitter)) as ParticleEmitter;
 		for (int i = 1; i < this.itsFireCount; i++) {
-			this.itsEmitterA[i] = (GameObject.Instantiate(theTransformA.gameObject, thePosition, theRotation) as GameObject).GetComponent(typeof(ParticleEmitter)) as ParticleEmitter;
+			this.itsEmitterA[i] = GameObject.Instantiate(theTransformA.gameObject, thePosition, theRotation).GetComponent(typeof(ParticleEmitter)) as ParticleEmitter;
 			this.itsEmitterA[i].transform.parent = this.itsTransform;
 		}
 		this.itsEmitterMotorA = new ParticleEmitterMotor[this.itsFireCount];

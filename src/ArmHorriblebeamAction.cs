@@ -87,7 +87,7 @@ public class ArmHorriblebeamAction : ArmamentAction
 		
 		for(i = 0; i < itsBeamCount; ++i)
 		{
-			itsRendererTransform[i] = (Object.Instantiate(itsRenderer, theTeporaryPosition, Quaternion.identity) as GameObject).transform;
+			itsRendererTransform[i] = Object.Instantiate(itsRenderer, theTeporaryPosition, Quaternion.identity).transform;
 			itsRendererTransform[i].parent = itsTransform;
 			itsRendererTransform[i].localRotation = itsRendererAngle[i];
 			itsRendererComponent[i] = itsRendererTransform[i].GetComponent<LineRenderer>();
