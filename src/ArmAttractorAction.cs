@@ -56,7 +56,7 @@ public class ArmAttractorAction : ArmamentAction
                 root = itsTransform.root;
                 foreach (var item in colliders)
                 {
-                    collider = item as Collider;
+                    collider = item;
                     if (collider.transform.root != root)
                     {
                         detector =

@@ -103,7 +103,7 @@ public class ArmBalsamshotAction : ArmamentAction
             itsAudioSource.Play();
             foreach (var item in itsEmitterComponents)
             {
-                theEmitterComponent = item as ParticleEmitter;
+                theEmitterComponent = item;
                 theEmitterComponent.Emit();
             }
             yield return new WaitForSeconds(0.2f);

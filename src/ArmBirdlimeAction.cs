@@ -53,7 +53,7 @@ public class ArmBirdlimeAction : ArmamentAction
                 size = 0;
                 foreach (var item in colliders)
                 {
-                    collider = item as Collider;
+                    collider = item;
                     if (collider.transform.root != root)
                     {
                         motor =
@@ -66,7 +66,7 @@ public class ArmBirdlimeAction : ArmamentAction
                             check = false;
                             foreach (var item2 in motors)
                             {
-                                mm = item2 as ThrustMotor;
+                                mm = item2;
                                 if (mm == motor)
                                 {
                                     check = true;
