@@ -35,9 +35,9 @@ public class ArmBirdlimeAction : ArmamentAction
         Transform root = null;
         ThrustMotor motor = null;
         ThrustMotor[] motors = null;
-        ThrustMotor mm = null;
+        ThrustMotor listedMotor = null;
         int size = default(int);
-        bool check = default(bool);
+        bool isListed = default(bool);
         if (isPowerActive)
         {
             colliders = Physics.OverlapSphere(
@@ -63,17 +63,17 @@ public class ArmBirdlimeAction : ArmamentAction
                                 ThrustMotor;
                         if (motor)
                         {
-                            check = false;
+                            isListed = false;
                             foreach (var item2 in motors)
                             {
-                                mm = item2;
-                                if (mm == motor)
+                                listedMotor = item2;
+                                if (listedMotor == motor)
                                 {
-                                    check = true;
+                                    isListed = true;
                                     break;
                                 }
                             }
-                            if (!check)
+                            if (!isListed)
                             {
                                 motor.AddExternalDragAdd(
                                     itsBirdlimeFriction
