@@ -30,7 +30,7 @@ public class ArmDeflectorAction : ArmamentAction {
 	
 	public override void Update() {
 		Collider[] otherColliders;
-		Transform myParent;
+		Transform myRoot;
 		DamageDetector otherDamage;
 		Vector3 otherDirection;
 
@@ -39,11 +39,11 @@ public class ArmDeflectorAction : ArmamentAction {
 		if (isPowerActive) {
 			otherColliders = Physics.OverlapSphere(itsTransform.position, 5);
 			if (otherColliders != null) {
-				myParent = itsTransform.root;
+				myRoot = itsTransform.root;
 				foreach (Collider otherCollider in otherColliders) {
 					// Colliders under the same root belong to this vehicle and are skipped so the
 					// shield never pushes its owner.
-					if (otherCollider.transform.root != myParent) {
+					if (otherCollider.transform.root != myRoot) {
 						otherDamage = otherCollider.GetComponent<DamageDetector>();
 						if (otherDamage && otherDamage.RefMainBody()) {
 							otherDirection = (otherCollider.transform.position - itsTransform.position).normalized * itsPower;

@@ -29,17 +29,17 @@ public class ArmFenderAction : ArmamentAction {
 	
 	public override void Update() {
 		Collider[] otherColliders;
-		Transform myParent;
+		Transform myRoot;
 		DamageDetector otherDamage;
 		Vector3 otherDirection;
 
 		if (isPowerActive) {
 			otherColliders = Physics.OverlapSphere(itsTransform.position, 4.5f);
 			if (otherColliders != null) {
-				myParent = itsTransform.root;
+				myRoot = itsTransform.root;
 				foreach (Collider otherCollider in otherColliders) {
 					// Skips colliders under this vehicle's own root so it never pushes itself.
-					if (otherCollider.transform.root != myParent) {
+					if (otherCollider.transform.root != myRoot) {
 						otherDamage = otherCollider.GetComponent<DamageDetector>();
 						if (otherDamage && otherDamage.RefMainBody()) {
 							otherDirection = (otherCollider.transform.position - itsTransform.position).normalized * itsPower;
