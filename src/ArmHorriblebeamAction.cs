@@ -68,7 +68,7 @@ public class ArmHorriblebeamAction : ArmamentAction
 
     public override void Start()
     {
-		Vector3 theTeporaryPosition = new Vector3();
+		Vector3 theOriginPosition = new Vector3();
 		int level = GetRuntimeLevel();
 		int i = 0;
 		
@@ -83,11 +83,11 @@ public class ArmHorriblebeamAction : ArmamentAction
 		itsHitEmitter = new ParticleEmitter[itsBeamCount];
 		itsBeamPhase = new int[itsBeamCount];
 		
-		theTeporaryPosition = itsTransform.TransformPoint(itsLocalOrigin);
+		theOriginPosition = itsTransform.TransformPoint(itsLocalOrigin);
 		
 		for(i = 0; i < itsBeamCount; ++i)
 		{
-			itsRendererTransform[i] = Object.Instantiate(itsRenderer, theTeporaryPosition, Quaternion.identity).transform;
+			itsRendererTransform[i] = Object.Instantiate(itsRenderer, theOriginPosition, Quaternion.identity).transform;
 			itsRendererTransform[i].parent = itsTransform;
 			itsRendererTransform[i].localRotation = itsRendererAngle[i];
 			itsRendererComponent[i] = itsRendererTransform[i].GetComponent<LineRenderer>();
