@@ -54,13 +54,13 @@ public class ArmHotflailAction : ArmamentAction
         itsAudio = itsHead.GetComponent<AudioSource>();
 
         // 记录位置
-        var thePowerSide = itsTransform.localPosition.y * -1;
+        var thePivotHeight = itsTransform.localPosition.y * -1;
 
         // 设置低发射点
         Vector3 thePivotPosition = itsPivot.localPosition;
         // The pivot is dropped by the mount height so the swing starts below the vehicle
         // regardless of where it is mounted.
-        thePivotPosition.y = thePowerSide;
+        thePivotPosition.y = thePivotHeight;
         itsPivot.localPosition = thePivotPosition;
         itsEmitPoint = itsTransform.localPosition * 0.1f;
         itsHead.localPosition = itsEmitPoint;
