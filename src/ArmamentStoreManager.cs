@@ -96,13 +96,13 @@ public class ArmamentStoreManager : MonoBehaviour
         int theWreckId,
         int theWreckCount)
     {
-        int count = default(int);
+        int level = default(int);
         int i = default(int);
-        count = 0;
+        level = 0;
         if (itsArmaments[theWreckId])
         {
-            count = itsArmaments[theWreckId].GetComponent<ArmamentAction>().UpdateTest(theWreckCount);
-            if (count > 0)
+            level = itsArmaments[theWreckId].GetComponent<ArmamentAction>().UpdateTest(theWreckCount);
+            if (level > 0)
             {
                 // Scans until the first free slot or an existing copy of the id, so an id is never
                 // listed twice; a full table of 100 adds nothing.
@@ -118,7 +118,7 @@ public class ArmamentStoreManager : MonoBehaviour
                         break;
             }
         }
-        return count;
+        return level;
     }
 
     /// <summary>
