@@ -39,7 +39,7 @@ public class ArmamentManager : MonoBehaviour
 
 	public IEnumerator Start()
 	{
-		ArmamentStoreManager aAStore = (Instantiate(itsArmamentStore)).GetComponent<ArmamentStoreManager>();
+		ArmamentStoreManager anArmamentStore = (Instantiate(itsArmamentStore)).GetComponent<ArmamentStoreManager>();
 		itsBattleFieldManager = itsConsole.GetComponent<BattleFieldManager>();
 		itsConsoleAudioSource = itsConsole.GetComponent<AudioSource>();
 		itsGuiMatrix = ScreenManager.GetGuiMatrix(Vector2.zero, 1, 0);
@@ -53,7 +53,7 @@ public class ArmamentManager : MonoBehaviour
 		yield return null;
 
 		itsEquippedIndex[0] = 0;
-		GameObject anArmamentPrefab = aAStore.GetItem(0);
+		GameObject anArmamentPrefab = anArmamentStore.GetItem(0);
 		GameObject anArmament;
 
 		// Offset-mode armaments are mounted 2.2 units along the ship's up axis instead of at its
@@ -95,9 +95,9 @@ public class ArmamentManager : MonoBehaviour
 				// item 0.
 				if (0 < itsEquippedIndex[i])
 				{
-					if (itsEquippedIndex[i] < aAStore.GetSize())
+					if (itsEquippedIndex[i] < anArmamentStore.GetSize())
 					{
-						anArmamentPrefab = aAStore.GetItem(itsEquippedIndex[i]);
+						anArmamentPrefab = anArmamentStore.GetItem(itsEquippedIndex[i]);
 
 						if (((ArmamentAction)(anArmamentPrefab.GetComponent(typeof(ArmamentAction)))).GetOffsetMode())
 						{
@@ -138,7 +138,7 @@ public class ArmamentManager : MonoBehaviour
 		}
 
 		// The store is only needed while equipping, so it is destroyed once all slots are built.
-		Destroy(aAStore.gameObject);
+		Destroy(anArmamentStore.gameObject);
 	}
 
 	public void OnGUI()
