@@ -58,9 +58,9 @@ public class ArmourorbController : MonoBehaviour{
 			case 1:	//接続準備
 				// Phase 1 runs on the first Update after SetOwner. Only detectors present at that
 				// moment get the scapegoat.
-				DamageDetector[] itsHazardDetector = itsOwnersParent.GetComponentsInChildren<DamageDetector>();
-				if(itsHazardDetector != null){
-					foreach(DamageDetector theHazardDetector in itsHazardDetector){
+				DamageDetector[] theHazardDetectors = itsOwnersParent.GetComponentsInChildren<DamageDetector>();
+				if(theHazardDetectors != null){
+					foreach(DamageDetector theHazardDetector in theHazardDetectors){
 						theHazardDetector.SetScapegoat(itsDamageDetector, 0.6f);	//オーナー情報に衝突判定(部位ごと)を渡す
 					}
 				}
@@ -97,9 +97,9 @@ public class ArmourorbController : MonoBehaviour{
 		if(itsOwnersParent.tag != "DummyBody"){	//見本画像以外ならば
 			this.GetComponent<HingeJoint>().connectedBody = itsOwnersParent.GetComponent<Rigidbody>();	//ヒンジの接続先を設定
 			if(itsOwnersParent.tag == "EnemyBody"){	//敵ならば
-				Collider[] itsColliders = itsOwnersParent.GetComponentsInChildren<Collider>();
-				if(itsColliders != null){
-					foreach(Collider theCollider in itsColliders){
+				Collider[] theColliders = itsOwnersParent.GetComponentsInChildren<Collider>();
+				if(theColliders != null){
+					foreach(Collider theCollider in theColliders){
 						Physics.IgnoreCollision(theCollider, itsBodyTransform.GetComponent<Collider>());	//本体をすり抜ける
 						Physics.IgnoreCollision(theCollider, itsSubBodyTransform.GetComponent<Collider>());	//本体の子をすり抜ける
 					}

@@ -10,12 +10,12 @@ public class ArmourorbDamage : MonoBehaviour{
 	public virtual void SetImpactTarget(GameObject theTarget){
 		DamageDetector theDetector = theTarget.GetComponent<DamageDetector>();
 		if(theDetector){	//ダメージ判定があれば
-			Transform itsTransform = transform;
+			Transform theTransform = transform;
 
 			// This object must sit two levels below the ArmourorbController. The thorn rate is 1
 			// until SetShieldLevel runs.
-			float thePower = itsPower*itsTransform.parent.parent.GetComponent<ArmourorbController>().RefThornRate();	//衝突部分のシールドレベル係数
-			theDetector.HitRadius(thePower*(theTarget.transform.position-itsTransform.position).normalized ,0 ,false);	//対象への衝撃(方向、威力、エフェクトの有無)
+			float thePower = itsPower*theTransform.parent.parent.GetComponent<ArmourorbController>().RefThornRate();	//衝突部分のシールドレベル係数
+			theDetector.HitRadius(thePower*(theTarget.transform.position-theTransform.position).normalized ,0 ,false);	//対象への衝撃(方向、威力、エフェクトの有無)
 		}
 	}
 }
