@@ -50,8 +50,7 @@ public class ArmClingflareAction : ArmamentAction
 			anInstance.transform.parent = itsTransform;
 			// The flare takes this object's layer so its collisions match the owner's side.
 			anInstance.layer = gameObject.layer;
-			ClingflareController aComponent = anInstance.GetComponent<ClingflareController>();
-			aComponent.SetShellLevel(itsShellLevel, itsLuckLevel );
+			anInstance.GetComponent<ClingflareController>().SetShellLevel(itsShellLevel, itsLuckLevel );
 			itsFireTrigger = false;
 		}
 	}
