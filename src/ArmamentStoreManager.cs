@@ -72,15 +72,15 @@ public class ArmamentStoreManager : MonoBehaviour
 
     public virtual GameObject GetItemByEntry(int theEntryIndex)
     {
-        GameObject instance = null;
-        instance = itsArmaments[theEntryIndex];
+        GameObject prefab = null;
+        prefab = itsArmaments[theEntryIndex];
         // A slot holding a prefab with a different id yields null, so a misplaced prefab is never
         // handed out.
-        if (instance && instance.GetComponent<ArmamentAction>().GetArmamentId() != theEntryIndex)
+        if (prefab && prefab.GetComponent<ArmamentAction>().GetArmamentId() != theEntryIndex)
         {
-            instance = null;
+            prefab = null;
         }
-        return instance;
+        return prefab;
     }
 
     public virtual int GetId(int theIndex)
@@ -128,16 +128,16 @@ public class ArmamentStoreManager : MonoBehaviour
     public virtual int TestWrecks()
     {
         int count = default(int);
-        GameObject target = null;
+        GameObject prefab = null;
         ArmamentAction action = null;
         int i = default(int);
         count = 0;
         for (i = 0; i < 100; i++)
         {
-            target = itsArmaments[i];
-            if (target)
+            prefab = itsArmaments[i];
+            if (prefab)
             {
-                action = target.GetComponent<ArmamentAction>();
+                action = prefab.GetComponent<ArmamentAction>();
                 if (action.GetArmamentId() == i)
                     count += action.GetWreckCount();
                 else if (Application.isEditor)
