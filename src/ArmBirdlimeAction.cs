@@ -35,9 +35,9 @@ public class ArmBirdlimeAction : ArmamentAction
         Transform root = null;
         ThrustMotor motor = null;
         ThrustMotor[] motors = null;
-        ThrustMotor mm = null;
+        ThrustMotor listedMotor = null;
         int size = default(int);
-        bool check = default(bool);
+        bool isListed = default(bool);
         if (isPowerActive)
         {
             colliders = Physics.OverlapSphere(
@@ -53,7 +53,7 @@ public class ArmBirdlimeAction : ArmamentAction
                 size = 0;
                 foreach (var item in colliders)
                 {
-                    collider = item as Collider;
+                    collider = item;
                     if (collider.transform.root != root)
                     {
                         motor =
@@ -63,17 +63,17 @@ public class ArmBirdlimeAction : ArmamentAction
                                 ThrustMotor;
                         if (motor)
                         {
-                            check = false;
+                            isListed = false;
                             foreach (var item2 in motors)
                             {
-                                mm = item2 as ThrustMotor;
-                                if (mm == motor)
+                                listedMotor = item2;
+                                if (listedMotor == motor)
                                 {
-                                    check = true;
+                                    isListed = true;
                                     break;
                                 }
                             }
-                            if (!check)
+                            if (!isListed)
                             {
                                 motor.AddExternalDragAdd(
                                     itsBirdlimeFriction

@@ -72,15 +72,15 @@ public class ArmamentStoreManager : MonoBehaviour
 
     public virtual GameObject GetItemByEntry(int theEntryIndex)
     {
-        GameObject instance = null;
-        instance = itsArmaments[theEntryIndex];
+        GameObject prefab = null;
+        prefab = itsArmaments[theEntryIndex];
         // A slot holding a prefab with a different id yields null, so a misplaced prefab is never
         // handed out.
-        if (instance && instance.GetComponent<ArmamentAction>().GetArmamentId() != theEntryIndex)
+        if (prefab && prefab.GetComponent<ArmamentAction>().GetArmamentId() != theEntryIndex)
         {
-            instance = null;
+            prefab = null;
         }
-        return instance;
+        return prefab;
     }
 
     public virtual int GetId(int theIndex)
@@ -96,13 +96,13 @@ public class ArmamentStoreManager : MonoBehaviour
         int theWreckId,
         int theWreckCount)
     {
-        int count = default(int);
+        int level = default(int);
         int i = default(int);
-        count = 0;
+        level = 0;
         if (itsArmaments[theWreckId])
         {
-            count = itsArmaments[theWreckId].GetComponent<ArmamentAction>().UpdateTest(theWreckCount);
-            if (count > 0)
+            level = itsArmaments[theWreckId].GetComponent<ArmamentAction>().UpdateTest(theWreckCount);
+            if (level > 0)
             {
                 // Scans until the first free slot or an existing copy of the id, so an id is never
                 // listed twice; a full table of 100 adds nothing.
@@ -118,7 +118,7 @@ public class ArmamentStoreManager : MonoBehaviour
                         break;
             }
         }
-        return count;
+        return level;
     }
 
     /// <summary>
@@ -128,16 +128,16 @@ public class ArmamentStoreManager : MonoBehaviour
     public virtual int TestWrecks()
     {
         int count = default(int);
-        GameObject target = null;
+        GameObject prefab = null;
         ArmamentAction action = null;
         int i = default(int);
         count = 0;
         for (i = 0; i < 100; i++)
         {
-            target = itsArmaments[i];
-            if (target)
+            prefab = itsArmaments[i];
+            if (prefab)
             {
-                action = target.GetComponent<ArmamentAction>();
+                action = prefab.GetComponent<ArmamentAction>();
                 if (action.GetArmamentId() == i)
                     count += action.GetWreckCount();
                 else if (Application.isEditor)
