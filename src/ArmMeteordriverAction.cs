@@ -33,32 +33,32 @@ public class ArmMeteordriverAction : ArmamentAction
 	
 	public override void Update()
 	{
-		Collider[] theDetectedSphere;
-		Transform theParent;
-		DamageDetector theDonativeBody;
+		Collider[] theColliders;
+		Transform theRoot;
+		DamageDetector theDetector;
 		Vector3 theForce;
 
 		if (isPowerActive)
 		{
 			// The 28 unit radius matches the range reported by GetActionRange.
-			theDetectedSphere = Physics.OverlapSphere(itsTransform.position, 28.0f);
-			if (theDetectedSphere != null)
+			theColliders = Physics.OverlapSphere(itsTransform.position, 28.0f);
+			if (theColliders != null)
 			{
-				theParent = itsTransform.root;
-				foreach (Collider theCurrentClone in theDetectedSphere)
+				theRoot = itsTransform.root;
+				foreach (Collider theCollider in theColliders)
 				{
 					// Skip oneself.
-					if (theCurrentClone.transform.root != theParent)
+					if (theCollider.transform.root != theRoot)
 					{
 						// Damageable?
-						theDonativeBody = theCurrentClone.GetComponent<DamageDetector>();
+						theDetector = theCollider.GetComponent<DamageDetector>();
 						// Only colliders whose DamageDetector reports a main body are pushed.
-						if (theDonativeBody && theDonativeBody.RefMainBody())
+						if (theDetector && theDetector.RefMainBody())
 						{
 							// The force is applied per frame with fixed magnitude, regardless of
 							// distance.
-							theForce = (theCurrentClone.transform.position - itsTransform.position).normalized * itsPower;
-							theDonativeBody.HitForce(theForce, 1);
+							theForce = (theCollider.transform.position - itsTransform.position).normalized * itsPower;
+							theDetector.HitForce(theForce, 1);
 						}
 					}
 				}			
