@@ -38,26 +38,26 @@ public class ArmPumpkinbelchAction : ArmamentAction
 
 	public override void Start()
 	{
-		UnityEngine.Transform transform = null;
+		UnityEngine.Transform source = null;
 		UnityEngine.Vector3 position = default(UnityEngine.Vector3);
 		UnityEngine.Quaternion rotation = default(UnityEngine.Quaternion);
 		UnityEngine.ParticleEmitter particleEmitter = null;
-		int num = default(int);
+		int level = default(int);
 		// Eight emitters fire in rotation; the rotating index in FireSequence wraps at 7, so this
 		// array size and that bound must change together.
 		itsEmitter = new UnityEngine.GameObject[8];
-		transform = itsTransform.Find("FireEmitter");
-		itsEmitter[0] = transform.gameObject;
-		position = transform.position;
-		rotation = transform.rotation;
+		source = itsTransform.Find("FireEmitter");
+		itsEmitter[0] = source.gameObject;
+		position = source.position;
+		rotation = source.rotation;
 		particleEmitter = itsEmitter[0].GetComponent<UnityEngine.ParticleEmitter>();
-		num = GetRuntimeLevel();
+		level = GetRuntimeLevel();
 		// Emission is only raised above the prefab's own values from level 2 up; levels 0 and 1
 		// keep the authored rates.
-		if (1 < num)
+		if (1 < level)
 		{
-			particleEmitter.maxEmission = num;
-			particleEmitter.minEmission = num;
+			particleEmitter.maxEmission = level;
+			particleEmitter.minEmission = level;
 		}
 		// Each clone is made after the level-based emission is set on the original, so all eight
 		// copies inherit the same emission and share its world pose before being reparented.
@@ -75,14 +75,14 @@ public class ArmPumpkinbelchAction : ArmamentAction
 		itsEmitter[6].transform.parent = itsTransform;
 		itsEmitter[7] = UnityEngine.Object.Instantiate(itsEmitter[0], position, rotation);
 		itsEmitter[7].transform.parent = itsTransform;
-		itsEmitter[0].GetComponent<BlastDamage>().SetPowerRate(num);
-		itsEmitter[1].GetComponent<BlastDamage>().SetPowerRate(num);
-		itsEmitter[2].GetComponent<BlastDamage>().SetPowerRate(num);
-		itsEmitter[3].GetComponent<BlastDamage>().SetPowerRate(num);
-		itsEmitter[4].GetComponent<BlastDamage>().SetPowerRate(num);
-		itsEmitter[5].GetComponent<BlastDamage>().SetPowerRate(num);
-		itsEmitter[6].GetComponent<BlastDamage>().SetPowerRate(num);
-		itsEmitter[7].GetComponent<BlastDamage>().SetPowerRate(num);
+		itsEmitter[0].GetComponent<BlastDamage>().SetPowerRate(level);
+		itsEmitter[1].GetComponent<BlastDamage>().SetPowerRate(level);
+		itsEmitter[2].GetComponent<BlastDamage>().SetPowerRate(level);
+		itsEmitter[3].GetComponent<BlastDamage>().SetPowerRate(level);
+		itsEmitter[4].GetComponent<BlastDamage>().SetPowerRate(level);
+		itsEmitter[5].GetComponent<BlastDamage>().SetPowerRate(level);
+		itsEmitter[6].GetComponent<BlastDamage>().SetPowerRate(level);
+		itsEmitter[7].GetComponent<BlastDamage>().SetPowerRate(level);
 		itsEmitterMotor = new ParticleEmitterMotor[8];
 		itsEmitterMotor[0] = itsEmitter[0].GetComponent<ParticleEmitterMotor>();
 		itsEmitterMotor[1] = itsEmitter[1].GetComponent<ParticleEmitterMotor>();
