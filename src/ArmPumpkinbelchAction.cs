@@ -115,7 +115,6 @@ public class ArmPumpkinbelchAction : ArmamentAction
 
 	private IEnumerator FireSequence()
 	{
-		int num = default(int);
 		// isFireBusy guards against a quick off-on toggle starting a second loop while the first
 		// is still waiting out its delay; in that case the older loop simply continues.
 		if (!isFireBusy)
@@ -129,10 +128,9 @@ public class ArmPumpkinbelchAction : ArmamentAction
 					itsAudioSource.Play();
 				}
 				StartCoroutine(itsEmitterMotor[itsCurrentEmitter].ParticleFire(0f));
-				num = 1 + itsCurrentEmitter;
 				// Steps 0..7 and wraps to 0, so at one shot per 0.125 s each emitter fires once
 				// per second.
-				itsCurrentEmitter = (7 > itsCurrentEmitter) ? num : 0;
+				itsCurrentEmitter = (7 > itsCurrentEmitter) ? 1 + itsCurrentEmitter : 0;
 				yield return new UnityEngine.WaitForSeconds(0.125f);
 			}
 			itsEffectEmitter.emit = false;
@@ -162,13 +160,11 @@ public class ArmPumpkinbelchAction : ArmamentAction
 
 	public override int WreckToLevel(int theWreckCount)
 	{
-		int num = default(int);
 		// Fewer than 3 wrecks gives level 0, 3 to 9 give level 1, and 10 or more give level 2.
 		if (theWreckCount < 3)
 		{
 			return 0;
 		}
-		num = ((theWreckCount < 10) ? 1 : 2);
-		return num;
+		return (theWreckCount < 10) ? 1 : 2;
 	}
 }
