@@ -51,48 +51,48 @@ public class ArmShakerAction : ArmamentAction
 
 	public override void Update()
 	{
-		int num = default(int);
-		UnityEngine.Collider[] array = null;
+		int currentSample = default(int);
+		UnityEngine.Collider[] colliders = null;
 		UnityEngine.Collider collider = null;
-		UnityEngine.Transform transform = null;
+		UnityEngine.Transform root = null;
 		DamageDetector damageDetector = null;
-		float num2 = default(float);
+		float pushPower = default(float);
 		UnityEngine.Vector3 vector = default(UnityEngine.Vector3);
 		if (isShakerActive)
 		{
-			num = itsAudioSource.timeSamples;
+			currentSample = itsAudioSource.timeSamples;
 			// Playback position moving backwards means the looping clip has wrapped; a cycle is
 			// allowed to finish before the shaker stops after power is released.
-			if (num < itsAudioCurrent && !isPowerActive)
+			if (currentSample < itsAudioCurrent && !isPowerActive)
 			{
 				isShakerActive = false;
 				itsAudioSource.Stop();
 			}
-			itsAudioCurrent = num;
+			itsAudioCurrent = currentSample;
 			if (isShakerActive)
 			{
-				array = UnityEngine.Physics.OverlapSphere(itsTransform.position, 20.0f);
-				if (array != null)
+				colliders = UnityEngine.Physics.OverlapSphere(itsTransform.position, 20.0f);
+				if (colliders != null)
 				{
 					// The first half of the clip pushes with bias+power and emits once; the second
-					// half uses bias−power. num2 is only set when the phase changes, so on other
+					// half uses bias−power. pushPower is only set when the phase changes, so on other
 					// frames it stays 0.
 					if (itsAudioCurrent * 2 < itsAudioSize)
 					{
 						if (itsShakePhase != 0)
 						{
 							itsShakePhase = 0;
-							num2 = itsBias + itsPower;
+							pushPower = itsBias + itsPower;
 							itsEmitterComponent.Emit();
 						}
 					}
 					else if (itsShakePhase != 1)
 					{
 						itsShakePhase = 1;
-						num2 = itsBias - itsPower;
+						pushPower = itsBias - itsPower;
 					}
-					transform = itsTransform.root;
-					System.Collections.IEnumerator enumerator = array.GetEnumerator();
+					root = itsTransform.root;
+					System.Collections.IEnumerator enumerator = colliders.GetEnumerator();
 					while (enumerator.MoveNext())
 					{
 						object current = enumerator.Current;
@@ -102,7 +102,7 @@ public class ArmShakerAction : ArmamentAction
 						}
 						collider = (UnityEngine.Collider)current;
 						// Colliders belonging to this vehicle's own hierarchy are skipped.
-						if (collider.transform.root != transform)
+						if (collider.transform.root != root)
 						{
 							damageDetector = (DamageDetector)collider.GetComponent(typeof(DamageDetector));
 							if ((bool)damageDetector && damageDetector.RefMainBody())
@@ -110,7 +110,7 @@ public class ArmShakerAction : ArmamentAction
 								vector = itsTransform.position - collider.transform.position;
 								// Force falls off with distance: at 2 units the factor is
 								// (20−2)/18 = 1, and at 20 units it is 0.
-								damageDetector.HitForce(vector.normalized * ((20 - vector.magnitude) / 18 * num2), 1);
+								damageDetector.HitForce(vector.normalized * ((20 - vector.magnitude) / 18 * pushPower), 1);
 							}
 						}
 					}
