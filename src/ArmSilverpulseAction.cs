@@ -25,7 +25,7 @@ public class ArmSilverpulseAction : ArmamentAction
 	public override void Awake()
 	{
 		int num = default(int);
-		float num2 = default(float);
+		float angle = default(float);
 		// The table is static and built once, then shared by every instance.
 		if (itsVelocityTable == null)
 		{
@@ -35,11 +35,11 @@ public class ArmSilverpulseAction : ArmamentAction
 				// Asin of evenly spaced values from -119/120 to 119/120, doubled, gives 239 angles
 				// up to about ±165°. Spacing them this way makes the directions denser toward the
 				// sides.
-				num2 = UnityEngine.Mathf.Asin((float)(num - 119) / 120f) * 2;
+				angle = UnityEngine.Mathf.Asin((float)(num - 119) / 120f) * 2;
 				ref UnityEngine.Vector3 reference = ref itsVelocityTable[num];
 				// The +1.1 on the vertical component lifts every direction upward. Speed ripples
 				// between 29.5 and 31.6 because of PingPong(i, 3) × 0.7.
-				reference = new UnityEngine.Vector3(UnityEngine.Mathf.Sin(num2), UnityEngine.Mathf.Cos(num2) + 1.1f, 0) * (29.5f + UnityEngine.Mathf.PingPong((float)num, 3) * 0.7f);
+				reference = new UnityEngine.Vector3(UnityEngine.Mathf.Sin(angle), UnityEngine.Mathf.Cos(angle) + 1.1f, 0) * (29.5f + UnityEngine.Mathf.PingPong((float)num, 3) * 0.7f);
 			}
 		}
 		itsTransform = transform;
