@@ -36,10 +36,9 @@ public class ArmSilverpulseAction : ArmamentAction
 				// up to about ±165°. Spacing them this way makes the directions denser toward the
 				// sides.
 				angle = UnityEngine.Mathf.Asin((float)(num - 119) / 120f) * 2;
-				ref UnityEngine.Vector3 reference = ref itsVelocityTable[num];
 				// The +1.1 on the vertical component lifts every direction upward. Speed ripples
 				// between 29.5 and 31.6 because of PingPong(i, 3) × 0.7.
-				reference = new UnityEngine.Vector3(UnityEngine.Mathf.Sin(angle), UnityEngine.Mathf.Cos(angle) + 1.1f, 0) * (29.5f + UnityEngine.Mathf.PingPong((float)num, 3) * 0.7f);
+				itsVelocityTable[num] = new UnityEngine.Vector3(UnityEngine.Mathf.Sin(angle), UnityEngine.Mathf.Cos(angle) + 1.1f, 0) * (29.5f + UnityEngine.Mathf.PingPong((float)num, 3) * 0.7f);
 			}
 		}
 		itsTransform = transform;
@@ -76,7 +75,6 @@ public class ArmSilverpulseAction : ArmamentAction
 
 	private IEnumerator FireSequence()
 	{
-		UnityEngine.Vector3 theVelocity = default(UnityEngine.Vector3);
 		if (!isFireBusy)
 		{
 			isFireBusy = true;
@@ -86,9 +84,8 @@ public class ArmSilverpulseAction : ArmamentAction
 				StartCoroutine(itsEmitterMotor.ParticleStart());
 				// Each pulse emits all 239 particles in one frame, and a pulse repeats roughly
 				// three times a second while the trigger is held.
-				foreach (UnityEngine.Vector3 itsVelocity in itsVelocityTable)
+				foreach (UnityEngine.Vector3 theVelocity in itsVelocityTable)
 				{
-					theVelocity = itsVelocity;
 					itsEmitter.Emit(UnityEngine.Vector3.zero, theVelocity, 0.5f, 0.3f, UnityEngine.Color.white);
 				}
 				yield return new UnityEngine.WaitForSeconds(0.333f);
