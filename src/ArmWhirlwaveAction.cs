@@ -68,13 +68,10 @@ public class ArmWhirlwaveAction : ArmamentAction
 
 	IEnumerator FireSequence()
 	{
-		ParticleEmitterMotor theEmitterMotor = null;
-
 		isFireActive = true;
 		if ( itsAudioSource ) itsAudioSource.Play();
-		foreach (ParticleEmitterMotor theEmitterMotor_ in itsEmitterMotor)
+		foreach (ParticleEmitterMotor theEmitterMotor in itsEmitterMotor)
 		{
-			theEmitterMotor = theEmitterMotor_;
 			// Each motor fires in its own coroutine, so all twelve start on the same frame.
 			StartCoroutine(theEmitterMotor.ParticleFire(0));
 		}

@@ -29,7 +29,6 @@ public class ArmWreckagenetAction : ArmamentAction
 	public override void Update()
 	{
 		Collider[] colliders = null;
-		Collider theTarget = null;
 		Transform theTargetObject = null;
 		DamageDetector theDamageDetector = null;
 		Rigidbody theTargetRigidbody = null;
@@ -44,9 +43,8 @@ public class ArmWreckagenetAction : ArmamentAction
 			colliders = Physics.OverlapSphere(itsTransform.position, itsNetRange);
 			if (colliders != null)
 			{
-				foreach ( Collider theTarget_ in colliders )
+				foreach ( Collider theTarget in colliders )
 				{
-					theTarget = theTarget_;
 					theTargetObject = theTarget.transform.root;
 					if ( theTargetObject.tag == "WreckBody" )
 					{
