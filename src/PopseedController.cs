@@ -58,8 +58,7 @@ public class PopseedController : MonoBehaviour
 		if (theTransforms != null)
 			foreach (Transform theChild in theTransforms)
 			{
-				theTransform = theChild;
-				theTransform.gameObject.layer = this.gameObject.layer;
+				theChild.gameObject.layer = this.gameObject.layer;
 			}
 
 		//Wait a Frame

@@ -64,14 +64,12 @@ public class ShieldorbController : MonoBehaviour
 		case 1:
 			//Set Scapegoat
 			DamageDetector[] theDetectors = null;
-			DamageDetector theChild = null;
 
 			theDetectors = itsOwnersParent.GetComponentsInChildren<DamageDetector>();
 			if (theDetectors != null)
 				foreach (DamageDetector theDetector in theDetectors)
 				{
-					theChild = theDetector;
-					theChild.SetScapegoat(itsDamageDetector, 1);
+					theDetector.SetScapegoat(itsDamageDetector, 1);
 				}
 
 			//Go to Next Phase
@@ -106,7 +104,6 @@ public class ShieldorbController : MonoBehaviour
 	public virtual void SetOwner(GameObject theOwner)
 	{
 		Collider[] theColliders = null;
-		Collider theCollider = null;
 
 		//Find
 		itsOwner = theOwner;
@@ -126,9 +123,8 @@ public class ShieldorbController : MonoBehaviour
 				//Ignore Colliders of Bbit
 				theColliders = itsOwnersParent.GetComponentsInChildren<Collider>();
 				if (theColliders != null)
-					foreach (Collider c in theColliders)
+					foreach (Collider theCollider in theColliders)
 					{
-						theCollider = c;
 						Physics.IgnoreCollision(theCollider, itsBodyTransform.GetComponent<Collider>());
 						Physics.IgnoreCollision(theCollider, itsSubBodyTransform.GetComponent<Collider>());
 					}

@@ -101,11 +101,9 @@ public class SpherebusterController : MonoBehaviour
 		Transform theTransform = null;
 		Transform theRoot = null;
 		Collider[] theColliders = null;
-		Collider theCollider = null;
 		Vector3 theOrigin = new Vector3();
 		float theDistance = 0;
 		RaycastHit[] theHits = null;
-		RaycastHit theHit = new RaycastHit();
 		float theDamage = 0;
 		DamageDetector theDetector = null;
 
@@ -123,9 +121,8 @@ public class SpherebusterController : MonoBehaviour
 			itsHitDamage = new Vector2[theColliders.Length];
 			theOrigin = theTransform.position;
 
-			foreach (Collider c in theColliders)
+			foreach (Collider theCollider in theColliders)
 			{
-				theCollider = c;
 				// Parts of this same hierarchy take only the small self-damage with no push
 				// direction.
 				if (theCollider.transform.root == theRoot)
@@ -150,9 +147,8 @@ public class SpherebusterController : MonoBehaviour
 						//Do Boom
 						theHits = Physics.SphereCastAll(theOrigin, 1, theCollider.bounds.center - theOrigin, 18, itsHitMask);
 
-						foreach (RaycastHit h in theHits)
+						foreach (RaycastHit theHit in theHits)
 						{
-							theHit = (RaycastHit)h;
 							if (theHit.collider == theCollider)
 							{
 								//Hit Forward
