@@ -45,7 +45,6 @@ public class ArmPiercingbeamAction : ArmamentAction{
 
 
 	public override void Start (){
-		ArmPiercingbeamAction theSelf = this;
 		itsLineRenderer = GetComponent<LineRenderer>();
 
 		itsLineRenderer.SetPosition(0, itsLocalOrigin);	//発射位置を設定
@@ -53,7 +52,7 @@ public class ArmPiercingbeamAction : ArmamentAction{
 		// The mask is chosen by whether this object is on layer 11. It is read in Start, after
 		// Awake, so a layer assigned in between is used.
 		itsBeamMask = (gameObject.layer!=11)? 63488: 59392;	//プレイヤーorエネミーでレイヤーマスクを切り替える miss:32768, player:28672, enemy:4096, missile, beam, water, thinglayer.
-		theSelf.SetPowerRate(GetRuntimeLevel());	//レベルを威力に反映
+		SetPowerRate(GetRuntimeLevel());	//レベルを威力に反映
 	}
 
 

@@ -42,8 +42,6 @@ public class ArmPitfallAction : ArmamentAction{
 
 
 	public override void Start (){
-		ArmPitfallAction theSelf = this;
-
 		itsEmitter = itsTransform.Find("EffectEmitter").gameObject;
 		itsEmitterComponent = itsEmitter.GetComponent<ParticleEmitter>();
 
@@ -51,7 +49,7 @@ public class ArmPitfallAction : ArmamentAction{
 		if(itsTransform.root.tag == "Player")	//プレイヤーの装備であれば
 			itsAudioSource.spatialBlend = 0;	//3D音源を停止
 
-		theSelf.SetPowerRate(GetRuntimeLevel());	//レベルを威力に反映
+		SetPowerRate(GetRuntimeLevel());	//レベルを威力に反映
 	}
 
 

@@ -64,9 +64,8 @@ public class ArmPopseedAction : ArmamentAction{
 	}
 
 	public override void TriggerOn(){
-		ArmPopseedAction theSelf = this;
 		// Calls made while a sequence runs are ignored, so at most one seed is pending.
-		if(!isFireActive)	StartCoroutine(theSelf.FireSequence());	//発射モードではなかったならば
+		if(!isFireActive)	StartCoroutine(FireSequence());	//発射モードではなかったならば
 	}
 	private IEnumerator FireSequence(){
 		isFireActive = true;

@@ -58,7 +58,6 @@ public class ArmPowerbeamAction : ArmamentAction{
 
 
 	public override void Start (){
-		ArmPowerbeamAction theSelf = this;
 		itsLineRenderer = GetComponent<LineRenderer>();
 
 		itsLineRenderer.SetPosition(0, itsLocalOrigin);	//発射位置を設定
@@ -67,7 +66,7 @@ public class ArmPowerbeamAction : ArmamentAction{
 		itsHitEmitter = itsHitTransform.GetComponent<ParticleEmitter>();
 
 		itsBeamMask = (gameObject.layer!=11)? 63488: 59392;	//プレイヤーorエネミーでレイヤーマスクを切り替える ミサイル：32768, プレイヤー：28672, エネミー：4096
-		theSelf.SetPowerRate(GetRuntimeLevel());	//レベルを威力に反映
+		SetPowerRate(GetRuntimeLevel());	//レベルを威力に反映
 	}
 
 
