@@ -30,22 +30,22 @@ public class BlastDamage : MonoBehaviour
         DamageDetector theDetector = null;
         theDetector = (DamageDetector)theTarget.GetComponent(typeof(DamageDetector));
         // Targets without a DamageDetector are ignored.
-        if ((bool)theDetector)
+        if (theDetector)
             theDetector.HitBlast(itsActualPower * (theTarget.transform.position - itsTransform.position).normalized, 0);
     }
 
     public virtual void SetPowerRate(float theValue)
     {
-        itsPowerRate = Mathf.Clamp(theValue, 0.5f, (float)10);
-        itsActualPower = (float)(itsPower * itsPowerRate * itsLuckShift);
+        itsPowerRate = Mathf.Clamp(theValue, 0.5f, 10);
+        itsActualPower = itsPower * itsPowerRate * itsLuckShift;
     }
 
     public virtual void SetLuckLevel(int theLevel)
     {
         // Luck adds 1% per level. For example, power 40 at rate 2 with luck 25 gives 40 * 2 * 1.25
         // = 100.
-        itsLuckShift = (float)(1 + (float)theLevel * 0.01f);
-        itsActualPower = (float)(itsPower * itsPowerRate * itsLuckShift);
+        itsLuckShift = 1 + theLevel * 0.01f;
+        itsActualPower = itsPower * itsPowerRate * itsLuckShift;
     }
 
     public virtual void Main()

@@ -26,14 +26,14 @@ public class BlastPressure : MonoBehaviour
     {
         DamageDetector theDetector = null;
         theDetector = (DamageDetector)theTarget.GetComponent(typeof(DamageDetector));
-        if ((bool)theDetector)
+        if (theDetector)
             theDetector.HitForce(itsActualPower * (theTarget.transform.position - itsTransform.position).normalized, 0);
     }
 
     public virtual void SetPowerRate(float theValue)
     {
         // The level is clamped to 0.5..10, so a rate of 20 acts as 10 and 0 acts as 0.5.
-        itsPowerRate = Mathf.Clamp(theValue, 0.5f, (float)10);
+        itsPowerRate = Mathf.Clamp(theValue, 0.5f, 10);
         itsActualPower = itsPower * itsPowerRate;
     }
 

@@ -35,7 +35,7 @@ public class CompositeDamage : MonoBehaviour
         DamageDetector theDetector = null;
         Vector3 theDirection = default(Vector3);
         theDetector = (DamageDetector)theTarget.GetComponent(typeof(DamageDetector));
-        if ((bool)theDetector)
+        if (theDetector)
         {
             theDirection = (theTarget.transform.position - itsTransform.position).normalized;
             theDetector.HitRadius(itsActualRadius * theDirection, 0, false);
@@ -47,16 +47,16 @@ public class CompositeDamage : MonoBehaviour
     {
         // Each setter recomputes from both factors, so they can be called in either order. For
         // example, radius 10 and blast 4 at rate 3 with luck 10 give 33 and 13.2.
-        itsPowerRate = Mathf.Clamp(theValue, 0.5f, (float)10);
-        itsActualRadius = (float)(itsRadiusPower * itsPowerRate * itsLuckShift);
-        itsActualBlast = (float)(itsBlastPower * itsPowerRate * itsLuckShift);
+        itsPowerRate = Mathf.Clamp(theValue, 0.5f, 10);
+        itsActualRadius = itsRadiusPower * itsPowerRate * itsLuckShift;
+        itsActualBlast = itsBlastPower * itsPowerRate * itsLuckShift;
     }
 
     public virtual void SetLuckLevel(int theLevel)
     {
-        itsLuckShift = (float)(1 + (float)theLevel * 0.01f);
-        itsActualRadius = (float)(itsRadiusPower * itsPowerRate * itsLuckShift);
-        itsActualBlast = (float)(itsBlastPower * itsPowerRate * itsLuckShift);
+        itsLuckShift = 1 + theLevel * 0.01f;
+        itsActualRadius = itsRadiusPower * itsPowerRate * itsLuckShift;
+        itsActualBlast = itsBlastPower * itsPowerRate * itsLuckShift;
     }
 
     public virtual void Main()

@@ -21,7 +21,7 @@ public class KickerDamage : MonoBehaviour
         DamageDetector theDetector = null;
         theDetector = (DamageDetector)theTarget.GetComponent(typeof(DamageDetector));
         // Fixed power: no level or luck scaling.
-        if ((bool)theDetector)
+        if (theDetector)
             theDetector.HitForce(itsPower * itsTransform.up, 0);
     }
 
