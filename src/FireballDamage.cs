@@ -32,7 +32,7 @@ public class FireballDamage : MonoBehaviour
     public virtual void Start()
     {
         // The HitEmitter child is used only as a template for clones.
-        itsHitEmitter = ((Component)itsTransform.Find("HitEmitter")).gameObject;
+        itsHitEmitter = itsTransform.Find("HitEmitter").gameObject;
     }
 
     public virtual void OnParticleCollision(GameObject theTarget)
@@ -42,25 +42,25 @@ public class FireballDamage : MonoBehaviour
         int theCounter = default(int);
         Vector3 theHP = default(Vector3);
         theDetector = (DamageDetector)theTarget.GetComponent(typeof(DamageDetector));
-        if ((bool)theDetector)
+        if (theDetector)
             theDetector.HitRadius(itsActualPower * (theTarget.transform.position - itsTransform.position).normalized, 0, false);
         // The particle callback gives only the object, so a ray up to 36 units along the emitter's
         // up axis finds the contact point.
-        theHTs = Physics.RaycastAll(itsTransform.position, (Vector3)itsTransform.up, (float)36);
+        theHTs = Physics.RaycastAll(itsTransform.position, itsTransform.up, 36);
         // Damage is dealt even when the ray misses the target; only the effect is skipped.
         if (0 < theHTs.Length)
         {
             // Hits are scanned from last to first and the first one on the target is used.
             // RaycastAll returns hits in no set order.
-            theCounter = (int)(theHTs.Length - 1);
+            theCounter = theHTs.Length - 1;
             for (; 0 <= theCounter; theCounter--)
             {
-                if (((Component)theHTs[theCounter].collider).gameObject == theTarget)
+                if (theHTs[theCounter].collider.gameObject == theTarget)
                 {
                     // The 0.3 offset along the surface normal keeps the effect outside the
                     // surface.
-                    theHP = (Vector3)(theHTs[theCounter].point + theHTs[theCounter].normal * (float)0.3);
-                    ((ParticleEmitter)((GameObject)Instantiate(itsHitEmitter, theHP, Quaternion.identity)).GetComponent<ParticleEmitter>()).emit = true;
+                    theHP = theHTs[theCounter].point + theHTs[theCounter].normal * 0.3f;
+                    Instantiate(itsHitEmitter, theHP, Quaternion.identity).GetComponent<ParticleEmitter>().emit = true;
                     break;
                 }
             }
@@ -69,14 +69,14 @@ public class FireballDamage : MonoBehaviour
 
     public virtual void SetPowerRate(float theValue)
     {
-        itsPowerRate = Mathf.Clamp(theValue, 0.5f, (float)10);
-        itsActualPower = (float)(itsPower * itsPowerRate * itsLuckShift);
+        itsPowerRate = Mathf.Clamp(theValue, 0.5f, 10);
+        itsActualPower = itsPower * itsPowerRate * itsLuckShift;
     }
 
     public virtual void SetLuckLevel(int theLevel)
     {
-        itsLuckShift = (float)(1 + (float)theLevel * 0.01f);
-        itsActualPower = (float)(itsPower * itsPowerRate * itsLuckShift);
+        itsLuckShift = 1 + theLevel * 0.01f;
+        itsActualPower = itsPower * itsPowerRate * itsLuckShift;
     }
 
     public virtual void Main()

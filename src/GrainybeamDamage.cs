@@ -30,7 +30,7 @@ public class GrainybeamDamage : MonoBehaviour
 
     public virtual void Start()
     {
-        itsHitEmitter = ((Component)itsTransform.Find("HitEmitter")).gameObject;
+        itsHitEmitter = itsTransform.Find("HitEmitter").gameObject;
     }
 
     public virtual void OnParticleCollision(GameObject theTarget)
@@ -40,23 +40,23 @@ public class GrainybeamDamage : MonoBehaviour
         int theCounter = default(int);
         Vector3 theHP = default(Vector3);
         theDetector = theTarget.GetComponent<DamageDetector>();
-        if ((bool)theDetector)
+        if (theDetector)
             theDetector.HitRadius(itsActualPower * (theTarget.transform.position - itsTransform.position).normalized, 0, false);
         // A target off the ray or beyond 37 units still takes damage but gets no effect.
-        theHTs = Physics.RaycastAll(itsTransform.position, (Vector3)itsTransform.up, (float)37);
+        theHTs = Physics.RaycastAll(itsTransform.position, itsTransform.up, 37);
         if (0 < theHTs.Length)
         {
             // Hits are scanned from last to first and the first one on the target is used.
             // RaycastAll returns hits in no set order.
-            theCounter = (int)(theHTs.Length - 1);
+            theCounter = theHTs.Length - 1;
             for (; 0 <= theCounter; theCounter--)
             {
-                if (((Component)theHTs[theCounter].collider).gameObject == theTarget)
+                if (theHTs[theCounter].collider.gameObject == theTarget)
                 {
                     // Unlike the other emitters, the effect sits exactly on the surface with no
                     // offset.
                     theHP = theHTs[theCounter].point;
-                    ((ParticleEmitter)((GameObject)Instantiate(itsHitEmitter, theHP, Quaternion.identity)).GetComponent<ParticleEmitter>()).emit = true;
+                    Instantiate(itsHitEmitter, theHP, Quaternion.identity).GetComponent<ParticleEmitter>().emit = true;
                     break;
                 }
             }
@@ -65,15 +65,15 @@ public class GrainybeamDamage : MonoBehaviour
 
     public virtual void SetPowerRate(float theValue)
     {
-        itsPowerRate = Mathf.Clamp(theValue, 0.5f, (float)10);
+        itsPowerRate = Mathf.Clamp(theValue, 0.5f, 10);
         // Rate clamped to 0.5..10. For example, power 8 at rate 2 with luck 5 gives 16.8.
-        itsActualPower = (float)(itsPower * itsPowerRate * itsLuckShift);
+        itsActualPower = itsPower * itsPowerRate * itsLuckShift;
     }
 
     public virtual void SetLuckLevel(int theLevel)
     {
-        itsLuckShift = (float)(1 + (float)theLevel * 0.01f);
-        itsActualPower = (float)(itsPower * itsPowerRate * itsLuckShift);
+        itsLuckShift = 1 + theLevel * 0.01f;
+        itsActualPower = itsPower * itsPowerRate * itsLuckShift;
     }
 
     public virtual void Main()

@@ -36,7 +36,7 @@ public class HeatcannonDamage : MonoBehaviour
 
     public virtual void Start()
     {
-        itsHitEmitter = ((Component)itsTransform.Find("HitEmitter")).gameObject;
+        itsHitEmitter = itsTransform.Find("HitEmitter").gameObject;
     }
 
     public virtual void OnParticleCollision(GameObject theTarget)
@@ -52,7 +52,7 @@ public class HeatcannonDamage : MonoBehaviour
         // origin.
         theEP = itsTransform.position;
         theDetector = theTarget.GetComponent<DamageDetector>();
-        if ((bool)theDetector)
+        if (theDetector)
         {
             theDirection = (theTarget.transform.position - theEP).normalized;
             theDetector.HitRadius(itsActualRadius * theDirection, 0, false);
@@ -60,21 +60,21 @@ public class HeatcannonDamage : MonoBehaviour
         }
         // Only a target lying on the 50-unit forward ray gets the burst. The damage above applies
         // regardless.
-        theHTs = Physics.RaycastAll(theEP, (Vector3)itsTransform.up, (float)50);
+        theHTs = Physics.RaycastAll(theEP, itsTransform.up, 50);
         if (0 < theHTs.Length)
         {
-            theCounter = (int)(theHTs.Length - 1);
+            theCounter = theHTs.Length - 1;
             for (; 0 <= theCounter; theCounter--)
             {
-                if (((Component)theHTs[theCounter].collider).gameObject == theTarget)
+                if (theHTs[theCounter].collider.gameObject == theTarget)
                 {
                     // The 0.3 offset along the surface normal keeps the burst outside the surface.
-                    theHP = (Vector3)(theHTs[theCounter].point + theHTs[theCounter].normal * (float)0.3);
+                    theHP = theHTs[theCounter].point + theHTs[theCounter].normal * 0.3f;
                     // The clone's RadiusDamage takes the power rate but not the luck.
-                    theObject = (GameObject)Instantiate(itsHitEmitter, theHP, Quaternion.identity);
-                    ((RadiusDamage)theObject.GetComponent<RadiusDamage>()).SetPowerRate(itsPowerRate);
-                    ((AudioSource)theObject.GetComponent<AudioSource>()).Play();
-                    ((ParticleEmitter)theObject.GetComponent<ParticleEmitter>()).emit = true;
+                    theObject = Instantiate(itsHitEmitter, theHP, Quaternion.identity);
+                    theObject.GetComponent<RadiusDamage>().SetPowerRate(itsPowerRate);
+                    theObject.GetComponent<AudioSource>().Play();
+                    theObject.GetComponent<ParticleEmitter>().emit = true;
                     break;
                 }
             }
@@ -83,20 +83,20 @@ public class HeatcannonDamage : MonoBehaviour
 
     public virtual void SetPowerRate(float theValue)
     {
-        itsPowerRate = Mathf.Clamp(theValue, 0.5f, (float)10);
+        itsPowerRate = Mathf.Clamp(theValue, 0.5f, 10);
         // For example, radius 6 and blast 2 at rate 4 with luck 0 give 24 and 8.
-        itsActualRadius = (float)(itsRadiusPower * itsPowerRate * itsLuckShift);
-        itsActualBlast = (float)(itsBlastPower * itsPowerRate * itsLuckShift);
+        itsActualRadius = itsRadiusPower * itsPowerRate * itsLuckShift;
+        itsActualBlast = itsBlastPower * itsPowerRate * itsLuckShift;
         // itsHitEmitter is null until Start, so only the template update is skipped before then.
-        if ((bool)itsHitEmitter)
-            ((RadiusDamage)itsHitEmitter.GetComponent<RadiusDamage>()).SetPowerRate(itsPowerRate);
+        if (itsHitEmitter)
+            itsHitEmitter.GetComponent<RadiusDamage>().SetPowerRate(itsPowerRate);
     }
 
     public virtual void SetLuckLevel(int theLevel)
     {
-        itsLuckShift = (float)(1 + (float)theLevel * 0.01f);
-        itsActualRadius = (float)(itsRadiusPower * itsPowerRate * itsLuckShift);
-        itsActualBlast = (float)(itsBlastPower * itsPowerRate * itsLuckShift);
+        itsLuckShift = 1 + theLevel * 0.01f;
+        itsActualRadius = itsRadiusPower * itsPowerRate * itsLuckShift;
+        itsActualBlast = itsBlastPower * itsPowerRate * itsLuckShift;
     }
 
     public virtual void Main()
