@@ -38,29 +38,29 @@ public class FireballDamage : MonoBehaviour
     public virtual void OnParticleCollision(GameObject theTarget)
     {
         DamageDetector theDetector = null;
-        RaycastHit[] theHTs = null;
+        RaycastHit[] theHits = null;
         int theCounter = default(int);
-        Vector3 theHP = default(Vector3);
+        Vector3 theHitPoint = default(Vector3);
         theDetector = (DamageDetector)theTarget.GetComponent(typeof(DamageDetector));
         if (theDetector)
             theDetector.HitRadius(itsActualPower * (theTarget.transform.position - itsTransform.position).normalized, 0, false);
         // The particle callback gives only the object, so a ray up to 36 units along the emitter's
         // up axis finds the contact point.
-        theHTs = Physics.RaycastAll(itsTransform.position, itsTransform.up, 36);
+        theHits = Physics.RaycastAll(itsTransform.position, itsTransform.up, 36);
         // Damage is dealt even when the ray misses the target; only the effect is skipped.
-        if (0 < theHTs.Length)
+        if (0 < theHits.Length)
         {
             // Hits are scanned from last to first and the first one on the target is used.
             // RaycastAll returns hits in no set order.
-            theCounter = theHTs.Length - 1;
+            theCounter = theHits.Length - 1;
             for (; 0 <= theCounter; theCounter--)
             {
-                if (theHTs[theCounter].collider.gameObject == theTarget)
+                if (theHits[theCounter].collider.gameObject == theTarget)
                 {
                     // The 0.3 offset along the surface normal keeps the effect outside the
                     // surface.
-                    theHP = theHTs[theCounter].point + theHTs[theCounter].normal * 0.3f;
-                    Instantiate(itsHitEmitter, theHP, Quaternion.identity).GetComponent<ParticleEmitter>().emit = true;
+                    theHitPoint = theHits[theCounter].point + theHits[theCounter].normal * 0.3f;
+                    Instantiate(itsHitEmitter, theHitPoint, Quaternion.identity).GetComponent<ParticleEmitter>().emit = true;
                     break;
                 }
             }

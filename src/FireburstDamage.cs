@@ -37,28 +37,28 @@ public class FireburstDamage : MonoBehaviour
     public virtual void OnParticleCollision(GameObject theTarget)
     {
         DamageDetector theDetector = null;
-        RaycastHit[] theHTs = null;
+        RaycastHit[] theHits = null;
         int theCounter = default(int);
-        Vector3 theHP = default(Vector3);
+        Vector3 theHitPoint = default(Vector3);
         GameObject theObject = null;
         theDetector = theTarget.GetComponent<DamageDetector>();
         if (theDetector)
             theDetector.HitRadius(itsActualPower * (theTarget.transform.position - itsTransform.position).normalized, 0, false);
         // If the target is off the ray or beyond 50 units, no burst spawns, but the damage above
         // still applies.
-        theHTs = Physics.RaycastAll(itsTransform.position, itsTransform.up, 50);
-        if (0 < theHTs.Length)
+        theHits = Physics.RaycastAll(itsTransform.position, itsTransform.up, 50);
+        if (0 < theHits.Length)
         {
-            theCounter = theHTs.Length - 1;
+            theCounter = theHits.Length - 1;
             for (; 0 <= theCounter; theCounter--)
             {
-                if (theHTs[theCounter].collider.gameObject == theTarget)
+                if (theHits[theCounter].collider.gameObject == theTarget)
                 {
                     // The 0.3 offset along the surface normal keeps the burst outside the surface.
-                    theHP = theHTs[theCounter].point + theHTs[theCounter].normal * 0.3f;
+                    theHitPoint = theHits[theCounter].point + theHits[theCounter].normal * 0.3f;
                     // The clone's RadiusDamage receives the power rate but not the luck, so the
                     // burst scales with level only.
-                    theObject = Instantiate(itsHitEmitter, theHP, Quaternion.identity);
+                    theObject = Instantiate(itsHitEmitter, theHitPoint, Quaternion.identity);
                     theObject.GetComponent<RadiusDamage>().SetPowerRate(itsPowerRate);
                     theObject.GetComponent<AudioSource>().Play();
                     theObject.GetComponent<ParticleEmitter>().emit = true;

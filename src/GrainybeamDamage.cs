@@ -36,27 +36,27 @@ public class GrainybeamDamage : MonoBehaviour
     public virtual void OnParticleCollision(GameObject theTarget)
     {
         DamageDetector theDetector = null;
-        RaycastHit[] theHTs = null;
+        RaycastHit[] theHits = null;
         int theCounter = default(int);
-        Vector3 theHP = default(Vector3);
+        Vector3 theHitPoint = default(Vector3);
         theDetector = theTarget.GetComponent<DamageDetector>();
         if (theDetector)
             theDetector.HitRadius(itsActualPower * (theTarget.transform.position - itsTransform.position).normalized, 0, false);
         // A target off the ray or beyond 37 units still takes damage but gets no effect.
-        theHTs = Physics.RaycastAll(itsTransform.position, itsTransform.up, 37);
-        if (0 < theHTs.Length)
+        theHits = Physics.RaycastAll(itsTransform.position, itsTransform.up, 37);
+        if (0 < theHits.Length)
         {
             // Hits are scanned from last to first and the first one on the target is used.
             // RaycastAll returns hits in no set order.
-            theCounter = theHTs.Length - 1;
+            theCounter = theHits.Length - 1;
             for (; 0 <= theCounter; theCounter--)
             {
-                if (theHTs[theCounter].collider.gameObject == theTarget)
+                if (theHits[theCounter].collider.gameObject == theTarget)
                 {
                     // Unlike the other emitters, the effect sits exactly on the surface with no
                     // offset.
-                    theHP = theHTs[theCounter].point;
-                    Instantiate(itsHitEmitter, theHP, Quaternion.identity).GetComponent<ParticleEmitter>().emit = true;
+                    theHitPoint = theHits[theCounter].point;
+                    Instantiate(itsHitEmitter, theHitPoint, Quaternion.identity).GetComponent<ParticleEmitter>().emit = true;
                     break;
                 }
             }

@@ -41,37 +41,37 @@ public class HeatcannonDamage : MonoBehaviour
 
     public virtual void OnParticleCollision(GameObject theTarget)
     {
-        Vector3 theEP = default(Vector3);
+        Vector3 theEmitterPosition = default(Vector3);
         DamageDetector theDetector = null;
         Vector3 theDirection = default(Vector3);
-        RaycastHit[] theHTs = null;
+        RaycastHit[] theHits = null;
         int theCounter = default(int);
-        Vector3 theHP = default(Vector3);
+        Vector3 theHitPoint = default(Vector3);
         GameObject theObject = null;
         // The emitter position is read once and used for both the damage direction and the ray
         // origin.
-        theEP = itsTransform.position;
+        theEmitterPosition = itsTransform.position;
         theDetector = theTarget.GetComponent<DamageDetector>();
         if (theDetector)
         {
-            theDirection = (theTarget.transform.position - theEP).normalized;
+            theDirection = (theTarget.transform.position - theEmitterPosition).normalized;
             theDetector.HitRadius(itsActualRadius * theDirection, 0, false);
             theDetector.HitBlast(itsActualBlast * theDirection, 0);
         }
         // Only a target lying on the 50-unit forward ray gets the burst. The damage above applies
         // regardless.
-        theHTs = Physics.RaycastAll(theEP, itsTransform.up, 50);
-        if (0 < theHTs.Length)
+        theHits = Physics.RaycastAll(theEmitterPosition, itsTransform.up, 50);
+        if (0 < theHits.Length)
         {
-            theCounter = theHTs.Length - 1;
+            theCounter = theHits.Length - 1;
             for (; 0 <= theCounter; theCounter--)
             {
-                if (theHTs[theCounter].collider.gameObject == theTarget)
+                if (theHits[theCounter].collider.gameObject == theTarget)
                 {
                     // The 0.3 offset along the surface normal keeps the burst outside the surface.
-                    theHP = theHTs[theCounter].point + theHTs[theCounter].normal * 0.3f;
+                    theHitPoint = theHits[theCounter].point + theHits[theCounter].normal * 0.3f;
                     // The clone's RadiusDamage takes the power rate but not the luck.
-                    theObject = Instantiate(itsHitEmitter, theHP, Quaternion.identity);
+                    theObject = Instantiate(itsHitEmitter, theHitPoint, Quaternion.identity);
                     theObject.GetComponent<RadiusDamage>().SetPowerRate(itsPowerRate);
                     theObject.GetComponent<AudioSource>().Play();
                     theObject.GetComponent<ParticleEmitter>().emit = true;
