@@ -43,7 +43,7 @@ public class ClingflareController : MonoBehaviour
     public virtual void Awake()
     {
         itsTransform = transform;
-        itsAudioSource = (AudioSource)((Component)this).GetComponent<AudioSource>();
+        itsAudioSource = GetComponent<AudioSource>();
         itsStickTarget = null;
         itsStickThrustMotor = null;
         itsPowerRate = 1;
@@ -51,13 +51,13 @@ public class ClingflareController : MonoBehaviour
         itsActualPower = itsPower;
         itsFirePhase = 0;
         // The stick mask used in phase 1 depends on whether this object is on layer 11.
-        itsStickMask = (int)(((Component)this).gameObject.layer != 11 ? 63488 : 59392);
+        itsStickMask = gameObject.layer != 11 ? 63488 : 59392;
     }
 
     public virtual void Start()
     {
-        itsEffectEmitter = (ParticleEmitter)((Component)itsTransform.Find("EffectEmitter")).GetComponent<ParticleEmitter>();
-        ((Component)itsEffectEmitter).gameObject.layer = ((Component)this).gameObject.layer;
+        itsEffectEmitter = itsTransform.Find("EffectEmitter").GetComponent<ParticleEmitter>();
+        itsEffectEmitter.gameObject.layer = gameObject.layer;
     }
 
     public virtual void FixedUpdate()
@@ -69,68 +69,68 @@ public class ClingflareController : MonoBehaviour
             case 0:
                 // The launcher's velocity is inherited, so the flare does not fall behind a moving
                 // shooter.
-                theRB = (Rigidbody)((Component)itsTransform.root).GetComponent<Rigidbody>();
-                if ((bool)theRB)
+                theRB = itsTransform.root.GetComponent<Rigidbody>();
+                if (theRB)
                     itsInitialVelocity = theRB.velocity;
                 else
                     itsInitialVelocity = Vector2.zero;
                 itsStartTime = Time.time;
                 // Pre-simulates 0.1 s of the effect so it shows on the first step.
-                itsEffectEmitter.Simulate((float)0.1);
+                itsEffectEmitter.Simulate(0.1f);
                 itsFirePhase = 1;
                 break;
             case 1:
                 // The ray covers three steps of travel, so the flare cannot pass through a thin
                 // collider between steps.
-                if (Physics.Raycast(itsTransform.position, itsTransform.up, out theHR, (float)(itsSpeed * 3 * Time.deltaTime), itsStickMask))
+                if (Physics.Raycast(itsTransform.position, itsTransform.up, out theHR, itsSpeed * 3 * Time.deltaTime, itsStickMask))
                 {
                     // This is null when the collider has no DamageDetector. Phase 3 handles that
                     // case.
-                    itsStickTarget = (DamageDetector)((Component)theHR.collider).GetComponent(typeof(DamageDetector));
+                    itsStickTarget = (DamageDetector)theHR.collider.GetComponent(typeof(DamageDetector));
                     itsAudioSource.Play();
-                    itsTransform.position = (Vector3)theHR.point;
-                    itsTransform.parent = ((Component)theHR.collider).transform;
+                    itsTransform.position = theHR.point;
+                    itsTransform.parent = theHR.collider.transform;
                     itsFirePhase = 3;
                 }
                 else
                 {
-                    itsTransform.Translate((float)0, (float)(itsSpeed * Time.deltaTime), (float)0);
+                    itsTransform.Translate(0, itsSpeed * Time.deltaTime, 0);
                     // After 0.07 s the flare detaches from the launcher. Phase 2 then casts
                     // against every layer.
-                    if (0.07f < (float)(Time.time - itsStartTime))
+                    if (0.07f < Time.time - itsStartTime)
                     {
-                        itsTransform.parent = (Transform)null;
+                        itsTransform.parent = null;
                         itsFirePhase = 2;
                     }
                 }
                 break;
             case 2:
-                if (Physics.Raycast(itsTransform.position, itsTransform.up, out theHR, (float)(itsSpeed * 3 * Time.deltaTime)))
+                if (Physics.Raycast(itsTransform.position, itsTransform.up, out theHR, itsSpeed * 3 * Time.deltaTime))
                 {
-                    itsStickTarget = (DamageDetector)((Component)theHR.collider).GetComponent(typeof(DamageDetector));
+                    itsStickTarget = (DamageDetector)theHR.collider.GetComponent(typeof(DamageDetector));
                     itsAudioSource.Play();
-                    itsTransform.position = (Vector3)theHR.point;
-                    itsTransform.parent = ((Component)theHR.collider).transform;
+                    itsTransform.position = theHR.point;
+                    itsTransform.parent = theHR.collider.transform;
                     // The flare was just parented to the hit collider, so root here is the
                     // target's root. Its ThrustMotor, if any, receives the drag. A phase 1 stick
                     // fetches no motor.
-                    itsStickThrustMotor = (ThrustMotor)((Component)((Component)this).transform.root).GetComponent(typeof(ThrustMotor));
+                    itsStickThrustMotor = (ThrustMotor)transform.root.GetComponent(typeof(ThrustMotor));
                     itsFirePhase = 3;
                 }
                 else
                 {
                     // The inherited velocity decays as 1/(1+5t): half remains at 0.2 s and a sixth
                     // at 1 s.
-                    itsTransform.Translate((itsTransform.up * itsSpeed + (Vector3)(itsInitialVelocity / (1 + (float)(Time.time - itsStartTime) * 5))) * Time.deltaTime, Space.World);
+                    itsTransform.Translate((itsTransform.up * itsSpeed + (Vector3)(itsInitialVelocity / (1 + (Time.time - itsStartTime) * 5))) * Time.deltaTime, Space.World);
                     // A flare that never sticks expires 1.02 s after launch.
-                    if (1.02f < (float)(Time.time - itsStartTime))
+                    if (1.02f < Time.time - itsStartTime)
                         itsFirePhase = 8;
                 }
                 break;
             case 3:
                 // When the flare is stuck to something without a DamageDetector, it lingers 0.5 s
                 // and then is destroyed.
-                if ((bool)itsStickTarget)
+                if (itsStickTarget)
                     itsFirePhase = 4;
                 else
                 {
@@ -141,19 +141,19 @@ public class ClingflareController : MonoBehaviour
             case 4:
                 // Phase 4 never advances, so damage and drag repeat every FixedUpdate for as long
                 // as the flare exists.
-                itsStickTarget.HitRadius(itsActualPower * (((Component)itsStickTarget).transform.position - itsTransform.position).normalized, 1, true);
-                if ((bool)itsStickThrustMotor)
+                itsStickTarget.HitRadius(itsActualPower * (itsStickTarget.transform.position - itsTransform.position).normalized, 1, true);
+                if (itsStickThrustMotor)
                 {
                     itsStickThrustMotor.AddExternalDragAdd(itsDrag);
                     itsStickThrustMotor.AddExternalAdragAdd(itsAdrag);
                 }
                 break;
             case 5:
-                if (0.5f < (float)(Time.time - itsStartTime))
+                if (0.5f < Time.time - itsStartTime)
                     itsFirePhase = 8;
                 break;
             case 8:
-                UnityEngine.Object.Destroy(((Component)this).gameObject);
+                UnityEngine.Object.Destroy(gameObject);
                 // Phase 9 has no case, so nothing runs again before the object is removed.
                 itsFirePhase = 9;
                 break;
@@ -163,9 +163,9 @@ public class ClingflareController : MonoBehaviour
     public virtual void SetShellLevel(int theLevel, int theLuck)
     {
         // Unlike the damage components, the level is not clamped here: level 0 gives zero power.
-        itsPowerRate = (float)theLevel;
-        itsLuckShift = (float)(1 + (float)theLuck * 0.01f);
-        itsActualPower = (float)(itsPower * itsPowerRate * itsLuckShift);
+        itsPowerRate = theLevel;
+        itsLuckShift = 1 + theLuck * 0.01f;
+        itsActualPower = itsPower * itsPowerRate * itsLuckShift;
     }
 
     public virtual void Main()
