@@ -62,16 +62,16 @@ public class ClingflareController : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        Rigidbody theRB = null;
-        RaycastHit theHR = default(RaycastHit);
+        Rigidbody theBody = null;
+        RaycastHit theHit = default(RaycastHit);
         switch (itsFirePhase)
         {
             case 0:
                 // The launcher's velocity is inherited, so the flare does not fall behind a moving
                 // shooter.
-                theRB = itsTransform.root.GetComponent<Rigidbody>();
-                if (theRB)
-                    itsInitialVelocity = theRB.velocity;
+                theBody = itsTransform.root.GetComponent<Rigidbody>();
+                if (theBody)
+                    itsInitialVelocity = theBody.velocity;
                 else
                     itsInitialVelocity = Vector2.zero;
                 itsStartTime = Time.time;
@@ -82,14 +82,14 @@ public class ClingflareController : MonoBehaviour
             case 1:
                 // The ray covers three steps of travel, so the flare cannot pass through a thin
                 // collider between steps.
-                if (Physics.Raycast(itsTransform.position, itsTransform.up, out theHR, itsSpeed * 3 * Time.deltaTime, itsStickMask))
+                if (Physics.Raycast(itsTransform.position, itsTransform.up, out theHit, itsSpeed * 3 * Time.deltaTime, itsStickMask))
                 {
                     // This is null when the collider has no DamageDetector. Phase 3 handles that
                     // case.
-                    itsStickTarget = (DamageDetector)theHR.collider.GetComponent(typeof(DamageDetector));
+                    itsStickTarget = (DamageDetector)theHit.collider.GetComponent(typeof(DamageDetector));
                     itsAudioSource.Play();
-                    itsTransform.position = theHR.point;
-                    itsTransform.parent = theHR.collider.transform;
+                    itsTransform.position = theHit.point;
+                    itsTransform.parent = theHit.collider.transform;
                     itsFirePhase = 3;
                 }
                 else
@@ -105,12 +105,12 @@ public class ClingflareController : MonoBehaviour
                 }
                 break;
             case 2:
-                if (Physics.Raycast(itsTransform.position, itsTransform.up, out theHR, itsSpeed * 3 * Time.deltaTime))
+                if (Physics.Raycast(itsTransform.position, itsTransform.up, out theHit, itsSpeed * 3 * Time.deltaTime))
                 {
-                    itsStickTarget = (DamageDetector)theHR.collider.GetComponent(typeof(DamageDetector));
+                    itsStickTarget = (DamageDetector)theHit.collider.GetComponent(typeof(DamageDetector));
                     itsAudioSource.Play();
-                    itsTransform.position = theHR.point;
-                    itsTransform.parent = theHR.collider.transform;
+                    itsTransform.position = theHit.point;
+                    itsTransform.parent = theHit.collider.transform;
                     // The flare was just parented to the hit collider, so root here is the
                     // target's root. Its ThrustMotor, if any, receives the drag. A phase 1 stick
                     // fetches no motor.
