@@ -21,10 +21,10 @@ public class LoopAudio : MonoBehaviour
 
     public virtual void Start()
     {
-        this.itsAudioSource = (AudioSource)gameObject.GetComponent<AudioSource>();
+        this.itsAudioSource = gameObject.GetComponent<AudioSource>();
         // The inspector volume is the 100% level all fades scale.
-        this.itsBaseVolume = (float)this.itsAudioSource.volume;
-        this.itsPhase = (int)0;
+        this.itsBaseVolume = this.itsAudioSource.volume;
+        this.itsPhase = 0;
     }
 
     public virtual void PlayAudio(float theDelay)
@@ -34,17 +34,17 @@ public class LoopAudio : MonoBehaviour
         {
             if (0 < theDelay)
             {
-                this.itsPhase = (int)1;
-                this.itsVolumeRate = (float)0;
-                this.itsVolumeSpeed = (float)(1 / theDelay);
+                this.itsPhase = 1;
+                this.itsVolumeRate = 0;
+                this.itsVolumeSpeed = 1 / theDelay;
             }
             else
             {
-                this.itsPhase = (int)2;
-                this.itsVolumeRate = (float)1;
+                this.itsPhase = 2;
+                this.itsVolumeRate = 1;
             }
             // Set before PlaySequence calls Play so the first audible frame is at the start rate.
-            this.itsAudioSource.volume = (float)(this.itsBaseVolume * this.itsVolumeRate);
+            this.itsAudioSource.volume = this.itsBaseVolume * this.itsVolumeRate;
             StartCoroutine(PlaySequence());
         }
         else if (num == 3)
@@ -52,14 +52,14 @@ public class LoopAudio : MonoBehaviour
             // A call during fade-out reverses the running coroutine instead of starting another.
             if (0 < theDelay)
             {
-                this.itsPhase = (int)1;
-                this.itsVolumeSpeed = (float)(1 / theDelay);
+                this.itsPhase = 1;
+                this.itsVolumeSpeed = 1 / theDelay;
             }
             else
             {
-                this.itsPhase = (int)2;
-                this.itsVolumeRate = (float)1;
-                this.itsAudioSource.volume = (float)(this.itsBaseVolume * this.itsVolumeRate);
+                this.itsPhase = 2;
+                this.itsVolumeRate = 1;
+                this.itsAudioSource.volume = this.itsBaseVolume * this.itsVolumeRate;
             }
         }
     }
@@ -69,16 +69,16 @@ public class LoopAudio : MonoBehaviour
         int num = this.itsPhase;
         if (num == 2 || num == 1)
         {
-            this.itsPhase = (int)3;
+            this.itsPhase = 3;
             if (0 < theDelay)
             {
-                this.itsVolumeSpeed = (float)(1 / theDelay);
+                this.itsVolumeSpeed = 1 / theDelay;
             }
             else
             {
                 // Zero rate ends playback on the coroutine's next step.
-                this.itsVolumeRate = (float)0;
-                this.itsVolumeSpeed = (float)1;
+                this.itsVolumeRate = 0;
+                this.itsVolumeSpeed = 1;
             }
         }
     }
@@ -87,38 +87,38 @@ public class LoopAudio : MonoBehaviour
     {
         itsAudioSource.Play();
         isActive = true;
-        while ((bool)isActive)
+        while (isActive)
         {
             int num = itsPhase;
             if (num == 1)
             {
-                itsVolumeRate += (float)(itsVolumeSpeed * Time.deltaTime);
+                itsVolumeRate += itsVolumeSpeed * Time.deltaTime;
                 if (1 < itsVolumeRate)
                 {
-                    this.itsVolumeRate = (float)1;
-                    this.itsPhase = (int)2;
+                    this.itsVolumeRate = 1;
+                    this.itsPhase = 2;
                 }
-                this.itsAudioSource.volume = (float)(this.itsBaseVolume * this.itsVolumeRate);
+                this.itsAudioSource.volume = this.itsBaseVolume * this.itsVolumeRate;
             }
             else if (num == 3)
             {
-                itsVolumeRate -= (float)(itsVolumeSpeed * Time.deltaTime);
+                itsVolumeRate -= itsVolumeSpeed * Time.deltaTime;
                 // The fade ends only when the rate passes below zero, after which the source is
                 // stopped and phase returns to 0.
                 if (!(0 <= itsVolumeRate))
                 {
-                    this.itsVolumeRate = (float)0;
+                    this.itsVolumeRate = 0;
                     this.isActive = false;
                 }
-                this.itsAudioSource.volume = (float)(this.itsBaseVolume * this.itsVolumeRate);
+                this.itsAudioSource.volume = this.itsBaseVolume * this.itsVolumeRate;
             }
-            if ((bool)isActive)
+            if (isActive)
             {
                 yield return null;
             }
         }
         this.itsAudioSource.Stop();
-        this.itsPhase = (int)0;
+        this.itsPhase = 0;
     }
 
     public virtual void Main()
