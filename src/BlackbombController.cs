@@ -24,7 +24,7 @@ public class BlackbombController : MonoBehaviour
 
     public virtual void Awake()
     {
-        itsNavigator = (EnemyNavigator)((Component)this).GetComponent(typeof(EnemyNavigator));
+        itsNavigator = (EnemyNavigator)GetComponent(typeof(EnemyNavigator));
         isShellActive = false;
     }
 
@@ -35,31 +35,31 @@ public class BlackbombController : MonoBehaviour
         GameObject theWarhead = null;
         CompositeDamage theCompositeDamage = null;
         theTransform = transform;
-        theWarhead = (GameObject)Instantiate(itsWarhead, theTransform.position, theTransform.rotation);
+        theWarhead = Instantiate(itsWarhead, theTransform.position, theTransform.rotation);
         theWarhead.transform.parent = theTransform;
         // The true argument includes inactive children, so disabled parts of the warhead also take
         // the shell's layer.
-        theTransforms = (Transform[])((Component)this).GetComponentsInChildren<Transform>(true);
+        theTransforms = GetComponentsInChildren<Transform>(true);
         if (theTransforms != null)
         {
             foreach (Transform item in theTransforms)
             {
                 theTransform = (Transform)RuntimeServices.Coerce(item, typeof(Transform));
-                ((Component)theTransform).gameObject.layer = ((Component)this).gameObject.layer;
+                theTransform.gameObject.layer = gameObject.layer;
             }
         }
         yield return null;
         // The bomb has a motor but no gunner, so null is passed for the gunner.
-        itsNavigator.SetupComponents((ThrustMotor)((Component)this).GetComponent(typeof(ThrustMotor)), (EnemyGunner)null);
+        itsNavigator.SetupComponents((ThrustMotor)GetComponent(typeof(ThrustMotor)), null);
         yield return null;
         // The warhead prefab must have children named FireEmitter1 and FireEmitter2, each carrying
         // CompositeDamage.
-        theCompositeDamage = (CompositeDamage)((Component)theWarhead.transform.Find("FireEmitter1")).GetComponent(typeof(CompositeDamage));
+        theCompositeDamage = (CompositeDamage)theWarhead.transform.Find("FireEmitter1").GetComponent(typeof(CompositeDamage));
         // SetShellLevel has to run before this point, two frames after Start. Otherwise level 0
         // reaches SetPowerRate and is clamped up to 0.5.
         theCompositeDamage.SetPowerRate(itsShellLebel);
         theCompositeDamage.SetLuckLevel(itsLuckLevel);
-        theCompositeDamage = (CompositeDamage)((Component)theWarhead.transform.Find("FireEmitter2")).GetComponent(typeof(CompositeDamage));
+        theCompositeDamage = (CompositeDamage)theWarhead.transform.Find("FireEmitter2").GetComponent(typeof(CompositeDamage));
         theCompositeDamage.SetPowerRate(itsShellLebel);
         theCompositeDamage.SetLuckLevel(itsLuckLevel);
         // Update idles the navigator only after both emitters are configured.

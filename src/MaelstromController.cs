@@ -53,7 +53,7 @@ public class MaelstromController : MonoBehaviour
 		theTransform = transform;
 		// The warhead takes this object's position and rotation, so it starts aligned with the
 		// body it is parented to.
-		theWarhead = (GameObject)Instantiate(itsWarhead, theTransform.position, theTransform.rotation);
+		theWarhead = Instantiate(itsWarhead, theTransform.position, theTransform.rotation);
 		theWarhead.transform.parent = theTransform;
 
 		//Get Self Destruct

@@ -48,7 +48,7 @@ public class PopseedController : MonoBehaviour
 
 		//Set Parent
 		theTransform = transform;
-		theWarhead = (GameObject)Instantiate(itsWarhead, theTransform.position, theTransform.rotation);
+		theWarhead = Instantiate(itsWarhead, theTransform.position, theTransform.rotation);
 		theWarhead.transform.parent = theTransform;
 
 		//Set Layer to Child

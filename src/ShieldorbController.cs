@@ -115,7 +115,7 @@ public class ShieldorbController : MonoBehaviour
 		{
 
 			//Register as Bbit's Child
-			((HingeJoint)this.GetComponent<HingeJoint>()).connectedBody = itsOwnersParent.GetComponent<Rigidbody>();
+			this.GetComponent<HingeJoint>().connectedBody = itsOwnersParent.GetComponent<Rigidbody>();
 
 			//Go Interact Immediately
 			if (itsOwnersParent.tag == "EnemyBody")
