@@ -39,7 +39,7 @@ public class ArmQuickrepairAction : ArmamentAction
 
 	public override void Update()
 	{
-		if (isPowerActive && (bool)itsLifeManager)
+		if (isPowerActive && itsLifeManager)
 		{
 			// Repair is applied per second of game time; for example, rate 2 and luck 4 give 2 ×
 			// 1.2 = 2.4 per second.
@@ -58,7 +58,7 @@ public class ArmQuickrepairAction : ArmamentAction
 	{
 		// Each luck level adds 5 percent; for example, level 4 gives a factor of 1.2. Luck and
 		// rate may arrive in either order because both recompute the product.
-		itsLuckShift = 1.0f + (float)theLevel * 0.05f;
+		itsLuckShift = 1.0f + theLevel * 0.05f;
 		itsActualRepair = itsRepairRate * itsLuckShift;
 	}
 

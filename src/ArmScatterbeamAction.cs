@@ -84,7 +84,7 @@ public class ArmScatterbeamAction : ArmamentAction
 			// Audio and the line renderer are switched on only when leaving phase 0.
 			if (itsFirePhase < 1)
 			{
-				if ((bool)itsLoopAudio)
+				if (itsLoopAudio)
 				{
 					itsLoopAudio.PlayAudio(0.1f);
 				}
@@ -92,7 +92,7 @@ public class ArmScatterbeamAction : ArmamentAction
 				if (UnityEngine.Physics.SphereCast(position, 0.15f, itsFireGuide.up, out info, itsActualBeamRange, itsBeamMask))
 				{
 					damageDetector = info.collider.GetComponent<DamageDetector>();
-					if ((bool)damageDetector)
+					if (damageDetector)
 					{
 						// Damage is applied every frame the beam touches, pushing along the beam
 						// direction, so total damage scales with frame rate.
@@ -120,7 +120,7 @@ public class ArmScatterbeamAction : ArmamentAction
 				if (UnityEngine.Physics.SphereCast(position, 0.15f, itsFireGuide.up, out info, itsActualBeamRange, itsBeamMask))
 				{
 					damageDetector = info.collider.GetComponent<DamageDetector>();
-					if ((bool)damageDetector)
+					if (damageDetector)
 					{
 						damageDetector.HitRadius(itsActualPower * (info.point - position).normalized, 10, false);
 					}
@@ -146,7 +146,7 @@ public class ArmScatterbeamAction : ArmamentAction
 		}
 		else if (0 < itsFirePhase)
 		{
-			if ((bool)itsLoopAudio)
+			if (itsLoopAudio)
 			{
 				itsLoopAudio.StopAudio(0.1f);
 			}
@@ -169,7 +169,7 @@ public class ArmScatterbeamAction : ArmamentAction
 	public override void SetLuckLevel(int theLevel)
 	{
 		// Luck adds 1 percent per level, a smaller step than Quickrepair uses.
-		itsLuckShift = 1.0f + (float)theLevel * 0.01f;
+		itsLuckShift = 1.0f + theLevel * 0.01f;
 		itsActualPower = itsBeamPower * itsPowerRate * itsLuckShift;
 	}
 

@@ -105,7 +105,7 @@ public class ArmShakerAction : ArmamentAction
 						if (collider.transform.root != root)
 						{
 							damageDetector = (DamageDetector)collider.GetComponent(typeof(DamageDetector));
-							if ((bool)damageDetector && damageDetector.RefMainBody())
+							if (damageDetector && damageDetector.RefMainBody())
 							{
 								vector = itsTransform.position - collider.transform.position;
 								// Force falls off with distance: at 2 units the factor is

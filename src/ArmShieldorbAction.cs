@@ -48,7 +48,7 @@ public class ArmShieldorbAction : ArmamentAction
 		itsLuckLevel = theLevel;
 		// A live orb is updated at once; otherwise luck is applied the next time an orb is
 		// spawned.
-		if ((bool)itsBodyInstance)
+		if (itsBodyInstance)
 		{
 			((ShieldorbController)itsBodyInstance.GetComponent(typeof(ShieldorbController))).SetShieldLevel(itsShieldLevel, itsLuckLevel);
 		}
@@ -60,11 +60,11 @@ public class ArmShieldorbAction : ArmamentAction
 		if (isPowerActive)
 		{
 			isPowerActive = false;
-			if ((bool)itsBodyInstance)
+			if (itsBodyInstance)
 			{
 				UnityEngine.Object.Destroy(itsBodyInstance);
 			}
-			if ((bool)itsThrustMotor)
+			if (itsThrustMotor)
 			{
 				itsThrustMotor.SetShieldObject(null);
 			}
@@ -93,7 +93,7 @@ public class ArmShieldorbAction : ArmamentAction
 			}
 			// The thrust motor is told about the orb so it can track it; it is cleared again
 			// whenever the orb is removed.
-			if ((bool)itsThrustMotor)
+			if (itsThrustMotor)
 			{
 				itsThrustMotor.SetShieldObject(itsBodyInstance);
 			}
@@ -105,11 +105,11 @@ public class ArmShieldorbAction : ArmamentAction
 		if (isPowerActive)
 		{
 			isPowerActive = false;
-			if ((bool)itsBodyInstance)
+			if (itsBodyInstance)
 			{
 				UnityEngine.Object.Destroy(itsBodyInstance);
 			}
-			if ((bool)itsThrustMotor)
+			if (itsThrustMotor)
 			{
 				itsThrustMotor.SetShieldObject(null);
 			}

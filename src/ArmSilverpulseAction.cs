@@ -35,10 +35,10 @@ public class ArmSilverpulseAction : ArmamentAction
 				// Asin of evenly spaced values from -119/120 to 119/120, doubled, gives 239 angles
 				// up to about ±165°. Spacing them this way makes the directions denser toward the
 				// sides.
-				angle = UnityEngine.Mathf.Asin((float)(num - 119) / 120f) * 2;
+				angle = UnityEngine.Mathf.Asin((num - 119) / 120f) * 2;
 				// The +1.1 on the vertical component lifts every direction upward. Speed ripples
 				// between 29.5 and 31.6 because of PingPong(i, 3) × 0.7.
-				itsVelocityTable[num] = new UnityEngine.Vector3(UnityEngine.Mathf.Sin(angle), UnityEngine.Mathf.Cos(angle) + 1.1f, 0) * (29.5f + UnityEngine.Mathf.PingPong((float)num, 3) * 0.7f);
+				itsVelocityTable[num] = new UnityEngine.Vector3(UnityEngine.Mathf.Sin(angle), UnityEngine.Mathf.Cos(angle) + 1.1f, 0) * (29.5f + UnityEngine.Mathf.PingPong(num, 3) * 0.7f);
 			}
 		}
 		itsTransform = transform;

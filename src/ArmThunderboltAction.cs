@@ -77,7 +77,7 @@ public class ArmThunderboltAction : ArmamentAction {
 				aDistanceTarget = 999;
 				
 				foreach(Collider theCollider in theNearbyObjects) {
-					aCollider = (theCollider as Collider);
+					aCollider = theCollider;
 					if(aCollider.transform.root != itsRootTransform) {
 						aDistance = (aCollider.ClosestPointOnBounds(itsLineTransform.position) - itsLineTransform.position).magnitude;
 		
