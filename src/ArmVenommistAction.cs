@@ -31,7 +31,7 @@ public class ArmVenommistAction : ArmamentAction
 	public override void Update()
 	{
 		float theCurrentTime;
-		float theCurDeg = 0;
+		float theCurAngle = 0;
 		Vector3 theDirection = new Vector3();
 		Vector3 theVelocity;
 		Vector3 thePosition = new Vector3();
@@ -49,8 +49,8 @@ public class ArmVenommistAction : ArmamentAction
 			{
 				// The value goes to Mathf.Cos and Mathf.Sin as radians, so the spray direction
 				// advances 43.2 × 0.02 = 0.864 rad per particle.
-				theCurDeg = itsParticleTime * 43.2f;
-				theDirection = new Vector3(Mathf.Cos(theCurDeg), Mathf.Sin(theCurDeg), 0);
+				theCurAngle = itsParticleTime * 43.2f;
+				theDirection = new Vector3(Mathf.Cos(theCurAngle), Mathf.Sin(theCurAngle), 0);
 				// Pulls the spawn point back along the ship's motion so the spray does not lead
 				// the moving ship.
 				thePosition = itsTransform.TransformPoint(theDirection) - theVelocity * 0.018f;
