@@ -34,7 +34,7 @@ public class ArmJugglerAction : ArmamentAction
         Collider[] theTargets = null;
         Transform theRoot = null;
         DamageDetector theDetector = null;
-        float theMighty;
+        float theStrength;
 
         if(isPowerActive) {
             // No layer mask, so every collider nearby is tested; own vehicle is skipped by root.
@@ -51,8 +51,8 @@ public class ArmJugglerAction : ArmamentAction
                         {
                             // Strength is 1 up to 24 units away, then falls to 0 at 25; beyond
                             // that no torque is applied.
-                            theMighty = Mathf.Min(25 - (theTarget.transform.position - itsTransform.position).magnitude, 1);
-                            if(0 < theMighty) theDetector.HitTorque(theMighty * itsPower, 1);
+                            theStrength = Mathf.Min(25 - (theTarget.transform.position - itsTransform.position).magnitude, 1);
+                            if(0 < theStrength) theDetector.HitTorque(theStrength * itsPower, 1);
                         }
                     }
                 }
