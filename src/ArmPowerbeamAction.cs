@@ -107,10 +107,10 @@ public class ArmPowerbeamAction : ArmamentAction{
 			}else{	//発射済ならば
 				theOrigin = itsTransform.TransformPoint(itsLocalOrigin);
 				if(Physics.SphereCast (theOrigin, 0.15f, itsTransform.up, out theHazard, itsActualBeamRange, itsBeamMask)){	//常時接触判定1
-					DamageDetector theDetectorB = theHazard.collider.GetComponent<DamageDetector>();	//接触レイヤーからダメージ判定スクリプトを取得
+					DamageDetector theDetector = theHazard.collider.GetComponent<DamageDetector>();	//接触レイヤーからダメージ判定スクリプトを取得
 
-					if(theDetectorB){	//ダメージ判定があれば
-						theDetectorB.HitRadius(itsActualPower*(theHazard.point-theOrigin).normalized ,2 ,false);	//対象への衝撃(方向、威力、エフェクトの有無)
+					if(theDetector){	//ダメージ判定があれば
+						theDetector.HitRadius(itsActualPower*(theHazard.point-theOrigin).normalized ,2 ,false);	//対象への衝撃(方向、威力、エフェクトの有無)
 					}
 
 					itsLineRenderer.SetPosition(1, Vector3.up * (theHazard.distance+0.15f));	//射程を調整
