@@ -82,9 +82,9 @@ public class ShieldorbController : MonoBehaviour
 			{
 				// Alpha oscillates between 0.901 and 0.999 about five times a second, since 31.416
 				// is about ten pi.
-				float theValue = 0.95f + Mathf.Sin(Time.time * 31.416f) * 0.049f;
+				float theAlpha = 0.95f + Mathf.Sin(Time.time * 31.416f) * 0.049f;
 				Color theColor = itsBodyMaterial.color;
-				theColor.a = theValue;
+				theColor.a = theAlpha;
 				itsBodyMaterial.color = theColor;
 			}
 			//But Not Owner
@@ -153,18 +153,18 @@ public class ShieldorbController : MonoBehaviour
 	public virtual void SetShieldLevel(int theLevel, int theLuck)
 	{
 		//Check Sign
-		float theValue = 0;
-		theValue = theLevel * (1 + theLuck * 0.05f);
+		float theScale = 0;
+		theScale = theLevel * (1 + theLuck * 0.05f);
 
 		//For Main Body
-		itsDamageDetector.itsImpactDefenceA = itsImpactDefence * theValue;
-		itsDamageDetector.itsBlastDefenceA = itsBlastDefence * theValue;
-		itsDamageDetector.itsRadiusDefenceA = itsRadiusDefence * theValue;
+		itsDamageDetector.itsImpactDefenceA = itsImpactDefence * theScale;
+		itsDamageDetector.itsBlastDefenceA = itsBlastDefence * theScale;
+		itsDamageDetector.itsRadiusDefenceA = itsRadiusDefence * theScale;
 
 		//For Sub Body
-		itsSubDamageDetector.itsImpactDefenceA = itsImpactDefence * theValue;
-		itsSubDamageDetector.itsBlastDefenceA = itsBlastDefence * theValue;
-		itsSubDamageDetector.itsRadiusDefenceA = itsRadiusDefence * theValue;
+		itsSubDamageDetector.itsImpactDefenceA = itsImpactDefence * theScale;
+		itsSubDamageDetector.itsBlastDefenceA = itsBlastDefence * theScale;
+		itsSubDamageDetector.itsRadiusDefenceA = itsRadiusDefence * theScale;
 	}
 
 	public virtual void LifeCritical()
