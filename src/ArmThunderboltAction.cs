@@ -60,7 +60,6 @@ public class ArmThunderboltAction : ArmamentAction {
 	
 	public override void Update() {
 		Collider[] theNearbyObjects = null;
-		Collider aCollider = null;
 		float aDistance;
 		Collider aTarget = null;
 		float aDistanceTarget = 999;
@@ -76,8 +75,7 @@ public class ArmThunderboltAction : ArmamentAction {
 				aTarget = null;
 				aDistanceTarget = 999;
 				
-				foreach(Collider theCollider in theNearbyObjects) {
-					aCollider = theCollider;
+				foreach(Collider aCollider in theNearbyObjects) {
 					if(aCollider.transform.root != itsRootTransform) {
 						aDistance = (aCollider.ClosestPointOnBounds(itsLineTransform.position) - itsLineTransform.position).magnitude;
 		
