@@ -41,8 +41,7 @@ public class ArmSpherebusterAction : ArmamentAction {
 			
 			// The "Spherebuster" child must exist, and it gets the firing layer as well as the
 			// parent.
-			var theBuster = aBall.transform.Find("Spherebuster").gameObject;
-			theBuster.layer = gameObject.layer;
+			aBall.transform.Find("Spherebuster").gameObject.layer = gameObject.layer;
 			(aBall.GetComponent(typeof(SpherebusterController)) as SpherebusterController).SetShellLevel(itsShellLevel, itsLuckLevel);
 			
 			itsFireTrigger = false;
