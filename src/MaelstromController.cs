@@ -53,7 +53,7 @@ public class MaelstromController : MonoBehaviour
 		theTransform = transform;
 		// The warhead takes this object's position and rotation, so it starts aligned with the
 		// body it is parented to.
-		theWarhead = (GameObject)Instantiate(itsWarhead, theTransform.position, theTransform.rotation);
+		theWarhead = Instantiate(itsWarhead, theTransform.position, theTransform.rotation);
 		theWarhead.transform.parent = theTransform;
 
 		//Get Self Destruct
@@ -66,8 +66,7 @@ public class MaelstromController : MonoBehaviour
 		if (theTransforms != null)
 			foreach (Transform theChild in theTransforms)
 			{
-				theTransform = theChild;
-				theTransform.gameObject.layer = this.gameObject.layer;
+				theChild.gameObject.layer = this.gameObject.layer;
 			}
 
 		//Wait a Frame

@@ -48,7 +48,7 @@ public class PopseedController : MonoBehaviour
 
 		//Set Parent
 		theTransform = transform;
-		theWarhead = (GameObject)Instantiate(itsWarhead, theTransform.position, theTransform.rotation);
+		theWarhead = Instantiate(itsWarhead, theTransform.position, theTransform.rotation);
 		theWarhead.transform.parent = theTransform;
 
 		//Set Layer to Child
@@ -58,8 +58,7 @@ public class PopseedController : MonoBehaviour
 		if (theTransforms != null)
 			foreach (Transform theChild in theTransforms)
 			{
-				theTransform = theChild;
-				theTransform.gameObject.layer = this.gameObject.layer;
+				theChild.gameObject.layer = this.gameObject.layer;
 			}
 
 		//Wait a Frame
