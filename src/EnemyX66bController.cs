@@ -65,7 +65,7 @@ public class EnemyX66bController : EnemyMainController
                         if (!(75 <= Mathf.Abs(theGunAngle)))
                         {
                             // 目標の方角に姿勢を傾ける
-                            itsTransform.Rotate(Vector3.forward * Mathf.Clamp(theTargetAngle * -5, -180, 180) * Time.deltaTime); ;
+                            itsTransform.Rotate(Vector3.forward * Mathf.Clamp(theTargetAngle * -5, -180, 180) * Time.deltaTime);
 
                             // 配置姿勢から角度をつけすぎていなければ攻撃する
                             if (!(72 <= Mathf.Abs(theAngleError))) 
@@ -82,7 +82,7 @@ public class EnemyX66bController : EnemyMainController
                             theGunAngle = Mathf.Repeat(- theAngleError + 540, 360) - 180;
                             // Turns at twice the wrapped error per second, capped at 180 degrees
                             // per second.
-                            itsTransform.Rotate(Vector3.forward * Mathf.Clamp(theGunAngle * -2, -180, 180) * Time.deltaTime); ;
+                            itsTransform.Rotate(Vector3.forward * Mathf.Clamp(theGunAngle * -2, -180, 180) * Time.deltaTime);
                         }
                     }
 
@@ -92,7 +92,7 @@ public class EnemyX66bController : EnemyMainController
                         // 配置姿勢へ戻す
                         theGunAngle = Mathf.Repeat(- theAngleError + 540, 360) - 180;
                         // Under 10 units the gun stops aiming and swings back to rest.
-                        itsTransform.Rotate(Vector3.forward * Mathf.Clamp(theGunAngle * -2, -180, 180) * Time.deltaTime); ;
+                        itsTransform.Rotate(Vector3.forward * Mathf.Clamp(theGunAngle * -2, -180, 180) * Time.deltaTime);
                     }
                 }
 
@@ -102,7 +102,7 @@ public class EnemyX66bController : EnemyMainController
                     // 配置姿勢へ戻す
                     theGunAngle = Mathf.Repeat(- theAngleError + 540, 360) - 180;
                     // From 52 units out the gun swings back to rest.
-                    itsTransform.Rotate(Vector3.forward * Mathf.Clamp(theGunAngle * -2, -180, 180) * Time.deltaTime); ;
+                    itsTransform.Rotate(Vector3.forward * Mathf.Clamp(theGunAngle * -2, -180, 180) * Time.deltaTime);
                 }
 
                 // 子機の回転を終える
